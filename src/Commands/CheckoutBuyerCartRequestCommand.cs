@@ -1,0 +1,13 @@
+using Zaldetor.Model.Applications.Base;
+using Zaldetor.Model.Commons;
+using Zaldetor.Model.Welcome;
+using Zaldetor.Web.UI.Shared.Responses;
+using Zaldetor.Web.UI.Shared.Responses.Base;
+using MediatR;
+
+namespace Zaldetor.Web.UI.Commons.Client.Commands;
+
+public class CheckoutBuyerCartRequestCommand : IRequest<DataCommandClientResponse<ApiResponseDto>>
+{
+    public required string BuyerId { get; set; }
+}

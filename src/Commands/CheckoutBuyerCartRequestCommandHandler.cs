@@ -1,0 +1,32 @@
+using Zaldetor.Model.Applications.Base;
+using Zaldetor.Model.Commons;
+using Zaldetor.Model.Welcome;
+using Zaldetor.Web.UI.Commons.Client.ClientApi;
+using Zaldetor.Web.UI.Shared.Responses;
+using Zaldetor.Web.UI.Shared.Responses.Base;
+using MediatR;
+using Microsoft.AspNetCore.Components.Forms;
+
+namespace Zaldetor.Web.UI.Commons.Client.Commands;
+
+public class CheckoutBuyerCartRequestCommandHandler : IRequestHandler<CheckoutBuyerCartRequestCommand, DataCommandClientResponse<ApiResponseDto>>
+{
+    private readonly BuyerCartClientApiService buyerCartClientApiService;
+
+    public CheckoutBuyerCartRequestCommandHandler(BuyerCartClientApiService buyerCartClientApiService)
+    {
+        this.buyerCartClientApiService = buyerCartClientApiService;
+    }
+
+    public async Task<DataCommandClientResponse<ApiResponseDto>> Handle(CheckoutBuyerCartRequestCommand req, CancellationToken cancellationToken)
+    {
+        var response = await buyerCartClientApiService.CheckoutAsync(req.BuyerId);
+
+        if (response == null)
+        {
+            return new DataCommandClientResponse<ApiResponseDto>() { Data = new ApiResponseDto() { ErrorCode = "Fail" } };
+        }
+
+        return new DataCommandClientResponse<ApiResponseDto>() { Data = response };
+    }
+}

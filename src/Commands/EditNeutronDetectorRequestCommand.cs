@@ -1,0 +1,12 @@
+using Zaldetor.Model.MinsUnit.Neutrons;
+using Zaldetor.Web.UI.Shared.Responses;
+using Zaldetor.Web.UI.Shared.Responses.Base;
+using MediatR;
+
+namespace Zaldetor.Web.UI.Commons.Client.Commands;
+public class EditNeutronDetectorRequestCommand : IRequest<DataCommandClientResponse<ApiResponseDto>>
+{
+    public required NeutronDetector NeutronDetector { get; set; }
+    public required string MinsUnitId { get; set; }
+    public NeutronDetectorMaintenanceRecord NeutronDetectorMaintenance { get; set; }
+}

@@ -1,0 +1,12 @@
+using Zaldetor.Model.MinsUnit.Neutrons;
+using Zaldetor.Web.UI.Shared.Responses;
+using Zaldetor.Web.UI.Shared.Responses.Base;
+using MediatR;
+
+namespace Zaldetor.Web.UI.Commons.Client.Commands;
+public class EditNeutronGeneratorRequestCommand : IRequest<DataCommandClientResponse<ApiResponseDto>>
+{
+    public required NeutronGenerator NeutronGenerator { get; set; }
+    public required string MinsUnitId { get; set; }
+    public NeutronGeneratorMaintenanceRecord NeutronGeneratorMaintenance { get; set; }
+}

@@ -1,0 +1,12 @@
+using Zaldetor.Web.UI.Commons.Client.ClientApi;
+using Zaldetor.Web.UI.Shared.Requests;
+using Zaldetor.Web.UI.Shared.Responses;
+using Zaldetor.Web.UI.Shared.Responses.Base;
+using MediatR;
+
+namespace Zaldetor.Web.UI.Commons.Client.Commands
+{
+    public class EditPinRequestCommand : EditPinApiRequestDto, IRequest<DataCommandClientResponse<ApiResponseDto>>
+    {
+    }
+}

@@ -1,0 +1,32 @@
+using Zaldetor.Model.Applications.Base;
+using Zaldetor.Model.Commons;
+using Zaldetor.Model.Welcome;
+using Zaldetor.Web.UI.Commons.Client.ClientApi;
+using Zaldetor.Web.UI.Shared.Responses;
+using Zaldetor.Web.UI.Shared.Responses.Base;
+using MediatR;
+using Microsoft.AspNetCore.Components.Forms;
+
+namespace Zaldetor.Web.UI.Commons.Client.Commands;
+
+public class GetAllBuyerOrdersRequestCommandHandler : IRequestHandler<GetAllBuyerOrdersRequestCommand, DataCommandClientResponse<BuyerOrdersApiResponseDto>>
+{
+    private readonly BuyerCartClientApiService buyerCartClientApiService;
+
+    public GetAllBuyerOrdersRequestCommandHandler(BuyerCartClientApiService buyerCartClientApiService)
+    {
+        this.buyerCartClientApiService = buyerCartClientApiService;
+    }
+
+    public async Task<DataCommandClientResponse<BuyerOrdersApiResponseDto>> Handle(GetAllBuyerOrdersRequestCommand req, CancellationToken cancellationToken)
+    {
+        var response = await buyerCartClientApiService.GetAllBuyerOrdersAsync();
+
+        if (response == null)
+        {
+            return new DataCommandClientResponse<BuyerOrdersApiResponseDto>() { Data = new BuyerOrdersApiResponseDto() { ErrorCode = "Fail" } };
+        }
+
+        return new DataCommandClientResponse<BuyerOrdersApiResponseDto>() { Data = response };
+    }
+}

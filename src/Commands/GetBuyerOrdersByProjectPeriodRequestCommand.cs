@@ -1,0 +1,10 @@
+using Zaldetor.Web.UI.Shared.Responses;
+using Zaldetor.Web.UI.Shared.Responses.Base;
+using MediatR;
+
+namespace Zaldetor.Web.UI.Commons.Client.Commands;
+
+public class GetBuyerOrdersByProjectPeriodRequestCommand : IRequest<DataCommandClientResponse<BuyerOrdersApiResponseDto>>
+{
+    public required string ProjectPeriodId { get; set; }
+}

@@ -1,0 +1,32 @@
+using Zaldetor.Model.Applications.Base;
+using Zaldetor.Model.Commons;
+using Zaldetor.Model.Welcome;
+using Zaldetor.Web.UI.Commons.Client.ClientApi;
+using Zaldetor.Web.UI.Shared.Responses;
+using Zaldetor.Web.UI.Shared.Responses.Base;
+using MediatR;
+using Microsoft.AspNetCore.Components.Forms;
+
+namespace Zaldetor.Web.UI.Commons.Client.Commands;
+
+public class GetBuyerOrdersByProjectPeriodRequestCommandHandler : IRequestHandler<GetBuyerOrdersByProjectPeriodRequestCommand, DataCommandClientResponse<BuyerOrdersApiResponseDto>>
+{
+    private readonly BuyerCartClientApiService buyerCartClientApiService;
+
+    public GetBuyerOrdersByProjectPeriodRequestCommandHandler(BuyerCartClientApiService buyerCartClientApiService)
+    {
+        this.buyerCartClientApiService = buyerCartClientApiService;
+    }
+
+    public async Task<DataCommandClientResponse<BuyerOrdersApiResponseDto>> Handle(GetBuyerOrdersByProjectPeriodRequestCommand req, CancellationToken cancellationToken)
+    {
+        var response = await buyerCartClientApiService.GetBuyerOrdersByProjectPeriodAsync(req.ProjectPeriodId);
+
+        if (response == null)
+        {
+            return new DataCommandClientResponse<BuyerOrdersApiResponseDto>() { Data = new BuyerOrdersApiResponseDto() { ErrorCode = "Fail" } };
+        }
+
+        return new DataCommandClientResponse<BuyerOrdersApiResponseDto>() { Data = response };
+    }
+}

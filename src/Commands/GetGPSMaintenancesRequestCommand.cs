@@ -1,0 +1,9 @@
+using Zaldetor.Web.UI.Shared.Responses;
+using Zaldetor.Web.UI.Shared.Responses.Base;
+using MediatR;
+
+namespace Zaldetor.Web.UI.Commons.Client.Commands;
+public class GetGPSMaintenancesRequestCommand : IRequest<DataCommandClientResponse<GpsMaintenancesApiResponseDto>>
+{
+    public required string MinsUnitId { get; set; }
+}

@@ -1,0 +1,46 @@
+namespace Zaldetor.Web.UI.Commons.Client.Commands;
+
+using Zaldetor.Model.MinsUnit.Neutrons;
+using Zaldetor.Web.UI.Commons.Client.ClientApi;
+using Zaldetor.Web.UI.Shared.Responses;
+using Zaldetor.Web.UI.Shared.Responses.Base;
+using MediatR;
+
+public class NeutronGeneratorMaintenanceRecordRequestCommand : IRequest<DataCommandClientResponse<FileApiResponseDto>>, IBaseRequest
+{
+    public NeutronGeneratorMaintenanceRecord NeutronGeneratorMaintenance { get; set; }
+    public string MinsUnitName { get; set; }
+    public string BaseUri { get; set; }
+    public bool IsEnable { get; set; }
+}
+
+public class NeutronGeneratorMaintenanceRecordRequestCommandHandler : IRequestHandler<NeutronGeneratorMaintenanceRecordRequestCommand, DataCommandClientResponse<FileApiResponseDto>>
+{
+    private readonly PDFClientApiService pdfClientApiService;
+
+    public NeutronGeneratorMaintenanceRecordRequestCommandHandler(PDFClientApiService pdfClientApiService)
+    {
+        this.pdfClientApiService = pdfClientApiService;
+    }
+
+    public async Task<DataCommandClientResponse<FileApiResponseDto>> Handle(NeutronGeneratorMaintenanceRecordRequestCommand req, CancellationToken cancellationToken)
+    {
+        var response = await pdfClientApiService.GetNeutronGeneratorMaintenanceRecord(req.NeutronGeneratorMaintenance, req.MinsUnitName, req.BaseUri, req.IsEnable);
+
+        if (response == null)
+        {
+            return new DataCommandClientResponse<FileApiResponseDto>()
+            {
+                Data = new FileApiResponseDto()
+                {
+                    ErrorCode = "Fail"
+                }
+            };
+        }
+
+        return new DataCommandClientResponse<FileApiResponseDto>()
+        {
+            Data = response
+        };
+    }
+}

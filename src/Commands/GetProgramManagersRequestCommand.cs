@@ -1,0 +1,13 @@
+using MediatR;
+using Zaldetor.Web.UI.Shared.Responses.Base;
+using Zaldetor.Web.UI.Shared.Responses;
+
+namespace Zaldetor.Web.UI.Commons.Client.Commands
+{
+    /// <summary>
+    /// MediatR request
+    /// </summary>
+    public class GetProgramManagersRequestCommand : IRequest<DataCommandClientResponse<UsersApiResponseDto<Model.Users.ProgramManager>>>
+    {
+    }
+}

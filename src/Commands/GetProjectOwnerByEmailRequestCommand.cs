@@ -1,0 +1,14 @@
+using MediatR;
+using Zaldetor.Web.UI.Shared.Responses.Base;
+using Zaldetor.Web.UI.Shared.Responses;
+
+namespace Zaldetor.Web.UI.Commons.Client.Commands
+{
+    /// <summary>
+    /// MediatR request
+    /// </summary>
+    public class GetProjectOwnerByEmailRequestCommand : IRequest<DataCommandClientResponse<UserApiResponseDto<Model.Users.ProjectOwner>>>
+    {
+        public string? Email { get; set; }
+    }
+}

@@ -1,0 +1,40 @@
+using Zaldetor.Model.Applications.Interest;
+using Zaldetor.Web.UI.Commons.Client.ClientApi;
+using Zaldetor.Web.UI.Shared.Responses;
+using Zaldetor.Web.UI.Shared.Responses.Base;
+using MediatR;
+
+namespace Zaldetor.Web.UI.Commons.Client.Commands.KYX
+{
+    public class InitiateKYBRequestCommand : IRequest<DataCommandClientResponse<ApiResponseDto>>
+    {
+        public BuyerInterestApplication BuyerInterestApplication { get; set; }
+    }
+
+    public class InitiateKYBRequestCommandHandler : IRequestHandler<InitiateKYBRequestCommand, DataCommandClientResponse<ApiResponseDto>>
+    {
+        private readonly KYXClientApiService kyxClientApiService;
+
+        public InitiateKYBRequestCommandHandler(KYXClientApiService kyxClientApiService)
+        {
+            this.kyxClientApiService = kyxClientApiService;
+        }
+
+        public async Task<DataCommandClientResponse<ApiResponseDto>> Handle(InitiateKYBRequestCommand req, CancellationToken cancellationToken)
+        {
+            var dto = await kyxClientApiService.InitiateKYB(req.BuyerInterestApplication);
+            if (dto == null || !dto.IsSuccess)
+            {
+                return new DataCommandClientResponse<ApiResponseDto>()
+                {
+                    Data = new ApiResponseDto() { ErrorCode = string.IsNullOrEmpty(dto?.ErrorCode) ? "Fail" : dto.ErrorCode, Message = string.IsNullOrEmpty(dto?.Message) ? string.Empty : dto.Message },
+                };
+            }
+
+            return new DataCommandClientResponse<ApiResponseDto>()
+            {
+                Data = dto,
+            };
+        }
+    }
+}

@@ -1,0 +1,71 @@
+using Microsoft.JSInterop;
+using BlazorDownloadFile;
+using System.IO;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace Zaldetor.Web.UI.Commons.Client.FileDownload
+{
+    public class DownloadFileHelper
+    {
+        protected IJSRuntime JSRuntime { get; set; }
+
+        public DownloadFileHelper(IJSRuntime jSRuntime)
+        {
+            JSRuntime = jSRuntime;
+
+            Task.Run(async () =>
+            {
+                await JSRuntime.InvokeVoidAsync("eval", BlazorDownloadFileScript.InitializeBlazorDownloadFile());
+            });
+        }
+
+        public ValueTask DownloadTextFile(string name, string username, string password)
+        {
+
+            var lines = $"Name: {name}\nUsername: {username}\nPassword: {password}";
+            const string textFileName = "Credentials.txt";
+            const string contentType = "application/octet-stream";
+
+            var base64string = ToBase64Encode(lines, Encoding.UTF8);
+            return JSRuntime.InvokeVoidAsync(
+                "_blazorDowloadFileBase64String",
+                textFileName,
+                base64string,
+                contentType);
+        }
+
+        public string DownloadFileText(string name, string username, string password)
+        {
+
+            var lines = $"Name: {name}\nUsername: {username}\nPassword: {password}";
+
+            var base64string = ToBase64Encode(lines, Encoding.UTF8);
+            return base64string;
+        }
+
+        public void DownloadJsonFile(string name, string data)
+        {
+            System.IO.File.WriteAllText(@"D:\" + name, data);
+        }
+
+        public string ToBase64Encode(string plainText, Encoding encoding)
+        {
+            return System.Convert.ToBase64String(encoding.GetBytes(plainText));
+        }
+
+        public ValueTask DownloadPDFFile(string name, byte[] data)
+        {
+            string targetContentName = name;
+            string contentType = "application/pdf";
+            JSRuntime.InvokeVoidAsync(
+                "_blazorDownloadFileBuffersPush", data);
+            return JSRuntime.InvokeVoidAsync(
+                       "_blazorDowloadFileByteArrayPartitioned",
+                       targetContentName,
+                       contentType);
+
+
+        }
+    }
+}

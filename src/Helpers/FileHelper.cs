@@ -1,0 +1,31 @@
+using System.IO;
+using System.Net.Http;
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Components.Forms;
+
+namespace Zaldetor.Web.UI.Commons.Client.Helpers
+{
+    public static class FileHelper
+    {
+        //Convert IBrowserFile to byte[]
+        public static async Task<byte[]> GetFileBytes(IBrowserFile file)
+        {
+            MemoryStream ms = new MemoryStream();
+            try
+            {
+                await file.OpenReadStream(file.Size).CopyToAsync(ms);
+                ms.Close();
+
+                return ms.ToArray();
+            }
+            finally
+            {
+                if (ms != null)
+                {
+                    //Dispose the memory stream
+                    await ms.DisposeAsync();
+                }
+            }
+        }
+    }
+}
