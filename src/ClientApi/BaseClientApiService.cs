@@ -1,4 +1,3 @@
-using Zaldetor.Web.UI.Commons.Store;
 using Zaldetor.Web.UI.Shared.Responses;
 using Zaldetor.Web.UI.Shared.Responses.Base;
 using Flurl;
@@ -13,6 +12,18 @@ public abstract class BaseClientApiService
 {
     protected readonly ILogger _logger;
 
+    /// <summary>
+    /// Root of the platform API's routes: empty, so that each route stays relative to the HttpClient's BaseAddress.
+    /// </summary>
+    protected static class ApiUrl
+    {
+        public static string BaseApiUrl => string.Empty;
+    }
+
+    protected Url RequestUrl => new Url(ApiUrl.BaseApiUrl);
+
+    protected Url GetZaldetorServerUrl() => new Url(ApiUrl.BaseApiUrl);
+
     public BaseClientApiService(ILogger logger)
     {
         _logger = logger;
@@ -20,10 +31,15 @@ public abstract class BaseClientApiService
 
     protected async Task<T> Execute<T>(Func<Task<T>> requestFunc, T errorValue, T cancelledValue = default(T), string requestUrl = "") where T : ApiResponseDto
     {
-        if (cancelledValue == null)
+        T Cancelled()
         {
-            cancelledValue = errorValue;
-            cancelledValue.ErrorCode = "Cancelled";
+            if (cancelledValue != null)
+            {
+                return cancelledValue;
+            }
+
+            errorValue.ErrorCode = "Cancelled";
+            return errorValue;
         }
 
         try
@@ -34,19 +50,19 @@ public abstract class BaseClientApiService
         catch (TaskCanceledException ex)
         {
             _logger.LogError(ex, ex.Message);
-            return cancelledValue;
+            return Cancelled();
         }
         catch (OperationCanceledException ex)
         {
             _logger.LogError(ex, ex.Message);
-            return cancelledValue;
+            return Cancelled();
         }
         catch (Exception ex)
         {
             _logger.LogError(ex, ex.Message);
             if (ex.Message.Contains("The operation was canceled") || ex.Message.Contains("OperationCanceled"))
             {
-                return cancelledValue;
+                return Cancelled();
             }
 
             return errorValue;

@@ -204,7 +204,7 @@ public class BlobStorageClientApiService : BaseClientApiService
         );
     }
 
-    public async Task<Shared.Responses.Base.ApiResponseDto> RestoreSnapshots(List<BlobVersioned> snapshots)
+    public async Task<Zaldetor.Web.UI.Shared.Responses.Base.ApiResponseDto> RestoreSnapshots(List<BlobVersioned> snapshots)
     {
         const string requestUrl = "api/restore-snapshot";
 
@@ -213,13 +213,13 @@ public class BlobStorageClientApiService : BaseClientApiService
                 {
                     Snapshots = snapshots
                 }))
-                .GetJsonAsync<Shared.Responses.Base.ApiResponseDto>(),
-            new Shared.Responses.Base.ApiResponseDto { ErrorCode = "Fail" },
+                .GetJsonAsync<Zaldetor.Web.UI.Shared.Responses.Base.ApiResponseDto>(),
+            new Zaldetor.Web.UI.Shared.Responses.Base.ApiResponseDto { ErrorCode = "Fail" },
             requestUrl: requestUrl
         );
     }
 
-    public async Task<Shared.Responses.Base.ApiResponseDto> DeleteSnapshots(List<BlobVersioned> snapshots)
+    public async Task<Zaldetor.Web.UI.Shared.Responses.Base.ApiResponseDto> DeleteSnapshots(List<BlobVersioned> snapshots)
     {
         const string requestUrl = "api/delete-snapshot";
 
@@ -228,13 +228,13 @@ public class BlobStorageClientApiService : BaseClientApiService
                 {
                     Snapshots = snapshots
                 }))
-                .GetJsonAsync<Shared.Responses.Base.ApiResponseDto>(),
-            new Shared.Responses.Base.ApiResponseDto { ErrorCode = "Fail" },
+                .GetJsonAsync<Zaldetor.Web.UI.Shared.Responses.Base.ApiResponseDto>(),
+            new Zaldetor.Web.UI.Shared.Responses.Base.ApiResponseDto { ErrorCode = "Fail" },
             requestUrl: requestUrl
         );
     }
 
-    public async Task<Shared.Responses.Base.ApiResponseDto> DeleteBlobs(List<string> blobs)
+    public async Task<Zaldetor.Web.UI.Shared.Responses.Base.ApiResponseDto> DeleteBlobs(List<string> blobs)
     {
         const string requestUrl = "api/delete-blobs";
 
@@ -243,13 +243,13 @@ public class BlobStorageClientApiService : BaseClientApiService
                 {
                     Blobs = blobs
                 }))
-                .GetJsonAsync<Shared.Responses.Base.ApiResponseDto>(),
-            new Shared.Responses.Base.ApiResponseDto { ErrorCode = "Fail" },
+                .GetJsonAsync<Zaldetor.Web.UI.Shared.Responses.Base.ApiResponseDto>(),
+            new Zaldetor.Web.UI.Shared.Responses.Base.ApiResponseDto { ErrorCode = "Fail" },
             requestUrl: requestUrl
         );
     }
 
-    public async Task<Shared.Responses.Base.ApiResponseDto> RemoveExcessive(List<string> actualFiles)
+    public async Task<Zaldetor.Web.UI.Shared.Responses.Base.ApiResponseDto> RemoveExcessive(List<string> actualFiles)
     {
         const string requestUrl = "api/remove-excessive";
 
@@ -258,8 +258,8 @@ public class BlobStorageClientApiService : BaseClientApiService
                 {
                     ActualFiles = actualFiles
                 }))
-                .GetJsonAsync<Shared.Responses.Base.ApiResponseDto>(),
-            new Shared.Responses.Base.ApiResponseDto { ErrorCode = "Fail" },
+                .GetJsonAsync<Zaldetor.Web.UI.Shared.Responses.Base.ApiResponseDto>(),
+            new Zaldetor.Web.UI.Shared.Responses.Base.ApiResponseDto { ErrorCode = "Fail" },
             requestUrl: requestUrl
         );
     }

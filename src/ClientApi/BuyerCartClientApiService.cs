@@ -1,6 +1,5 @@
 using Zaldetor.Model.BuyerCarts;
 using Zaldetor.Model.BuyerOrders;
-using Zaldetor.Web.UI.Commons.Client.ClientApi.Base;
 using Zaldetor.Web.UI.Shared.Requests;
 using Zaldetor.Web.UI.Shared.Responses;
 using Zaldetor.Web.UI.Shared.Responses.Base;

@@ -1,5 +1,4 @@
 using Zaldetor.Model.Applications.Interest;
-using Zaldetor.Web.UI.Commons.Client.ClientApi.Base;
 using Zaldetor.Web.UI.Shared.Model;
 using Zaldetor.Web.UI.Shared.Requests;
 using Zaldetor.Web.UI.Shared.Responses;

@@ -1,6 +1,5 @@
 using Zaldetor.Model.CreditClaims;
 using Zaldetor.Model.CreditClaims.Communication;
-using Zaldetor.Web.UI.Shared.Containers;
 using Zaldetor.Web.UI.Shared.Model;
 using Zaldetor.Web.UI.Shared.Requests;
 using Zaldetor.Web.UI.Shared.Requests.CreditClaim.Communication;

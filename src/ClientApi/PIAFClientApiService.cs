@@ -4,7 +4,6 @@ using Flurl;
 using Flurl.Http;
 using Microsoft.Extensions.Logging;
 using Zaldetor.Web.UI.Shared.Responses.Base;
-using Zaldetor.Web.UI.Shared.Requests.Base;
 using System.Collections.Generic;
 using Zaldetor.Model.Applications.Interest;
 using Zaldetor.Web.UI.Shared.Model;

@@ -1,6 +1,5 @@
 namespace Zaldetor.Web.UI.Commons.Client.ClientApi;
 
-using Zaldetor.Web.UI.Shared.Requests.Base;
 using Flurl;
 using Flurl.Http;
 using Microsoft.Extensions.Logging;
@@ -20,7 +19,7 @@ public class PINClientApiService : BaseClientApiService
                 { ProjectId = projectOwnerId, Id = id }).ReceiveJson<Zaldetor.Web.UI.Shared.Responses.PINApiResponseDto>();
             },
             new Zaldetor.Web.UI.Shared.Responses.PINApiResponseDto() { ErrorCode = "Fail" },
-            url: requestUrl);
+            requestUrl: requestUrl);
     }
 
     public async Task<Zaldetor.Web.UI.Shared.Responses.Base.ApiResponseDto> EditPin(string id, string partitionId, KeyValuePair<string, object> data, string section, bool isResetProjectContract = false, int? index = null)
@@ -40,7 +39,7 @@ public class PINClientApiService : BaseClientApiService
                  }).ReceiveJson<Zaldetor.Web.UI.Shared.Responses.Base.ApiResponseDto>();
              },
              new Zaldetor.Web.UI.Shared.Responses.Base.ApiResponseDto() { ErrorCode = "Fail" },
-             url: requestUrl);
+             requestUrl: requestUrl);
     }
     public async Task<Zaldetor.Web.UI.Shared.Responses.FileApiResponseDto> GetAreaBoundaries(List<string> boundaries, List<string> excluded)
     {
@@ -52,7 +51,7 @@ public class PINClientApiService : BaseClientApiService
                      .PostJsonAsync(new Zaldetor.Web.UI.Shared.Requests.AreaBoundariesApiRequestDto() { Boundaries = boundaries, Excluded = excluded }).ReceiveJson<Zaldetor.Web.UI.Shared.Responses.FileApiResponseDto>();
              },
              new Zaldetor.Web.UI.Shared.Responses.FileApiResponseDto() { ErrorCode = "Fail" },
-             url: requestUrl);
+             requestUrl: requestUrl);
     }
 
     public async Task<Zaldetor.Web.UI.Shared.Responses.PINApiResponseDto> GetPINForProject(string projectId, string partId)
@@ -73,7 +72,7 @@ public class PINClientApiService : BaseClientApiService
                     return await url.GetJsonAsync<Zaldetor.Web.UI.Shared.Responses.PINApiResponseDto>();
                 },
                 new Zaldetor.Web.UI.Shared.Responses.PINApiResponseDto() { ErrorCode = "Fail" },
-                url: requestUrl);
+                requestUrl: requestUrl);
     }
 
     public async Task<Zaldetor.Web.UI.Shared.Responses.PublicPINApiResponseDto> GetPINForPublicProject(string projectId, string partId)
@@ -94,7 +93,7 @@ public class PINClientApiService : BaseClientApiService
                     return await url.GetJsonAsync<Zaldetor.Web.UI.Shared.Responses.PublicPINApiResponseDto>();
                 },
                 new Zaldetor.Web.UI.Shared.Responses.PublicPINApiResponseDto() { ErrorCode = "Fail" },
-                url: requestUrl);
+                requestUrl: requestUrl);
     }
 
     public async Task<Zaldetor.Web.UI.Shared.Responses.PINsApiResponseDto> GetPINsProjectOwner(string projectOwnerId)
@@ -106,6 +105,6 @@ public class PINClientApiService : BaseClientApiService
                 return await "".AppendPathSegment(requestUrl).PostJsonAsync(new Zaldetor.Web.UI.Shared.Requests.ProjectOwnerPINApiRequestDto()
                 { ProjectOwnerId = projectOwnerId }).ReceiveJson<Zaldetor.Web.UI.Shared.Responses.PINsApiResponseDto>();
             },
-            new Zaldetor.Web.UI.Shared.Responses.PINsApiResponseDto() { ErrorCode = "Fail" }, url: requestUrl);
+            new Zaldetor.Web.UI.Shared.Responses.PINsApiResponseDto() { ErrorCode = "Fail" }, requestUrl: requestUrl);
     }
 }

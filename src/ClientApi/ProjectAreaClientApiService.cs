@@ -1,6 +1,5 @@
 namespace Zaldetor.Web.UI.Commons.Client.ClientApi;
 
-using Zaldetor.Web.UI.Shared.Requests.Base;
 using Flurl;
 using Flurl.Http;
 using Microsoft.Extensions.Logging;
@@ -23,6 +22,6 @@ public class ProjectAreaClientApiService : BaseClientApiService
                             .GetJsonAsync<Zaldetor.Web.UI.Shared.Responses.ProjectAreaPartsApiResponseDto>();
                 },
                 new Zaldetor.Web.UI.Shared.Responses.ProjectAreaPartsApiResponseDto() { ErrorCode = "Fail" },
-                url: requestUrl);
+                requestUrl: requestUrl);
     }
 }

@@ -1,6 +1,5 @@
 namespace Zaldetor.Web.UI.Commons.Client.ClientApi;
 
-using Zaldetor.Web.UI.Shared.Requests.Base;
 using Flurl;
 using Flurl.Http;
 using Microsoft.Extensions.Logging;
@@ -28,7 +27,7 @@ public class ProjectClientApiService : BaseClientApiService
                     return await url.GetJsonAsync<Zaldetor.Web.UI.Shared.Responses.ProjectApiResponseDto>();
                 },
                 new Zaldetor.Web.UI.Shared.Responses.ProjectApiResponseDto() { ErrorCode = "Fail" },
-                url: requestUrl);
+                requestUrl: requestUrl);
     }
 
     public async Task<Zaldetor.Web.UI.Shared.Responses.PublicProjectApiResponseDto> GetPublicProject(string projectId, string projectOwnerId)
@@ -47,7 +46,7 @@ public class ProjectClientApiService : BaseClientApiService
                     return await url.GetJsonAsync<Zaldetor.Web.UI.Shared.Responses.PublicProjectApiResponseDto>();
                 },
                 new Zaldetor.Web.UI.Shared.Responses.PublicProjectApiResponseDto() { ErrorCode = "Fail" },
-                url: requestUrl);
+                requestUrl: requestUrl);
     }
 
     public async Task<Zaldetor.Web.UI.Shared.Responses.ProjectsPaginateApiResponseDto> GetProjectsForProjectOwner(string projectOwnerId, string status, string searchText, int page, int pageSize)
@@ -59,7 +58,7 @@ public class ProjectClientApiService : BaseClientApiService
                 return await "".AppendPathSegment(requestUrl).PostJsonAsync(new Zaldetor.Web.UI.Shared.Requests.ProjectOwnerApiRequestDto()
                 { ProjectOwnerId = projectOwnerId, Status = status, SearhText = searchText, Page = page, PageSize = pageSize }).ReceiveJson<Zaldetor.Web.UI.Shared.Responses.ProjectsPaginateApiResponseDto>();
             },
-            new Zaldetor.Web.UI.Shared.Responses.ProjectsPaginateApiResponseDto() { ErrorCode = "Fail" }, url: requestUrl);
+            new Zaldetor.Web.UI.Shared.Responses.ProjectsPaginateApiResponseDto() { ErrorCode = "Fail" }, requestUrl: requestUrl);
     }
 
     public async Task<Zaldetor.Web.UI.Shared.Responses.ProjectsPaginateApiResponseDto> GetProjectsForProgramManager(string userId, string country, string status, string searchText, int page, int pageSize)
@@ -71,7 +70,7 @@ public class ProjectClientApiService : BaseClientApiService
                 return await "".AppendPathSegment(requestUrl).PostJsonAsync(new Zaldetor.Web.UI.Shared.Requests.ProgramManagerApiRequestDto()
                 { UserId = userId, Country = country, Status = status, SearhText = searchText, Page = page, PageSize = pageSize }).ReceiveJson<Zaldetor.Web.UI.Shared.Responses.ProjectsPaginateApiResponseDto>();
             },
-            new Zaldetor.Web.UI.Shared.Responses.ProjectsPaginateApiResponseDto() { ErrorCode = "Fail" }, url: requestUrl);
+            new Zaldetor.Web.UI.Shared.Responses.ProjectsPaginateApiResponseDto() { ErrorCode = "Fail" }, requestUrl: requestUrl);
     }
 
     public async Task<Zaldetor.Web.UI.Shared.Responses.ProjectsPaginateApiResponseDto> GetProjectsForProjectOwnerPaginate(string userId, int page, int pageSize)
@@ -83,7 +82,7 @@ public class ProjectClientApiService : BaseClientApiService
                 return await "".AppendPathSegment(requestUrl).PostJsonAsync(new Zaldetor.Web.UI.Shared.Requests.ProjectOwnerPaginateApiRequestDto()
                 { UserId = userId, Page = page, PageSize = pageSize }).ReceiveJson<Zaldetor.Web.UI.Shared.Responses.ProjectsPaginateApiResponseDto>();
             },
-            new Zaldetor.Web.UI.Shared.Responses.ProjectsPaginateApiResponseDto() { ErrorCode = "Fail" }, url: requestUrl);
+            new Zaldetor.Web.UI.Shared.Responses.ProjectsPaginateApiResponseDto() { ErrorCode = "Fail" }, requestUrl: requestUrl);
     }
 
     public async Task<Zaldetor.Web.UI.Shared.Responses.ProjectsPaginateApiResponseDto> GetProjectsForAuditor(string userId, int page, int pageSize)
@@ -95,7 +94,7 @@ public class ProjectClientApiService : BaseClientApiService
                 return await "".AppendPathSegment(requestUrl).PostJsonAsync(new Zaldetor.Web.UI.Shared.Requests.ProjectOwnerPaginateApiRequestDto()
                 { UserId = userId, Page = page, PageSize = pageSize }).ReceiveJson<Zaldetor.Web.UI.Shared.Responses.ProjectsPaginateApiResponseDto>();
             },
-            new Zaldetor.Web.UI.Shared.Responses.ProjectsPaginateApiResponseDto() { ErrorCode = "Fail" }, url: requestUrl);
+            new Zaldetor.Web.UI.Shared.Responses.ProjectsPaginateApiResponseDto() { ErrorCode = "Fail" }, requestUrl: requestUrl);
     }
 
     public async Task<Zaldetor.Web.UI.Shared.Responses.ProjectsShortPaginateApiResponseDto> GetProjects(List<string> countries, List<string> statuses, List<string> periodStatuses, List<string> sdgs, string search, int page, int pageSize)
@@ -107,7 +106,7 @@ public class ProjectClientApiService : BaseClientApiService
                 return await "".AppendPathSegment(requestUrl).PostJsonAsync(new Zaldetor.Web.UI.Shared.Requests.ProjectperiodsApiRequestDto()
                 { Countries = countries, Statuses = statuses, PeriodStatuses = periodStatuses, SDGs = sdgs, SearchText = search, Page = page, PageSize = pageSize }).ReceiveJson<Zaldetor.Web.UI.Shared.Responses.ProjectsShortPaginateApiResponseDto>();
             },
-            new Zaldetor.Web.UI.Shared.Responses.ProjectsShortPaginateApiResponseDto() { ErrorCode = "Fail" }, url: requestUrl); 
+            new Zaldetor.Web.UI.Shared.Responses.ProjectsShortPaginateApiResponseDto() { ErrorCode = "Fail" }, requestUrl: requestUrl); 
     }
 
     public async Task<Zaldetor.Web.UI.Shared.Responses.ProjectApiResponseDto> EditProject(Zaldetor.Model.Projects.Project project)
@@ -123,7 +122,7 @@ public class ProjectClientApiService : BaseClientApiService
                         .ReceiveJson<Zaldetor.Web.UI.Shared.Responses.ProjectApiResponseDto>();
                 },
                 new Zaldetor.Web.UI.Shared.Responses.ProjectApiResponseDto() { ErrorCode = "Fail" },
-                url: requestUrl);
+                requestUrl: requestUrl);
     }
 
     public async Task<Zaldetor.Web.UI.Shared.Responses.Base.ApiResponseDto> DeleteProjectArea(string id, string projectOwnerId)
@@ -138,7 +137,7 @@ public class ProjectClientApiService : BaseClientApiService
                             .SendAsync(HttpMethod.Delete).ReceiveJson<Zaldetor.Web.UI.Shared.Responses.Base.ApiResponseDto>();
                 },
                 new Zaldetor.Web.UI.Shared.Responses.Base.ApiResponseDto() { ErrorCode = "Fail" },
-                url: requestUrl);
+                requestUrl: requestUrl);
     }
 
     public async Task<Zaldetor.Web.UI.Shared.Responses.Base.ApiResponseDto> CreateProjectArea(Zaldetor.Model.Projects.ProjectAreaPart projectAreaPart, string projectOwnerId)
@@ -157,6 +156,6 @@ public class ProjectClientApiService : BaseClientApiService
                             }).ReceiveJson<Zaldetor.Web.UI.Shared.Responses.Base.ApiResponseDto>();
                 },
                 new Zaldetor.Web.UI.Shared.Responses.Base.ApiResponseDto() { ErrorCode = "Fail" },
-                url: requestUrl);
+                requestUrl: requestUrl);
     }
 }

@@ -1,6 +1,5 @@
 namespace Zaldetor.Web.UI.Commons.Client.ClientApi;
 
-using Zaldetor.Web.UI.Shared.Requests.Base;
 using Flurl;
 using Flurl.Http;
 using Microsoft.Extensions.Logging;
@@ -22,6 +21,6 @@ public class ProjectCounterClientApiService : BaseClientApiService
                             .GetJsonAsync<Zaldetor.Web.UI.Shared.Responses.StringApiResponseDto>();
                 },
                 new Zaldetor.Web.UI.Shared.Responses.StringApiResponseDto() { ErrorCode = "Fail" },
-                url: requestUrl);
+                requestUrl: requestUrl);
     }
 }

@@ -1,4 +1,3 @@
-using Zaldetor.Model.Applications.Base;
 using Zaldetor.Model.Applications.Interest;
 using Zaldetor.Web.UI.Commons.Client.ClientApi;
 using Zaldetor.Web.UI.Shared.Model;

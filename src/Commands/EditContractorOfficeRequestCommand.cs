@@ -1,4 +1,3 @@
-using Zaldetor.Web.UI.Shared.Responses.PostResponses;
 using Zaldetor.Web.UI.Commons.Client.ClientApi;
 using Zaldetor.Web.UI.Shared.Responses.Base;
 using MediatR;

@@ -1,7 +1,5 @@
 using MediatR;
 using Zaldetor.Web.UI.Commons.Client.ClientApi;
-using Zaldetor.Web.UI.Shared.Requests.PostRequests;
-using Zaldetor.Web.UI.Shared.Responses.PostResponses;
 using Zaldetor.Web.UI.Shared.Responses.Base;
 
 namespace Zaldetor.Web.UI.Commons.Client.Commands

@@ -2,8 +2,6 @@ using MediatR;
 using Zaldetor.Web.UI.Commons.Client.ClientApi;
 using Zaldetor.Web.UI.Shared.Responses.Base;
 using Zaldetor.Web.UI.Shared.Responses;
-using Zaldetor.Web.UI.Shared.Requests.PostRequests;
-using Zaldetor.Web.UI.Shared.Responses.PostResponses;
 
 namespace Zaldetor.Web.UI.Commons.Client.Commands
 {

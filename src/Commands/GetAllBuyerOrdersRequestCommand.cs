@@ -1,6 +1,3 @@
-using Zaldetor.Model.Applications.Base;
-using Zaldetor.Model.Commons;
-using Zaldetor.Model.Welcome;
 using Zaldetor.Web.UI.Shared.Responses;
 using Zaldetor.Web.UI.Shared.Responses.Base;
 using MediatR;

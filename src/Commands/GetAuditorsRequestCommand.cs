@@ -6,8 +6,6 @@ using Zaldetor.Web.UI.Commons.Client.ClientApi;
 using Zaldetor.Web.UI.Shared.Requests;
 using Zaldetor.Web.UI.Shared.Responses.Base;
 using Zaldetor.Web.UI.Shared.Responses;
-using Zaldetor.Web.UI.Shared.Responses.PostResponses;
-using Zaldetor.Web.UI.Shared.Requests.PostRequests;
 
 namespace Zaldetor.Web.UI.Commons.Client.Commands
 {

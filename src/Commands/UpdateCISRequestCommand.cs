@@ -1,5 +1,4 @@
 using Zaldetor.Model.Applications.Interest;
-using Zaldetor.Model.Models.Common;
 using Zaldetor.Model.Models.Projects.PDRP;
 using Zaldetor.Web.UI.Commons.Client.ClientApi;
 using Zaldetor.Web.UI.Shared.Model;

@@ -1,4 +1,3 @@
-using Zaldetor.Model.Applications.Base;
 using Zaldetor.Model.BuyerOrders;
 using Zaldetor.Web.UI.Shared.Responses;
 using Zaldetor.Web.UI.Shared.Responses.Base;

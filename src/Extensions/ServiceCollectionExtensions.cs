@@ -20,7 +20,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Extensions
             services.AddScoped<BrowserService>();
             services.AddScoped<NotifyStateService>();
             services.AddScoped<IRefreshRequestService, RefreshRequestService>();
-            services.AddCFTSoilCharacteristicsServiceExtensions();
+            services.AddCFTSoilCharacteristicsServiceExtensions(configuration.GetSection("CFTSettings:SoilApiBaseUrl"));
 
             services.AddCFTFarmServiceExtensions(configuration.GetSection("CFTSettings:ApiBaseUrl"),
                       configuration.GetSection("CFTSettings:ApiKey"), configuration.GetSection("CFTSettings:AppKey")

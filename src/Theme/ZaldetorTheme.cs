@@ -34,7 +34,7 @@ public class ZaldetorTheme
 
     public static MudTheme Theme = new MudTheme()
     {
-        Palette = new Palette()
+        PaletteLight = new PaletteLight()
         {
             Primary = Primary,
             Secondary = Secondary,

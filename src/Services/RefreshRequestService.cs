@@ -1,0 +1,5 @@
+namespace Zaldetor.Web.UI.Commons.Client.Services;
+
+public class RefreshRequestService : IRefreshRequestService
+{
+}

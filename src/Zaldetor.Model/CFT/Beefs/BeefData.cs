@@ -1,0 +1,5 @@
+namespace Zaldetor.Model.CFT.Beefs;
+
+public class BeefData
+{
+}

@@ -1,0 +1,9 @@
+namespace Zaldetor.Model.CFT.Beefs;
+
+public class BeefGhg
+{
+    public string Id { get; set; }
+    public string Status { get; set; }
+    public BeefData BeefData { get; set; } = new();
+    public BeefResult BeefResult { get; set; }
+}

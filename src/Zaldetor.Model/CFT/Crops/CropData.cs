@@ -1,0 +1,5 @@
+namespace Zaldetor.Model.CFT.Crops;
+
+public class CropData
+{
+}

@@ -1,0 +1,8 @@
+using Zaldetor.Model.CFT.Misc;
+
+namespace Zaldetor.Model.CFT.Crops;
+
+public class CropResult
+{
+    public GhgResults summary { get; set; } = new();
+}

@@ -1,0 +1,5 @@
+namespace Zaldetor.Model.CFT.Dairys;
+
+public class DairyData
+{
+}

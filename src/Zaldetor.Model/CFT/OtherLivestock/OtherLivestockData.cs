@@ -1,0 +1,5 @@
+namespace Zaldetor.Model.CFT.OtherLivestock;
+
+public class OtherLivestockData
+{
+}

@@ -1,0 +1,5 @@
+namespace Zaldetor.Model.CFT.Potatos;
+
+public class PotatoData
+{
+}

@@ -1,0 +1,5 @@
+namespace Zaldetor.Model.CFT.Rices;
+
+public class RiceData
+{
+}

@@ -1,0 +1,9 @@
+namespace Zaldetor.Model.Formulas;
+
+public class FormulaMaintenanceRecord
+{
+    public string Id { get; set; }
+    public string ParentId { get; set; }
+    public string Description { get; set; }
+    public long CreatedAt { get; set; }
+}

@@ -1,0 +1,13 @@
+namespace Zaldetor.Model.Misc;
+
+public class Address
+{
+    public string Line1 { get; set; }
+    public string Line2 { get; set; }
+    public string City { get; set; }
+    public string State { get; set; }
+    public string PostalCode { get; set; }
+    public string Country { get; set; }
+    public double Latitude { get; set; }
+    public double Longitude { get; set; }
+}

@@ -1,0 +1,8 @@
+using Zaldetor.Model.Projects.PIN;
+
+namespace Zaldetor.Model.Projects.PDRP;
+
+public class MrvContract : CommonProjectInterestNoteEntity
+{
+
+}

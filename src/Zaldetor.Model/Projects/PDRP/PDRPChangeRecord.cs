@@ -1,0 +1,7 @@
+namespace Zaldetor.Model.Projects.PDRP;
+
+public class PDRPChangeRecord
+{
+    public string Id { get; set; }
+    public string PdrpId { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace Zaldetor.Model.Projects.PIN;
+
+public class ProjectRegulation : CommonProjectInterestNoteEntity
+{
+
+}

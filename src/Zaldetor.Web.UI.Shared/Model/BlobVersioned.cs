@@ -1,0 +1,7 @@
+namespace Zaldetor.Web.UI.Shared.Model;
+
+public class BlobVersioned
+{
+    public string Name { get; set; }
+    public string VersionId { get; set; }
+}

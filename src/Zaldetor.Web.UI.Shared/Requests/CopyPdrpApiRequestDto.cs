@@ -1,0 +1,6 @@
+namespace Zaldetor.Web.UI.Shared.Requests;
+
+public class CopyPdrpApiRequestDto
+{
+    public string OldPdrpId { get; set; }
+}

@@ -1,0 +1,10 @@
+namespace Zaldetor.Web.UI.Shared.Requests;
+
+public class EditPdrpApiRequestDto
+{
+    public string Id { get; set; }
+    public string PartitionId { get; set; }
+    public KeyValuePair<string, object> Data { get; set; }
+    public string Section { get; set; }
+    public int? Index { get; set; }
+}

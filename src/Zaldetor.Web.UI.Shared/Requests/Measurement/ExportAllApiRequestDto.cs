@@ -1,0 +1,6 @@
+namespace Zaldetor.Web.UI.Shared.Requests.Measurement;
+
+public class ExportAllApiRequestDto
+{
+    public List<string> Ids { get; set; }
+}

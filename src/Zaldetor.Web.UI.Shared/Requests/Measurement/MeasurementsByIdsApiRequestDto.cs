@@ -1,0 +1,6 @@
+namespace Zaldetor.Web.UI.Shared.Requests.Measurement;
+
+public class MeasurementsByIdsApiRequestDto
+{
+    public string[] Ids { get; set; }
+}

@@ -1,0 +1,7 @@
+namespace Zaldetor.Web.UI.Shared.Requests;
+
+public class PINForProjectApiRequestDto
+{
+    public string ProjectId { get; set; }
+    public string PartitionId { get; set; }
+}

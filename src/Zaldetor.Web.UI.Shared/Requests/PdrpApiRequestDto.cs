@@ -1,0 +1,7 @@
+namespace Zaldetor.Web.UI.Shared.Requests;
+
+public class PdrpApiRequestDto
+{
+    public string Id { get; set; }
+    public string PartitionId { get; set; }
+}

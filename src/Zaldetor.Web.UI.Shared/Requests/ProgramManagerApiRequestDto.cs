@@ -1,0 +1,11 @@
+namespace Zaldetor.Web.UI.Shared.Requests;
+
+public class ProgramManagerApiRequestDto
+{
+    public string UserId { get; set; }
+    public string Country { get; set; }
+    public string Status { get; set; }
+    public string SearhText { get; set; }
+    public int Page { get; set; }
+    public int PageSize { get; set; }
+}

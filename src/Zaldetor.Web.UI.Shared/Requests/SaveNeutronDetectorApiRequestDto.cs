@@ -1,0 +1,10 @@
+using Zaldetor.Model.MinsUnit.Neutrons;
+
+namespace Zaldetor.Web.UI.Shared.Requests;
+
+public class SaveNeutronDetectorApiRequestDto
+{
+    public NeutronDetector NeutronDetector { get; set; }
+    public NeutronDetectorMaintenanceRecord NeutronDetectorMaintenance { get; set; }
+    public string MinsUnitId { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace Zaldetor.Web.UI.Shared.Requests.Setting;
+
+public class DataQualityManagementApiRequestDto
+{
+    public string Id { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace Zaldetor.Web.UI.Shared.Requests;
+
+public class ZipRequestedRecordsApiRequestDto
+{
+    public List<string> RequestedRecords { get; set; }
+}

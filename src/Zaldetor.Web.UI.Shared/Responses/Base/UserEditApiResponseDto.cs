@@ -1,0 +1,5 @@
+namespace Zaldetor.Web.UI.Shared.Responses.Base;
+
+public class UserEditApiResponseDto : ApiResponseDto
+{
+}

@@ -1,0 +1,10 @@
+using Zaldetor.Web.UI.Shared.Responses.Base;
+using Zaldetor.Model.CreditClaims;
+
+namespace Zaldetor.Web.UI.Shared.Responses;
+
+public class CreditClaimPaginateApiResponseDto : ApiResponseDto
+{
+    public List<CreditClaim> CreditClaims { get; set; } = new();
+    public int TotalCount { get; set; }
+}

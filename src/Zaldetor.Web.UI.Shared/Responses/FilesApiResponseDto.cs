@@ -1,0 +1,8 @@
+using Zaldetor.Web.UI.Shared.Responses.Base;
+
+namespace Zaldetor.Web.UI.Shared.Responses;
+
+public class FilesApiResponseDto : ApiResponseDto
+{
+    public Dictionary<string, string> Files { get; set; } = new();
+}
