@@ -21,9 +21,9 @@ namespace Zaldetor.Web.UI.Commons.Client.Commands
     }
 
     /// <summary>
-    /// GetProjectsRequestCommand Handler
+    /// GetPublicProjectsRequestCommand Handler
     /// </summary>
-    public class GetPublicProjectsRequestCommandHandler : IRequestHandler<GetProjectsRequestCommand, DataCommandClientResponse<ProjectsShortPaginateApiResponseDto>>
+    public class GetPublicProjectsRequestCommandHandler : IRequestHandler<GetPublicProjectsRequestCommand, DataCommandClientResponse<ProjectsShortPaginateApiResponseDto>>
     {
         private readonly ProjectClientApiService projectClientApiService;
 
@@ -36,7 +36,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Commands
         /// <summary>
         /// Handler
         /// </summary>
-        public async Task<DataCommandClientResponse<ProjectsShortPaginateApiResponseDto>> Handle(GetProjectsRequestCommand req, CancellationToken cancellationToken)
+        public async Task<DataCommandClientResponse<ProjectsShortPaginateApiResponseDto>> Handle(GetPublicProjectsRequestCommand req, CancellationToken cancellationToken)
         {
             var resp = new DataCommandClientResponse<ProjectsShortPaginateApiResponseDto>
             {

@@ -1,3 +1,4 @@
+using System.Globalization;
 using GoogleMapsComponents.Maps;
 
 namespace Zaldetor.Web.UI.Commons.Client.Import;
@@ -16,12 +17,10 @@ public static class PathImporter
             var items = row.Split(",");
             if (items.Count() == 3 && items[1] != null && items[2] != null)
             {
-                items[1] = items[1].Contains(".") ? items[1].Replace(".", ",") : items[1];
-                items[2] = items[2].Contains(".") ? items[2].Replace(".", ",") : items[2];
-                resp.Add(new LatLngLiteral(Convert.ToDouble(items[2]), Convert.ToDouble(items[1])));
+                resp.Add(new LatLngLiteral(Convert.ToDouble(items[2], CultureInfo.InvariantCulture), Convert.ToDouble(items[1], CultureInfo.InvariantCulture)));
             }
             else if (items.Count() == 2 && items[0] != null && items[1] != null && !items[0].Contains("Latitude") && !items[1].Contains("Longitude"))
-                resp.Add(new LatLngLiteral(Convert.ToDouble(items[0]), Convert.ToDouble(items[1])));
+                resp.Add(new LatLngLiteral(Convert.ToDouble(items[0], CultureInfo.InvariantCulture), Convert.ToDouble(items[1], CultureInfo.InvariantCulture)));
         }
 
         return resp;
