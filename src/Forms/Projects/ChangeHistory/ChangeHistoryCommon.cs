@@ -33,7 +33,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.ChangeHistory
             }
         }
 
-        public static void GetChangedPropertyForFile(List<PDRPChangedProperty> modelList, IBrowserFile file, string oldValue, string newValue, string parameterName)
+        public static void GetChangedPropertyForFile(List<PDRPChangedProperty> modelList, IBrowserFile file, string newValue, string oldValue, string parameterName)
         {
             var PropertyChange = new PDRPChangedProperty();
             PropertyChange.OldValue = oldValue;
@@ -43,7 +43,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.ChangeHistory
             {
                 PropertyChange.Action = "edited";
             }
-            else if (string.IsNullOrEmpty(oldValue))
+            else if (string.IsNullOrEmpty(oldValue) && (file != null || !string.IsNullOrEmpty(newValue)))
             {
                 PropertyChange.Action = "added";
             }
@@ -58,7 +58,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.ChangeHistory
             }
         }
 
-        public static void GetChangedPropertyForInt(List<PDRPChangedProperty> modelList, int oldValue, int newValue, string parameterName)
+        public static void GetChangedPropertyForInt(List<PDRPChangedProperty> modelList, int newValue, int oldValue, string parameterName)
         {
             var PropertyChange = new PDRPChangedProperty();
 
@@ -86,7 +86,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.ChangeHistory
             }
         }
 
-        public static void GetChangedPropertyForDouble(List<PDRPChangedProperty> modelList, double? oldValue, double? newValue, string parameterName)
+        public static void GetChangedPropertyForDouble(List<PDRPChangedProperty> modelList, double? newValue, double? oldValue, string parameterName)
         {
             if (!oldValue.HasValue && !newValue.HasValue)
             {
@@ -121,7 +121,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.ChangeHistory
             }
         }
 
-        public static void GetChangedPropertyForBool(List<PDRPChangedProperty> modelList, bool oldValue, bool newValue, string parameterName)
+        public static void GetChangedPropertyForBool(List<PDRPChangedProperty> modelList, bool newValue, bool oldValue, string parameterName)
         {
             var PropertyChange = new PDRPChangedProperty();
             PropertyChange.OldValue = oldValue.ToString();
@@ -142,7 +142,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.ChangeHistory
             }
         }
 
-        public static void GetChangedPropertyForDate(List<PDRPChangedProperty> modelList, long oldValue, long newValue, string parameterName)
+        public static void GetChangedPropertyForDate(List<PDRPChangedProperty> modelList, long newValue, long oldValue, string parameterName)
         {
             var PropertyChange = new PDRPChangedProperty();
             PropertyChange.OldValue = oldValue.ToDateString();
@@ -170,7 +170,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.ChangeHistory
             }
         }
 
-        public static void GetChangedPropertyForIntBool(List<PDRPChangedProperty> modelList, int? oldValue, int? newValue, string parameterName)
+        public static void GetChangedPropertyForIntBool(List<PDRPChangedProperty> modelList, int? newValue, int? oldValue, string parameterName)
         {
             var PropertyChange = new PDRPChangedProperty();
             PropertyChange.OldValue = GetIntBoolValue(oldValue);

@@ -1,7 +1,6 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
-using ZaldetorModel;
 using System.Linq.Expressions;
 using MudBlazor;
 using System;

@@ -3,6 +3,7 @@ using Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN.Model;
 using Microsoft.AspNetCore.Components;
 using MudBlazor;
 using System.Linq.Expressions;
+using ProjectDescriptionFormModel = Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIAF.Model.ProjectDescriptionFormModel;
 
 namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIAF;
 

@@ -1,6 +1,5 @@
 using System.Linq.Expressions;
 using Zaldetor.CosmosDB.Extensions;
-using Zaldetor.Model.ZaldetorProject;
 using Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN.Constants;
 using Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN.Model;
 using Microsoft.AspNetCore.Components;

@@ -4,5 +4,5 @@ namespace Zaldetor.Model.Projects.PDRP;
 
 public class Leakage : CommonProjectInterestNoteEntity
 {
-
+    public List<LeakageEntry> Entries { get; set; } = new();
 }

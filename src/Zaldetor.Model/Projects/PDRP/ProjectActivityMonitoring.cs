@@ -4,5 +4,5 @@ namespace Zaldetor.Model.Projects.PDRP;
 
 public class ProjectActivityMonitoring : CommonProjectInterestNoteEntity
 {
-
+    public List<ProjectActivityMonitoringEntry> Entries { get; set; } = new();
 }

@@ -4,5 +4,6 @@ namespace Zaldetor.Model.Projects.PDRP;
 
 public class ProjectBarrierAssessment : CommonProjectInterestNoteEntity
 {
-
+    public string AssessmentSummary { get; set; }
+    public List<BaselineAssessmentQuestion> Questions { get; set; } = new();
 }

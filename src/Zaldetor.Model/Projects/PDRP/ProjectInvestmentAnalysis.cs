@@ -4,5 +4,5 @@ namespace Zaldetor.Model.Projects.PDRP;
 
 public class ProjectInvestmentAnalysis : CommonProjectInterestNoteEntity
 {
-
+    public List<FormQuestion> Questions { get; set; } = new();
 }

@@ -4,5 +4,5 @@ namespace Zaldetor.Model.Projects.PDRP;
 
 public class ProjectRegionRegenerativeAgProfile : CommonProjectInterestNoteEntity
 {
-
+    public List<ProjectRegionFarmAgProfile> Farms { get; set; } = new();
 }

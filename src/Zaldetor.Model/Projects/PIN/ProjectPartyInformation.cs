@@ -1,6 +1,7 @@
 namespace Zaldetor.Model.Projects.PIN;
 
-public class ProjectPartyInformation : CommonProjectInterestNoteEntity
+public class ProjectPartyInformation : ProjectRoleInformation
 {
-
+    public bool Empty { get; set; }
+    public ProjectProponent ProjectProponent { get; set; } = new();
 }

@@ -1,5 +1,6 @@
 using Zaldetor.Model.Models.Projects.PDRP;
 using Zaldetor.Model.Projects.PDRP;
+using Zaldetor.Model.Projects.PDRP.GHG;
 using FluentValidation;
 
 namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PDRP.Model;

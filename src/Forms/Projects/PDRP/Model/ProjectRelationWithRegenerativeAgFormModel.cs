@@ -1,5 +1,4 @@
 using Zaldetor.Model.Projects.PDRP;
-using Zaldetor.Web.UI.Commons.Client.Forms.Common.CommonRegex;
 using Zaldetor.Web.UI.Commons.Client.Forms.Projects.ChangeHistory;
 using FluentValidation;
 using System;

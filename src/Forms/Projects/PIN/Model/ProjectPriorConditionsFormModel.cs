@@ -9,9 +9,7 @@
  */
 using Zaldetor.Model.Projects.PDRP;
 using Zaldetor.Model.Projects.PIN;
-using Zaldetor.Model.Validation;
 using Zaldetor.Web.UI.Commons.Client.Forms.Projects.ChangeHistory;
-using Zaldetor.Web.UI.Commons.Client.Forms.Projects.LandTenures.Model;
 using FluentValidation;
 using Microsoft.AspNetCore.Components.Forms;
 using MudBlazor;

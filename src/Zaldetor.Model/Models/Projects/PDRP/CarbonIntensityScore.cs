@@ -6,4 +6,9 @@ public class CarbonIntensityScore
     public string PdrpId { get; set; }
     public string ProductName { get; set; }
     public double ProductQuantity { get; set; }
+    public string Product { get; set; }
+    public string Certificate { get; set; }
+    public double BaselineScore { get; set; }
+    public double ProjectScore { get; set; }
+    public long RecordedAt { get; set; }
 }

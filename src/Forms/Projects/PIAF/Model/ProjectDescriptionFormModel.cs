@@ -3,7 +3,7 @@ using Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN.Model;
 using FluentValidation;
 using FluentValidation.Results;
 
-namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN.Model;
+namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIAF.Model;
 
 public class ProjectDescriptionFormModel
 {

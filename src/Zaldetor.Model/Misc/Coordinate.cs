@@ -1,0 +1,7 @@
+namespace Zaldetor.Model.Misc;
+
+public class Coordinate
+{
+    public double Latitude { get; set; }
+    public double Longitude { get; set; }
+}

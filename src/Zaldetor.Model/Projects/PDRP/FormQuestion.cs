@@ -1,0 +1,7 @@
+namespace Zaldetor.Model.Projects.PDRP;
+
+public class FormQuestion
+{
+    public string Question { get; set; }
+    public string Response { get; set; }
+}

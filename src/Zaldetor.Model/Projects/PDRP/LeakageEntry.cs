@@ -1,0 +1,13 @@
+namespace Zaldetor.Model.Projects.PDRP;
+
+public class LeakageEntry
+{
+    public string Name { get; set; }
+    public string Parameters { get; set; }
+    public string DataUnit { get; set; }
+    public string DataSource { get; set; }
+    public string QaQcProcedures { get; set; }
+    public string PurposeOfData { get; set; }
+    public string MonitoringFrequency { get; set; }
+    public string Comments { get; set; }
+}
