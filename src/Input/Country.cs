@@ -72,7 +72,6 @@ public class Country : ComponentBase
         builder.AddAttribute(5, "Clearable", Clearable);
         builder.AddAttribute(6, "OnKeyDown", EventCallback.Factory.Create<KeyboardEventArgs>(this, OnKeyPressed));
         builder.AddAttribute(7, "OnKeyUp", EventCallback.Factory.Create<KeyboardEventArgs>(this, OnKeyPressed));
-        builder.AddAttribute(8, "OnKeyPress", EventCallback.Factory.Create<KeyboardEventArgs>(this, OnKeyPressed));
         builder.AddAttribute(9, "Variant", Variant.Text);
         builder.AddAttribute(10, "For", For);
         builder.AddAttribute(11, "Label", Label);

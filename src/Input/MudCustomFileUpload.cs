@@ -76,7 +76,7 @@ public class MudCustomFileUpload : ComponentBase
             stackBuilder.AddAttribute(14, "ondragenter", EventCallback.Factory.Create<DragEventArgs>(this, SetDragClass));
             stackBuilder.AddAttribute(15, "ondragleave", EventCallback.Factory.Create<DragEventArgs>(this, ClearDragClass));
             stackBuilder.AddAttribute(16, "ondragend", EventCallback.Factory.Create<DragEventArgs>(this, ClearDragClass));
-            stackBuilder.AddAttribute(17, "ButtonTemplate", (RenderFragment<string>)(context => buttonBuilder =>
+            stackBuilder.AddAttribute(17, "ActivatorContent", (RenderFragment)(buttonBuilder =>
             {
                 buttonBuilder.OpenComponent<MudPaper>(18);
                 buttonBuilder.AddAttribute(19, "Height", "150px");

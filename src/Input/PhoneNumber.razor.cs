@@ -55,7 +55,6 @@ namespace Zaldetor.Web.UI.Commons.Client.Input
                     codeBuilder.AddAttribute(9, "Placeholder", "Enter your number");
                     codeBuilder.AddAttribute(10, "OnKeyDown", EventCallback.Factory.Create<KeyboardEventArgs>(this, OnKeyPressed));
                     codeBuilder.AddAttribute(11, "OnKeyUp", EventCallback.Factory.Create<KeyboardEventArgs>(this, OnKeyPressed));
-                    codeBuilder.AddAttribute(12, "OnKeyPress", EventCallback.Factory.Create<KeyboardEventArgs>(this, OnKeyPressed));
                     codeBuilder.AddAttribute(13, "Variant", Variant.Text);
                     codeBuilder.AddAttribute(14, "For", ForCode);
                     codeBuilder.AddAttribute(15, "SelectedValuesChanged", EventCallback.Factory.Create<IEnumerable<string>>(this, OnSelectedValuesChanged));

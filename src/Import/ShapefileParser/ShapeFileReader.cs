@@ -34,7 +34,7 @@ public static class ShapeFileReader
             var geometry = reader.Geometry;
             for (var i = 0; i < geometry.NumGeometries; i++)
             {
-                var ring = geometry.GetGeometryN(i) is Polygon polygon ? polygon.ExteriorRing : geometry.GetGeometryN(i);
+                var ring = geometry.GetGeometryN(i) is NetTopologySuite.Geometries.Polygon polygon ? polygon.ExteriorRing : geometry.GetGeometryN(i);
                 result.Add(new BoundariesFormModel { Coordinates = ring.Coordinates.Select(c => new LatLngLiteral(c.Y, c.X)).ToList() });
             }
         }

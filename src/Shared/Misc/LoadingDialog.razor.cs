@@ -18,8 +18,8 @@ public class LoadingDialog : ComponentBase
     {
         builder.OpenComponent<MudDialog>(0);
         builder.AddAttribute(1, "Options", dialogOptions);
-        builder.AddAttribute(2, "IsVisible", DialogVisible);
-        builder.AddAttribute(3, "IsVisibleChanged", EventCallback.Factory.Create<bool>(this, (bool value) => { DialogVisible = value; }));
+        builder.AddAttribute(2, "Visible", DialogVisible);
+        builder.AddAttribute(3, "VisibleChanged", EventCallback.Factory.Create<bool>(this, (bool value) => { DialogVisible = value; }));
         builder.AddAttribute(4, "DialogContent", (RenderFragment)(content =>
         {
             content.OpenComponent<MudProgressLinear>(5);

@@ -82,21 +82,21 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PDRP
                                 item.OpenComponent<MudRadioGroup<bool>>(31);
                                 item.AddAttribute(32, "zaldetor-id", $"{ProjectBaselineGhgSsrQuestion.Id}_included{IndexSuffix}_radio");
                                 item.AddAttribute(33, "For", (Expression<Func<bool>>)(() => ProjectBaselineGhgSsrQuestion.Included));
-                                item.AddAttribute(34, "SelectedOption", ProjectBaselineGhgSsrQuestion.Included);
-                                item.AddAttribute(35, "SelectedOptionChanged", EventCallback.Factory.Create<bool>(this, OnChangeRadio));
+                                item.AddAttribute(34, "Value", ProjectBaselineGhgSsrQuestion.Included);
+                                item.AddAttribute(35, "ValueChanged", EventCallback.Factory.Create<bool>(this, OnChangeRadio));
                                 item.AddAttribute(36, "ChildContent", (RenderFragment)(group =>
                                 {
                                     group.OpenComponent<MudRadio<bool>>(37);
                                     group.AddAttribute(38, "Disabled", !IsEditable || ProjectBaselineGhgSsrQuestion.Immutable);
                                     group.AddAttribute(39, "Color", Color.Secondary);
-                                    group.AddAttribute(40, "Option", true);
+                                    group.AddAttribute(40, "Value", true);
                                     group.AddAttribute(41, "ChildContent", (RenderFragment)(radio => radio.AddContent(42, "Included")));
                                     group.CloseComponent();
 
                                     group.OpenComponent<MudRadio<bool>>(44);
                                     group.AddAttribute(45, "Disabled", !IsEditable || ProjectBaselineGhgSsrQuestion.Immutable);
                                     group.AddAttribute(46, "Color", Color.Secondary);
-                                    group.AddAttribute(47, "Option", false);
+                                    group.AddAttribute(47, "Value", false);
                                     group.AddAttribute(48, "ChildContent", (RenderFragment)(radio => radio.AddContent(49, "Excluded")));
                                     group.CloseComponent();
                                 }));

@@ -87,7 +87,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PDRP
 
                             panels.OpenComponent<MudExpansionPanel>(28);
                             panels.AddAttribute(29, "Class", "expansion-panal-bg-color");
-                            panels.AddAttribute(30, "IsExpandedChanged", EventCallback.Factory.Create<bool>(this, expanded => ExpandedChanged(expanded, index)));
+                            panels.AddAttribute(30, "ExpandedChanged", EventCallback.Factory.Create<bool>(this, expanded => ExpandedChanged(expanded, index)));
                             panels.AddAttribute(31, "HideIcon", true);
                             panels.AddAttribute(32, "TitleContent", (RenderFragment)(title => BuildPanelTitle(title, index, count)));
                             panels.AddAttribute(108, "ChildContent", (RenderFragment)(panelContent =>
@@ -158,7 +158,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PDRP
                         tooltip.AddAttribute(62, "zaldetor-id", $"delete_{index}_btn");
                         tooltip.AddAttribute(63, "Class", "w-h-38");
                         tooltip.AddAttribute(64, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, _ => ToggleOpen(index, true)));
-                        tooltip.AddAttribute(65, "DisableElevation", true);
+                        tooltip.AddAttribute(65, "DropShadow", false);
                         tooltip.AddAttribute(66, "Color", Color.Error);
                         tooltip.AddAttribute(67, "Size", Size.Small);
                         tooltip.AddAttribute(68, "StartIcon", DeleteIcon);

@@ -40,7 +40,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PDRP
                 }
                 catch
                 {
-                    Toaster.Add("For the records, please upload a single .zip file that does not exceed 100MB.", Severity.Normal);
+                    Toaster.Add("For the records, please upload a single .zip file that does not exceed 100MB.", MudBlazor.Severity.Normal);
                     fileUpload.Clear(files);
                     return;
                 }

@@ -168,13 +168,13 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIAF
                 ProjectAreaFormModelInput.Fields.ForEach(f => f.ReportedArea = AreaUnitConverter.AcreToHectare(f.ReportedArea));
             }
 
-            ProjectAreaFormModelInput.TotalArea = Math.Round(ProjectAreaFormModelInput.Fields.Sum(f => f.ReportedArea), decimals: 2, MidpointRounding.AwayFromZero);
+            ProjectAreaFormModelInput.TotalArea = Math.Round(ProjectAreaFormModelInput.Fields.Sum(f => f.ReportedArea), digits: 2, MidpointRounding.AwayFromZero);
         }
 
         private void OnReportedAreaChanged(double value, ProjectAreaFieldFormModel field)
         {
             field.ReportedArea = value;
-            ProjectAreaFormModelInput.TotalArea = Math.Round(ProjectAreaFormModelInput.Fields.Sum(f => f.ReportedArea), decimals: 2, MidpointRounding.AwayFromZero);
+            ProjectAreaFormModelInput.TotalArea = Math.Round(ProjectAreaFormModelInput.Fields.Sum(f => f.ReportedArea), digits: 2, MidpointRounding.AwayFromZero);
         }
     }
 }

@@ -28,28 +28,28 @@ public partial class ProjectLocationForm
             if (value)
             {
                 #region Address Line 1 Selection
-                Line1.Reset();
+                Line1.ResetAsync();
                 Line1.Clear();
 
                 ProjectLocationInput.AddressLine1 = ProjectOwnerAddress.Line1;
                 #endregion
 
                 #region Address Line 2 Selection
-                Line2.Reset();
+                Line2.ResetAsync();
                 Line2.Clear();
 
                 ProjectLocationInput.AddressLine2 = ProjectOwnerAddress.Line2;
                 #endregion
 
                 #region City Selection
-                City.Reset();
+                City.ResetAsync();
                 City.Clear();
 
                 ProjectLocationInput.City = ProjectOwnerAddress.City;
                 #endregion
 
                 #region State selection
-                State.Reset();
+                State.ResetAsync();
                 State.Clear();
 
                 ProjectLocationInput.State = ProjectOwnerAddress.State;
@@ -60,7 +60,7 @@ public partial class ProjectLocationForm
                 #endregion
 
                 #region Postal Code selection
-                PostalCode.Reset();
+                PostalCode.ResetAsync();
                 PostalCode.Clear();
 
                 ProjectLocationInput.PostalCode = ProjectOwnerAddress.PostalCode;
@@ -72,19 +72,19 @@ public partial class ProjectLocationForm
                 
                 #region Address Line 1 Selection
                 ProjectLocationInput.AddressLine1 = "";
-                Line1.Reset();
+                Line1.ResetAsync();
                 Line1.Clear();
                 #endregion
 
                 #region Address Line 2 Selection
                 ProjectLocationInput.AddressLine2 = "";
-                Line2.Reset();
+                Line2.ResetAsync();
                 Line2.Clear();
                 #endregion
 
                 #region City Selection
                 ProjectLocationInput.City = "";
-                City.Reset();
+                City.ResetAsync();
                 City.Clear();
 
                 #endregion
@@ -92,7 +92,7 @@ public partial class ProjectLocationForm
                 #region State selection
                 ProjectLocationInput.State = "";
 
-                State.Reset();
+                State.ResetAsync();
                 State.Clear();
                 #endregion
 
@@ -102,7 +102,7 @@ public partial class ProjectLocationForm
 
                 #region Postal Code selection
                 ProjectLocationInput.PostalCode = "";
-                PostalCode.Reset();
+                PostalCode.ResetAsync();
                 PostalCode.Clear();
                 #endregion
 

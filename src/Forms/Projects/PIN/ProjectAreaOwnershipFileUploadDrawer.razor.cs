@@ -133,8 +133,8 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
 
                                 item.OpenComponent<MudCheckBox<bool>>(61);
                                 item.AddAttribute(62, "id", $"is_selected_{current}_check");
-                                item.AddAttribute(63, "Checked", field.IsSelected);
-                                item.AddAttribute(64, "CheckedChanged", EventCallback.Factory.Create<bool>(this, (bool value) => SetField(value, field)));
+                                item.AddAttribute(63, "Value", field.IsSelected);
+                                item.AddAttribute(64, "ValueChanged", EventCallback.Factory.Create<bool>(this, (bool value) => SetField(value, field)));
                                 item.AddAttribute(65, "Color", Color.Primary);
                                 item.CloseComponent();
 
@@ -219,9 +219,9 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
                 try
                 {
                     FileValidator.Validate((IReadOnlyList<IBrowserFile>)files,
-                       maxAllowedFiles: 1,
-                       permittedFileExtensions: new string[] { "application/pdf" },
-                       maxSizeTotalMB: 10);
+                       fileCount: 1,
+                       fileTypes: new string[] { "application/pdf" },
+                       maxFileSize: 10);
                 }
                 catch
                 {

@@ -243,7 +243,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
                     // The unit buttons are rendered even when not editable; OnAreaUnitClicked is
                     // what ignores the click in that case.
                     item.AddAttribute(44, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnAreaUnitClicked("acre")));
-                    item.AddAttribute(45, "DisableElevation", true);
+                    item.AddAttribute(45, "DropShadow", false);
                     item.AddAttribute(46, "Variant", Variant.Filled);
                     // Highlights the active unit; the other button keeps the default colour.
                     item.AddAttribute(47, "Color", isAcre ? Color.Primary : Color.Default);
@@ -253,7 +253,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
                     item.AddAttribute(51, "zaldetor-id", "hectare_btn");
                     item.AddAttribute(52, "Class", "br-tr pa-2");
                     item.AddAttribute(53, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnAreaUnitClicked("hectare")));
-                    item.AddAttribute(54, "DisableElevation", true);
+                    item.AddAttribute(54, "DropShadow", false);
                     item.AddAttribute(55, "Variant", Variant.Filled);
                     item.AddAttribute(56, "Color", isHectar ? Color.Primary : Color.Default);
                     item.AddAttribute(57, "ChildContent", (RenderFragment)(text => text.AddContent(58, "hectare")));
@@ -440,10 +440,10 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
 
                             panels.OpenComponent<MudExpansionPanel>(151);
                             panels.AddAttribute(152, "Class", "expansion-panal-bg-color");
-                            panels.AddAttribute(153, "IsExpanded", isPanelExpanded[index]);
+                            panels.AddAttribute(153, "Expanded", isPanelExpanded[index]);
                             // Writes the user's expand or collapse back into isPanelExpanded so
                             // the header icon and later renders agree with the panel.
-                            panels.AddAttribute(154, "IsExpandedChanged", EventCallback.Factory.Create<bool>(this, expanded => ExpandedChanged(expanded, index)));
+                            panels.AddAttribute(154, "ExpandedChanged", EventCallback.Factory.Create<bool>(this, expanded => ExpandedChanged(expanded, index)));
                             panels.AddAttribute(155, "HideIcon", true);
                             panels.AddAttribute(156, "TitleContent", (RenderFragment)(title =>
                             {
@@ -489,7 +489,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
                                             tooltip.OpenComponent<MudFab>(183);
                                             tooltip.AddAttribute(184, "zaldetor-id", $"save_{index}_btn");
                                             tooltip.AddAttribute(185, "Class", "w-h-38");
-                                            tooltip.AddAttribute(186, "DisableElevation", true);
+                                            tooltip.AddAttribute(186, "DropShadow", false);
                                             // Save is enabled only when the pair stored by
                                             // FormChanged has Save set; the pair starts as both
                                             // false, so Save is off until the child form reports a
@@ -515,7 +515,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
                                             tooltip.OpenComponent<MudFab>(197);
                                             tooltip.AddAttribute(198, "zaldetor-id", $"cancel_{index}_btn");
                                             tooltip.AddAttribute(199, "Class", "w-h-38");
-                                            tooltip.AddAttribute(200, "DisableElevation", true);
+                                            tooltip.AddAttribute(200, "DropShadow", false);
                                             tooltip.AddAttribute(201, "Disabled", !isFormChanged.ElementAt(index).Value.Cancel);
                                             // Reverts through the parent first, then clears files
                                             // the child form is holding for this panel.
@@ -544,7 +544,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
                                             tooltip.AddAttribute(215, "zaldetor-id", $"delete_{index}_btn");
                                             tooltip.AddAttribute(216, "Class", "w-h-38");
                                             tooltip.AddAttribute(217, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, _ => ToggleOpen(index, true)));
-                                            tooltip.AddAttribute(218, "DisableElevation", true);
+                                            tooltip.AddAttribute(218, "DropShadow", false);
                                             tooltip.AddAttribute(219, "Color", Color.Error);
                                             tooltip.AddAttribute(220, "Size", Size.Small);
                                             tooltip.AddAttribute(221, "StartIcon", "<path d=\"M0 0h24v24H0V0z\" fill=\"none\"/><path d=\"M6 19c0 1.1.9 2 2 2h8c1.1 0 2-.9 2-2V7H6v12zM8 9h8v10H8V9zm7.5-5l-1-1h-5l-1 1H5v2h14V4h-3.5z\"/>");

@@ -158,8 +158,8 @@ public class ProjectAreaPermissionFileUploadDrawer : FileUploadBaseComponent
                                 __builder5.AddAttribute(67, "class", "d-flex flex-row align-center");
                                 __builder5.OpenComponent<MudBlazor.MudCheckBox<bool>>(68);
                                 __builder5.AddAttribute(69, "id", $"is_selected_{index}_check");
-                                __builder5.AddAttribute(70, "Checked", field.IsSelected);
-                                __builder5.AddAttribute(71, "CheckedChanged", EventCallback.Factory.Create<bool>(this, (bool value) => SetField(value, field)));
+                                __builder5.AddAttribute(70, "Value", field.IsSelected);
+                                __builder5.AddAttribute(71, "ValueChanged", EventCallback.Factory.Create<bool>(this, (bool value) => SetField(value, field)));
                                 __builder5.AddAttribute(72, "Color", Color.Primary);
                                 __builder5.CloseComponent();
                                 __builder5.AddMarkupContent(73, "\r\n                                ");

@@ -95,21 +95,21 @@ public class ProjectBaselineScenarioDeterminationForm : ComponentBase
 
                 item.OpenComponent<MudRadioGroup<bool>>(2);
                 item.AddAttribute(3, "zaldetor-id", "confirms_business_as_usual_radio");
-                item.AddAttribute(4, "Readonly", !IsEditable);
+                item.AddAttribute(4, "ReadOnly", !IsEditable);
                 item.AddAttribute(5, "For", (Expression<Func<bool>>)(() => ProjectBaselineScenarioDeterminationInput.ConfirmsBusinessAsUsual));
-                item.AddAttribute(6, "SelectedOption", ProjectBaselineScenarioDeterminationInput.ConfirmsBusinessAsUsual);
-                item.AddAttribute(7, "SelectedOptionChanged", EventCallback.Factory.Create<bool>(this,
+                item.AddAttribute(6, "Value", ProjectBaselineScenarioDeterminationInput.ConfirmsBusinessAsUsual);
+                item.AddAttribute(7, "ValueChanged", EventCallback.Factory.Create<bool>(this,
                     value => ProjectBaselineScenarioDeterminationInput.ConfirmsBusinessAsUsual = value));
                 item.AddAttribute(8, "ChildContent", (RenderFragment)(radios =>
                 {
                     radios.OpenComponent<MudRadio<bool>>(0);
-                    radios.AddAttribute(1, "Option", true);
+                    radios.AddAttribute(1, "Value", true);
                     radios.AddAttribute(2, "Color", Color.Secondary);
                     radios.AddAttribute(3, "ChildContent", (RenderFragment)(label => label.AddContent(0, "Yes")));
                     radios.CloseComponent();
 
                     radios.OpenComponent<MudRadio<bool>>(4);
-                    radios.AddAttribute(5, "Option", false);
+                    radios.AddAttribute(5, "Value", false);
                     radios.AddAttribute(6, "Color", Color.Secondary);
                     radios.AddAttribute(7, "ChildContent", (RenderFragment)(label => label.AddContent(0, "No")));
                     radios.CloseComponent();
@@ -160,8 +160,8 @@ public class ProjectBaselineScenarioDeterminationForm : ComponentBase
         builder.AddAttribute(2, "Class", "mb-checkbox-0 zaldetor-mud-checkbox");
         builder.AddAttribute(3, "Color", Color.Secondary);
         builder.AddAttribute(4, "ReadOnly", !IsEditable);
-        builder.AddAttribute(5, "Checked", relevantInformation.IsSelected);
-        builder.AddAttribute(6, "CheckedChanged", EventCallback.Factory.Create<bool>(this,
+        builder.AddAttribute(5, "Value", relevantInformation.IsSelected);
+        builder.AddAttribute(6, "ValueChanged", EventCallback.Factory.Create<bool>(this,
             value => relevantInformation.IsSelected = value));
         builder.AddAttribute(7, "ChildContent", (RenderFragment)(label => label.AddContent(0, relevantInformation.Content)));
         builder.CloseComponent();
@@ -213,8 +213,8 @@ public class ProjectBaselineScenarioDeterminationForm : ComponentBase
         builder.AddAttribute(5, "Color", Color.Secondary);
         builder.AddAttribute(6, "For", @for);
         builder.AddAttribute(7, "ReadOnly", !IsEditable);
-        builder.AddAttribute(8, "Checked", value);
-        builder.AddAttribute(9, "CheckedChanged", EventCallback.Factory.Create<bool>(this, valueChanged));
+        builder.AddAttribute(8, "Value", value);
+        builder.AddAttribute(9, "ValueChanged", EventCallback.Factory.Create<bool>(this, valueChanged));
         builder.AddAttribute(10, "ChildContent", (RenderFragment)(label => label.AddContent(0, "Confirm")));
         builder.CloseComponent();
         builder.CloseElement();

@@ -85,8 +85,8 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
             builder.AddAttribute(3, "Disabled", !IsEditable);
             builder.AddAttribute(4, "For", (Expression<Func<bool>>)(() => useProjectOwnerAddress));
             builder.AddAttribute(5, "Color", Color.Primary);
-            builder.AddAttribute(6, "Checked", useProjectOwnerAddress);
-            builder.AddAttribute(7, "CheckedChanged", EventCallback.Factory.Create<bool>(this, value => useProjectOwnerAddress = value));
+            builder.AddAttribute(6, "Value", useProjectOwnerAddress);
+            builder.AddAttribute(7, "ValueChanged", EventCallback.Factory.Create<bool>(this, value => useProjectOwnerAddress = value));
             builder.AddAttribute(8, "ChildContent", (RenderFragment)(text => text.AddContent(0, "Same as previous address")));
             builder.CloseComponent();
         }
@@ -131,39 +131,39 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
                 ProjectLocationInput.UseProjectOwnerAddress = value;
                 if (value)
                 {
-                    Line1.Reset();
+                    Line1.ResetAsync();
                     Line1.Clear();
                     ProjectLocationInput.AddressLine1 = ProjectOwnerAddress.Line1;
-                    Line2.Reset();
+                    Line2.ResetAsync();
                     Line2.Clear();
                     ProjectLocationInput.AddressLine2 = ProjectOwnerAddress.Line2;
-                    City.Reset();
+                    City.ResetAsync();
                     City.Clear();
                     ProjectLocationInput.City = ProjectOwnerAddress.City;
-                    State.Reset();
+                    State.ResetAsync();
                     State.Clear();
                     ProjectLocationInput.State = ProjectOwnerAddress.State;
                     ProjectLocationInput.Country = ProjectOwnerAddress.Country;
-                    PostalCode.Reset();
+                    PostalCode.ResetAsync();
                     PostalCode.Clear();
                     ProjectLocationInput.PostalCode = ProjectOwnerAddress.PostalCode;
                 }
                 else
                 {
                     ProjectLocationInput.AddressLine1 = "";
-                    Line1.Reset();
+                    Line1.ResetAsync();
                     Line1.Clear();
                     ProjectLocationInput.AddressLine2 = "";
-                    Line2.Reset();
+                    Line2.ResetAsync();
                     Line2.Clear();
                     ProjectLocationInput.City = "";
-                    City.Reset();
+                    City.ResetAsync();
                     City.Clear();
                     ProjectLocationInput.State = "";
-                    State.Reset();
+                    State.ResetAsync();
                     State.Clear();
                     ProjectLocationInput.PostalCode = "";
-                    PostalCode.Reset();
+                    PostalCode.ResetAsync();
                     PostalCode.Clear();
                 }
                 GetUseProjectOwnerAddress.InvokeAsync();

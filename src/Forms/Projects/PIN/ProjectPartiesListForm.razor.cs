@@ -122,15 +122,15 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
             builder.AddAttribute(19, "ChildContent", (RenderFragment)(itemBuilder =>
             {
                 itemBuilder.OpenComponent<MudExpansionPanels>(20);
-                itemBuilder.AddAttribute(21, "DisableBorders", true);
+                itemBuilder.AddAttribute(21, "Outlined", false);
                 itemBuilder.AddAttribute(22, "Elevation", 0);
                 itemBuilder.AddAttribute(23, "ChildContent", (RenderFragment)(panelsBuilder =>
                 {
                     panelsBuilder.OpenComponent<MudExpansionPanel>(24);
                     panelsBuilder.AddAttribute(25, "Class", "bg-default");
                     panelsBuilder.AddAttribute(26, "HideIcon", true);
-                    panelsBuilder.AddAttribute(27, "IsExpanded", isOpen);
-                    panelsBuilder.AddAttribute(28, "IsExpandedChanged", EventCallback.Factory.Create<bool>(this, (bool value) =>
+                    panelsBuilder.AddAttribute(27, "Expanded", isOpen);
+                    panelsBuilder.AddAttribute(28, "ExpandedChanged", EventCallback.Factory.Create<bool>(this, (bool value) =>
                     {
                         isOpen = value;
                     }));
@@ -195,9 +195,9 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
                 itemBuilder.AddAttribute(66, "For", (Expression<Func<bool>>)(() => ProjectPartiesListInput.Empty));
                 itemBuilder.AddAttribute(67, "Color", Color.Primary);
                 itemBuilder.AddAttribute(68, "Dense", false);
-                itemBuilder.AddAttribute(69, "DisableRipple", false);
-                itemBuilder.AddAttribute(70, "Checked", ProjectPartiesListInput.Empty);
-                itemBuilder.AddAttribute(71, "CheckedChanged", EventCallback.Factory.Create<bool>(this, (bool value) =>
+                itemBuilder.AddAttribute(69, "Ripple", true);
+                itemBuilder.AddAttribute(70, "Value", ProjectPartiesListInput.Empty);
+                itemBuilder.AddAttribute(71, "ValueChanged", EventCallback.Factory.Create<bool>(this, (bool value) =>
                 {
                     ProjectPartiesListInput.Empty = value;
                 }));
@@ -285,8 +285,8 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
 
                     panelsBuilder.OpenComponent<MudExpansionPanel>(106);
                     panelsBuilder.AddAttribute(107, "Class", "expansion-panal-bg-color");
-                    panelsBuilder.AddAttribute(108, "IsExpanded", isPanelExpanded[index]);
-                    panelsBuilder.AddAttribute(109, "IsExpandedChanged", EventCallback.Factory.Create<bool>(this, (bool expanded) =>
+                    panelsBuilder.AddAttribute(108, "Expanded", isPanelExpanded[index]);
+                    panelsBuilder.AddAttribute(109, "ExpandedChanged", EventCallback.Factory.Create<bool>(this, (bool expanded) =>
                     {
                         ExpandedChanged(expanded, index);
                     }));
@@ -347,7 +347,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
                         {
                             ToggleOpen(index, true);
                         }));
-                        tooltipBuilder.AddAttribute(144, "DisableElevation", true);
+                        tooltipBuilder.AddAttribute(144, "DropShadow", false);
                         tooltipBuilder.AddAttribute(145, "Color", Color.Error);
                         tooltipBuilder.AddAttribute(146, "Size", Size.Small);
                         tooltipBuilder.AddAttribute(147, "StartIcon", Icons.Material.Outlined.Delete);

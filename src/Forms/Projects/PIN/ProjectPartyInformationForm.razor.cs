@@ -108,9 +108,9 @@ public partial class ProjectPartyInformationForm : ComponentBase
                 {
                     FileValidator.Validate(
                     files: files,
-                    fileCountLimit: 1,
-                    validExtensions: new[] { "application/pdf" },
-                    fileSizeLimitMB: 10);
+                    fileCount: 1,
+                    fileTypes: new[] { "application/pdf" },
+                    maxFileSize: 10);
                 }
                 catch
                 {
@@ -162,7 +162,7 @@ public partial class ProjectPartyInformationForm : ComponentBase
         }
     }
 
-    private async Task<IEnumerable<string>> SearchAuditor(string value)
+    private async Task<IEnumerable<string>> SearchAuditor(string value, CancellationToken token)
     {
         var response = await Mediatr.Send(new GetAuditorsRequestCommand());
 

@@ -404,8 +404,8 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
             builder.AddAttribute(5, "ReadOnly", !IsEditable && !IsEditableAuditor);
             builder.AddAttribute(6, "For", field);
             builder.AddAttribute(7, "Color", Color.Primary);
-            builder.AddAttribute(8, "Checked", value);
-            builder.AddAttribute(9, "CheckedChanged", EventCallback.Factory.Create<bool>(this, setValue));
+            builder.AddAttribute(8, "Value", value);
+            builder.AddAttribute(9, "ValueChanged", EventCallback.Factory.Create<bool>(this, setValue));
             builder.CloseComponent();
             AddText(builder, 10, null, text);
             builder.CloseElement();

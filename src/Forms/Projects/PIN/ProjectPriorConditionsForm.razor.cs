@@ -264,10 +264,10 @@ public class ProjectPriorConditionsForm : ComponentBase
             item.AddAttribute(9, "For", (Expression<Func<bool>>)(() => baselineUse.IsSelected));
             item.AddAttribute(10, "Value", baselineUse.IsSelected);
             item.AddAttribute(11, "Label", baselineUse.Content);
-            item.AddAttribute(12, "Checked", baselineUse.IsSelected);
+            item.AddAttribute(12, "Value", baselineUse.IsSelected);
             // An EventCallback created with this as receiver re-renders this component after the
             // toggle, so the error check below is reevaluated right away.
-            item.AddAttribute(13, "CheckedChanged", EventCallback.Factory.Create<bool>(this, selected => baselineUse.IsSelected = selected));
+            item.AddAttribute(13, "ValueChanged", EventCallback.Factory.Create<bool>(this, selected => baselineUse.IsSelected = selected));
             item.CloseComponent();
             item.CloseElement();
             index++;
@@ -330,8 +330,8 @@ public class ProjectPriorConditionsForm : ComponentBase
             item.OpenComponent<MudRadioGroup<int>>(3);
             item.AddAttribute(4, "zaldetor-id", zaldetorId);
             item.AddAttribute(5, "For", field);
-            item.AddAttribute(6, "SelectedOption", value);
-            item.AddAttribute(7, "SelectedOptionChanged", EventCallback.Factory.Create<int>(this, setValue));
+            item.AddAttribute(6, "Value", value);
+            item.AddAttribute(7, "ValueChanged", EventCallback.Factory.Create<int>(this, setValue));
             item.AddAttribute(8, "ChildContent", (RenderFragment)(group =>
             {
                 // RenderRadio uses sequence to sequence+4, so Yes takes 0 to 4 and No starts at 5
@@ -353,7 +353,7 @@ public class ProjectPriorConditionsForm : ComponentBase
         builder.OpenComponent<MudRadio<int>>(sequence);
         builder.AddAttribute(sequence + 1, "Disabled", !IsEditable);
         builder.AddAttribute(sequence + 2, "Color", Color.Secondary);
-        builder.AddAttribute(sequence + 3, "Option", option);
+        builder.AddAttribute(sequence + 3, "Value", option);
         builder.AddAttribute(sequence + 4, "ChildContent", (RenderFragment)(radio => radio.AddContent(0, label)));
         builder.CloseComponent();
     }

@@ -55,7 +55,7 @@ public partial class ProjectRegulationForm
             {
                 // Any exception thrown here, such as for two files or a non-PDF type, counts as a
                 // rejection.
-                FileValidator.Validate(files, maxFileCount: 1, allowedExtensions: new string[] { "application/pdf" }, maxFileSize: 10);  // pdf
+                FileValidator.Validate(files, fileCount: 1, fileTypes: new string[] { "application/pdf" }, maxFileSize: 10);  // pdf
             }
             catch
             {

@@ -107,8 +107,8 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
                         emptyItem.AddAttribute(22, "Disabled", !IsEditable);
                         emptyItem.AddAttribute(23, "For", (Expression<Func<bool>>)(() => PropertyOwnerListInput.Empty));
                         emptyItem.AddAttribute(24, "Color", Color.Primary);
-                        emptyItem.AddAttribute(25, "Checked", PropertyOwnerListInput.Empty);
-                        emptyItem.AddAttribute(26, "CheckedChanged", EventCallback.Factory.Create<bool>(this, value => PropertyOwnerListInput.Empty = value));
+                        emptyItem.AddAttribute(25, "Value", PropertyOwnerListInput.Empty);
+                        emptyItem.AddAttribute(26, "ValueChanged", EventCallback.Factory.Create<bool>(this, value => PropertyOwnerListInput.Empty = value));
                         emptyItem.AddAttribute(27, "ChildContent", (RenderFragment)(label =>
                         {
                             label.AddContent(28, CanBeEmptyText);
@@ -196,8 +196,8 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
 
                                 panels.OpenComponent<MudExpansionPanel>(59);
                                 panels.AddAttribute(60, "Class", "expansion-panal-bg-color");
-                                panels.AddAttribute(61, "IsExpanded", isPanelExpanded[index]);
-                                panels.AddAttribute(62, "IsExpandedChanged", EventCallback.Factory.Create<bool>(this, expanded => ExpandedChanged(expanded, index)));
+                                panels.AddAttribute(61, "Expanded", isPanelExpanded[index]);
+                                panels.AddAttribute(62, "ExpandedChanged", EventCallback.Factory.Create<bool>(this, expanded => ExpandedChanged(expanded, index)));
                                 panels.AddAttribute(63, "HideIcon", true);
                                 panels.AddAttribute(64, "TitleContent", (RenderFragment)(titleContent =>
                                 {
@@ -251,7 +251,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
                                                 tooltip.AddAttribute(95, "zaldetor-id", "delete_btn");
                                                 tooltip.AddAttribute(96, "Class", "w-h-38");
                                                 tooltip.AddAttribute(97, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, _ => ToggleOpen(index, true)));
-                                                tooltip.AddAttribute(98, "DisableElevation", true);
+                                                tooltip.AddAttribute(98, "DropShadow", false);
                                                 tooltip.AddAttribute(99, "Color", Color.Error);
                                                 tooltip.AddAttribute(100, "Size", Size.Small);
                                                 tooltip.AddAttribute(101, "StartIcon", "<path d=\"M0 0h24v24H0V0z\" fill=\"none\"/><path d=\"M6 19c0 1.1.9 2 2 2h8c1.1 0 2-.9 2-2V7H6v12zM8 9h8v10H8V9zm7.5-5l-1-1h-5l-1 1H5v2h14V4h-3.5z\"/>");

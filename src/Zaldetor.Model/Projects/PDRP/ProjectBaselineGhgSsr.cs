@@ -4,7 +4,7 @@ namespace Zaldetor.Model.Projects.PDRP;
 
 public class ProjectBaselineGhgSsr : CommonProjectInterestNoteEntity
 {
-    public string BaselineScenario { get; set; }
+    public long BaselineScenario { get; set; }
     public List<ProjectBaselineGhgSsrBaseQuestion> ControlledSources { get; set; } = new();
     public List<ProjectBaselineGhgSsrBaseQuestion> ControlledSink { get; set; } = new();
     public List<ProjectBaselineGhgSsrBaseQuestion> AffectedSources { get; set; } = new();

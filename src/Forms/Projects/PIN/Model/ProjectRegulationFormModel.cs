@@ -48,10 +48,10 @@ public class ProjectRegulationFormModel
     {
         var result = new List<PDRPChangedProperty>();
 
-        result.GetChangedPropertyForFile(newModel.SummaryFile, newModel.SummaryFilePath, oldModel.Summary,
+        ChangeHistoryCommon.GetChangedPropertyForFile(result, newModel.SummaryFile, newModel.SummaryFilePath, oldModel.Summary,
             $"{formName}.{nameof(newModel.SummaryFile)}");
 
-        result.GetChangedPropertyForBool(newModel.Requires, oldModel.Requires,
+        ChangeHistoryCommon.GetChangedPropertyForBool(result, newModel.Requires, oldModel.Requires,
             $"{formName}.{nameof(newModel.Requires)}");
 
 
@@ -66,8 +66,8 @@ public class ProjectRegulationFormModel
             When(x => x.Requires,
                 () =>
                 {
-                    RuleFor(x => x.SummaryFilePath)
-                        .NotEmpty()
+                    RuleFor(x => x.SummaryFile)
+                        .Must((model, file) => file != null || !string.IsNullOrEmpty(model.SummaryFilePath))
                         .WithMessage("Summary of Environmental Impact Assessment (EIA) is required.");
                 });
 

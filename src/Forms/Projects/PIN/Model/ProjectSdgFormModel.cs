@@ -91,7 +91,7 @@ public class ProjectSdgFormModel
             // The old flag is true exactly when the stored record contains a choice with the same
             // Code.
             var oldQuestion = oldModel.Sdg.Find(lu => lu.Code == newQuestion.Code) != null;
-            changeHistoryList.GetChangedPropertyForBool(newQuestion.IsSelected, oldQuestion, $"{formName}.Sdg[{count}].IsSelected");
+            ChangeHistoryCommon.GetChangedPropertyForBool(changeHistoryList, newQuestion.IsSelected, oldQuestion, $"{formName}.Sdg[{count}].IsSelected");
             count++;
         }
 
