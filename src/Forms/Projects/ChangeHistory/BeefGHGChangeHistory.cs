@@ -101,7 +101,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.ChangeHistory
                 foreach (var item in newFeedComponents)
                 {
                     var oldFeedComponent = i < oldFeedComponentds.Count ? oldFeedComponentds[i] : new FeedComponent();
-                    FeedComponentChangedProperty(model, item, oldFeedComponent, $"{formName}.feed_additives[{i}]");
+                    FeedComponentChangedProperty(model, item, oldFeedComponent, $"{formName}.feed_components[{i}]");
                     i += 1;
                 }
             }
@@ -111,7 +111,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.ChangeHistory
                 foreach (var item in oldFeedComponentds)
                 {
                     var newFeedComponent = j < newFeedComponents.Count ? newFeedComponents[j] : new FeedComponent();
-                    FeedComponentChangedProperty(model, newFeedComponent, item, $"{formName}.feed_additives[{j}]");
+                    FeedComponentChangedProperty(model, newFeedComponent, item, $"{formName}.feed_components[{j}]");
                     j += 1;
                 }
             }
