@@ -43,9 +43,10 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.ChangeHistory
             {
                 PropertyChange.Action = "edited";
             }
-            else if (string.IsNullOrEmpty(oldValue) && (file != null || !string.IsNullOrEmpty(newValue)))
+            else if (string.IsNullOrEmpty(oldValue))
             {
-                PropertyChange.Action = "added";
+                if (file != null || !string.IsNullOrEmpty(newValue))
+                    PropertyChange.Action = "added";
             }
             else if (string.IsNullOrEmpty(newValue) && file == null)
             {
