@@ -26,22 +26,8 @@ public class PdrpFormsTests : IAsyncLifetime
     public Task DisposeAsync() => ctx.DisposeAsync().AsTask();
 
     private void CheckForm<TForm, TModel, TEntity>(TEntity stored, Func<TEntity, TModel> toModel, Func<TModel, TEntity> toEntity,
-        IValidator<TModel> validator, string parameter, string shown, Action<TModel> emptyRequired, string message)
-        where TForm : IComponent
-    {
-        var model = toModel(stored);
-        var form = ctx.Render((RenderFragment)(b => { b.OpenComponent<TForm>(0); b.AddAttribute(1, parameter, model); b.CloseComponent(); }));
-        Assert.Contains(shown, form.Markup);
-
-        var valid = validator.Validate(model);
-        Assert.True(valid.IsValid, string.Join("; ", valid.Errors));
-        Assert.Equal(JsonConvert.SerializeObject(stored), JsonConvert.SerializeObject(toEntity(model)));
-
-        if (emptyRequired == null)
-            return;
-        emptyRequired(model);
-        Assert.Contains(message, validator.Validate(model).Errors.Select(e => e.ErrorMessage));
-    }
+        IValidator<TModel> validator, string parameter, string shown, Action<TModel> emptyRequired, string message) where TForm : IComponent
+        => ctx.CheckForm<TForm, TModel, TEntity>(stored, toModel, toEntity, validator, parameter, shown, emptyRequired, message);
 
     private static LeakageEntry LeakageEntry(string parameters) => new()
     {
@@ -221,5 +207,27 @@ public static class FormsContext
         ctx.JSInterop.Mode = JSRuntimeMode.Loose;
         ctx.Render<MudPopoverProvider>();
         return ctx;
+    }
+
+    /// <summary>
+    /// Renders the form with the form model made from the stored entity and checks that it shows it, that
+    /// the model is valid and turns back into the same entity, and that emptying a required field gives its message.
+    /// </summary>
+    public static void CheckForm<TForm, TModel, TEntity>(this BunitContext ctx, TEntity stored, Func<TEntity, TModel> toModel, Func<TModel, TEntity> toEntity,
+        IValidator<TModel> validator, string parameter, string shown, Action<TModel> emptyRequired, string message)
+        where TForm : IComponent
+    {
+        var model = toModel(stored);
+        var form = ctx.Render((RenderFragment)(b => { b.OpenComponent<TForm>(0); b.AddAttribute(1, parameter, model); b.CloseComponent(); }));
+        Assert.Contains(shown, form.Markup);
+
+        var valid = validator.Validate(model);
+        Assert.True(valid.IsValid, string.Join("; ", valid.Errors));
+        Assert.Equal(JsonConvert.SerializeObject(stored), JsonConvert.SerializeObject(toEntity(model)));
+
+        if (emptyRequired == null)
+            return;
+        emptyRequired(model);
+        Assert.Contains(message, validator.Validate(model).Errors.Select(e => e.ErrorMessage));
     }
 }
