@@ -644,8 +644,12 @@ public static class Api
         });
         On("GET", "api/user/activate", r => Set("users", r["userId"], "IsActive", r.Bool("activate") ?? true, "User"));
         On("GET", "api/user/revoke-sessions", r => Set("users", r["userId"], "SessionsRevokedAt", DateTimeOffset.UtcNow.ToUnixTimeSeconds(), "User"));
-        On("POST", "api/user-reset", r => Last("users", u => (r["Email"] != null || r["Username"] != null) && Is(u, "Email", r["Email"]) && Is(u, "Username", r["Username"])) is { } u
-            ? Ok("Message", $"Password reset link sent to {Str(u, "Email")}") : NotFound("User"));
+        // The sign-in name is the username at the platform's domain; the answer is the new credentials as a PDF.
+        On("POST", "api/user-reset", r => Last("users", u => (r["Email"] != null || r["Username"] != null) && Is(u, "Email", r["Email"])
+                && (Is(u, "Username", r["Username"]) || Eq(Str(u, "Username") + "@corp.example", r["Username"]))) is { } u
+            ? Ok("Message", $"Password reset link sent to {Str(u, "Email")}", "FileName", "credentials.pdf", "ContentType", "application/pdf",
+                "Content", Files.Pdf("Credentials", new[] { $"Username: {r["Username"]}", "Temporary password: Tmp-" + Hash(Str(u, "Id") + DateTime.UtcNow.Ticks)[..10] }))
+            : NotFound("User"));
         On("POST", "api/user/contractor-offices", r => Paged("ContractorOffices", db.Where("contractorOffices", o => (r["Country"] == null || Eq(Country(o), r["Country"]))
             && Search(r["SearchText"], o) && (r.Bool("IsActive") == null || Is(o, "IsActive", r["IsActive"]))), r));
         On("POST", "api/user/contractor-office/create", r => Save("contractorOffices", r.Obj("ContractorOffice"), "ContractorOffice"));
