@@ -4,13 +4,15 @@ namespace Stubs.Server;
 
 public static class StubServer
 {
-    /// <summary>Builds the app with a fresh in-memory store loaded from seed.json. Settings: Stub:ApiPrefix
+    /// <summary>Builds the app with a fresh in-memory store loaded from seed.json (a service, for tests to look into). Settings: Stub:ApiPrefix
     /// (default none), Stub:GhgPrefix (default /ghg), Stub:SoilPrefix (default /soil).</summary>
     public static WebApplication Create(string[] args)
     {
-        var app = WebApplication.CreateBuilder(args).Build();
         var db = new Store();
         db.Load(Path.Combine(AppContext.BaseDirectory, "seed.json"));
+        var builder = WebApplication.CreateBuilder(args);
+        builder.Services.AddSingleton(db);
+        var app = builder.Build();
         Api.Map(app.MapGroup(Prefix(app, "Stub:ApiPrefix", "")), db);
         Ghg.Map(app.MapGroup(Prefix(app, "Stub:GhgPrefix", "/ghg")));
         Soil.Map(app.MapGroup(Prefix(app, "Stub:SoilPrefix", "/soil")));
