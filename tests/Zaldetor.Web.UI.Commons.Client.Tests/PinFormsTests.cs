@@ -9,6 +9,8 @@ using Zaldetor.Model.Misc;
 using Zaldetor.Model.Projects;
 using Zaldetor.Model.Projects.PIN;
 using Zaldetor.Web.UI.Commons.Client.Forms.BuyerCarts.Model;
+using Zaldetor.Web.UI.Commons.Client.Forms.Projects.InfoBoxes;
+using Zaldetor.Web.UI.Commons.Client.Input;
 using Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN;
 using Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN.Model;
 using Piaf = Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIAF;
@@ -209,6 +211,28 @@ public class PinFormsTests : IAsyncLifetime
         Assert.Equal(new[] { "north.kml", "south.shp" }, input.Parts.Select(p => p.OriginFileName).OrderBy(n => n));
         Assert.All(input.Parts, p => Assert.InRange(p.ComputedArea, 12300, 12480));
         Assert.Equal(input.Parts.Sum(p => p.ComputedArea), input.ComputedArea, 6);
+    }
+
+    [Fact]
+    public void InputsAndInfoBoxes_ShowTheirValues()
+    {
+        string country = null, code = null;
+        ctx.Render<Country>(p => p.Add(x => x.For, () => country).Add(x => x.GetCountryCode, v => country = v));
+        ctx.Render<PhoneNumber>(p => p.Add(x => x.ForCode, () => code).Add(x => x.ForPhone, () => code).Add(x => x.GetCode, v => code = v));
+        Assert.Equal(("Canada", "Canada +1"), (country, code));
+        Assert.Contains("United States +1", Zaldetor.Web.UI.Shared.Model.Countries.CountryList.Select(c => c.Country + " " + c.PhoneCode));
+
+        Assert.Contains("Last Updated", ctx.Render<LastUpdatedTime>(p => p.Add(x => x.UpdatedAt, 1700000000)).Markup, StringComparison.OrdinalIgnoreCase);
+        var timeline = ctx.Render<Timeline>(p => p.Add(x => x.TimelineModel, new List<TimelineModel> { new() { Index = 1, Content = "Project Description", Status = "approved" } }));
+        Assert.Contains("Project Description", timeline.Markup);
+        ctx.Render<MultiSelectCountry>();
+        ctx.Render<MultiSelectUser>(p => p.Add(x => x.UserList, new() { new() { Key = "po-1", Text = "Owen Owner" } }));
+
+        Assert.Contains("Your Program Manager is reviewing", ctx.Render<POSectionStatusInfoBox>(p => p.Add(x => x.Status, "pending")).Markup);
+        Assert.Contains("The Project Owner is reviewing", ctx.Render<PMSectionStatusInfoBox>(p => p.Add(x => x.Status, "pending").Add(x => x.IsEditable, true)).Markup);
+        ctx.Render<POApproveSectionStatusInfoBox>(p => p.Add(x => x.Status, "pending"));
+        ctx.Render<PMApproveSectionStatusInfoBox>(p => p.Add(x => x.Status, "pending"));
+        ctx.Render<POSdgSectionStatusInfoBox>(p => p.Add(x => x.Status, "pending"));
     }
 
     [Fact]
