@@ -5,6 +5,7 @@ using Zaldetor.Web.UI.Commons.Client.Example.Components;
 using Zaldetor.Web.UI.Commons.Client.Extensions;
 
 var builder = WebApplication.CreateBuilder(args);
+builder.WebHost.UseStaticWebAssets();
 
 builder.Services.AddRazorComponents().AddInteractiveServerComponents();
 builder.Services.AddMudServices();
