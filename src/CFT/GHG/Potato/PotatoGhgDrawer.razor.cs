@@ -2,6 +2,7 @@ using Zaldetor.Web.UI.Commons.Client.CFT.BaseComponents;
 using Zaldetor.Web.UI.Commons.Client.CFT.Models.Potatos;
 using Zaldetor.Web.UI.Commons.Client.Helper;
 using Microsoft.AspNetCore.Components;
+using Microsoft.JSInterop;
 
 namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Potato;
 

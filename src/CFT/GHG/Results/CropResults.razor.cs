@@ -7,7 +7,6 @@ using Zaldetor.CosmosDB.Extensions;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using MudBlazor;
-using static MudBlazor.CategoryTypes;
 using Zaldetor.Web.UI.Commons.Client.CFT.Result;
 using System.Collections.Generic;
 using System.Text.Json;

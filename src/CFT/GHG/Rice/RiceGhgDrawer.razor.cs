@@ -1,5 +1,6 @@
 using Zaldetor.Web.UI.Commons.Client.CFT.Models.Rices;
 using Microsoft.AspNetCore.Components;
+using Microsoft.JSInterop;
 using Zaldetor.Model.Projects.PDRP;
 using Zaldetor.Model.CFT.Rices;
 using Zaldetor.Web.UI.Commons.Client.Helper;

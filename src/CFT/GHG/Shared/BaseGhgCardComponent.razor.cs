@@ -70,7 +70,7 @@ public class GhgBaseCardComponent : ComponentBase
         for (var i = 0; i < Fields.Count; i++)
         {
             var index = i;
-            builder.OpenComponent<MudChip>(40);
+            builder.OpenComponent<MudChip<string>>(40);
             builder.AddAttribute(41, "Style", ServiceConstant.SetBackgroundColor(index));
             builder.AddAttribute(42, "ChildContent", (RenderFragment)(chip => chip.AddContent(43, Fields[index])));
             builder.CloseComponent();

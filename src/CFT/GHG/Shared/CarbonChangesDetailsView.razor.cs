@@ -58,9 +58,9 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Shared
                 grid.AddAttribute(7, "ChildContent", (RenderFragment)(item =>
                 {
                     item.OpenComponent<MudCheckBox<bool>>(8);
-                    item.AddAttribute(9, "Checked", IsConvertedLand);
+                    item.AddAttribute(9, "Value", IsConvertedLand);
                     item.AddAttribute(10, "Disabled", !IsEditable);
-                    item.AddAttribute(11, "CheckedChanged", EventCallback.Factory.Create<bool>(this, value => ShowConvertedLand(value)));
+                    item.AddAttribute(11, "ValueChanged", EventCallback.Factory.Create<bool>(this, value => ShowConvertedLand(value)));
                     item.AddAttribute(12, "Color", Color.Primary);
                     item.AddAttribute(13, "ChildContent", (RenderFragment)(label =>
                         label.AddMarkupContent(14, "Has any part of the field management practice changed between tillage, land use or inputs in the last 3 years?")));

@@ -1,9 +1,6 @@
 using Zaldetor.Model.CFT.Misc;
-using Zaldetor.Model.Country;
 using Zaldetor.Web.UI.Commons.Client.CFT.Misc;
-using Zaldetor.Web.UI.Commons.Client.FieldAssessment.Countries;
 using Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN.Model;
-using Zaldetor.Web.UI.Commons.Client.Utility;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;

@@ -827,12 +827,12 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Shared
             __builder.CloseComponent();
             __builder.AddMarkupContent(474, "\r\n\r\n");
             // Inline dialog separate from the inherited OpenDialog, driven by
-            // cropDetailsDialogOpen and cropDetailsDialogContent. IsVisibleChanged writes back
+            // cropDetailsDialogOpen and cropDetailsDialogContent. VisibleChanged writes back
             // into cropDetailsDialogOpen whenever MudDialog hides itself, so the flag follows the
             // dialog's real state.
             __builder.OpenComponent<MudBlazor.MudDialog>(475);
-            __builder.AddAttribute(476, "IsVisible", cropDetailsDialogOpen);
-            __builder.AddAttribute(477, "IsVisibleChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<bool>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => cropDetailsDialogOpen = __value, cropDetailsDialogOpen)));
+            __builder.AddAttribute(476, "Visible", cropDetailsDialogOpen);
+            __builder.AddAttribute(477, "VisibleChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<bool>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => cropDetailsDialogOpen = __value, cropDetailsDialogOpen)));
             __builder.AddAttribute(478, "DialogContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                 // Splits on CRLF, CR or LF with "\r\n" listed first, so a Windows line break
                 // counts as one separator. StringSplitOptions.None keeps empty and whitespace-only
@@ -1005,7 +1005,7 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Shared
     /// </summary>
     [Parameter] public EventCallback<bool> OnDeleteCoProducts { get; set; }
     /// <summary>
-    /// Visibility of the inline dialog, bound two-way to its IsVisible.
+    /// Visibility of the inline dialog, bound two-way to its Visible.
     /// </summary>
     private bool cropDetailsDialogOpen;
 
@@ -1220,16 +1220,16 @@ namespace __Blazor.Zaldetor.Web.UI.Commons.Client.CFT.GHG.Shared.CropDetailsView
             __builder.CloseComponent();
         }
         /// <summary>
-        /// Used for the co-product switch; T is bool from isCoProductsEditable, and Checked with
-        /// CheckedChanged give the two-way state.
+        /// Used for the co-product switch; T is bool from isCoProductsEditable, and Value with
+        /// ValueChanged give the two-way state.
         /// </summary>
         public static void CreateMudCheckBox_12<T>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, object __arg0, int __seq1, bool __arg1, int __seq2, T __arg2, int __seq3, global::Microsoft.AspNetCore.Components.EventCallback<T> __arg3, int __seq4, global::MudBlazor.Color __arg4)
         {
             __builder.OpenComponent<global::MudBlazor.MudCheckBox<T>>(seq);
             __builder.AddAttribute(__seq0, "zaldetor-id", __arg0);
             __builder.AddAttribute(__seq1, "Disabled", __arg1);
-            __builder.AddAttribute(__seq2, "Checked", __arg2);
-            __builder.AddAttribute(__seq3, "CheckedChanged", __arg3);
+            __builder.AddAttribute(__seq2, "Value", __arg2);
+            __builder.AddAttribute(__seq3, "ValueChanged", __arg3);
             __builder.AddAttribute(__seq4, "Color", __arg4);
             __builder.CloseComponent();
         }

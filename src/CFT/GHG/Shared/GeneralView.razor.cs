@@ -42,7 +42,7 @@ public partial class GeneralView
     private DialogOptions dialogOptions = new()
     {
         CloseButton = true,
-        DisableBackdropClick = true,
+        BackdropClick = false,
         MaxWidth = MaxWidth.ExtraExtraLarge,
         FullWidth = true
     };

@@ -88,20 +88,6 @@ using Zaldetor.Web.UI.Commons.Client.Shared;
 #line hidden
 #nullable disable
 #nullable restore
-    #line 18 "ui\Commons.Client\_Imports.razor"
-using Zaldetor.Model.CFT.DTO;
-
-#line default
-#line hidden
-#nullable disable
-#nullable restore
-    #line 19 "ui\Commons.Client\_Imports.razor"
-using Zaldetor.Model.CFT.SerDes;
-
-#line default
-#line hidden
-#nullable disable
-#nullable restore
     #line 20 "ui\Commons.Client\_Imports.razor"
 using Zaldetor.Model.CFT.Misc;
 
@@ -116,57 +102,8 @@ using Zaldetor.Model.CFT;
 #line hidden
 #nullable disable
 #nullable restore
-    #line 22 "ui\Commons.Client\_Imports.razor"
-using Zaldetor.Model.CFT.GHG;
-
-#line default
-#line hidden
-#nullable disable
-#nullable restore
-    #line 23 "ui\Commons.Client\_Imports.razor"
-using Zaldetor.Model.CFT.GHG.SerDes;
-
-#line default
-#line hidden
-#nullable disable
-#nullable restore
-    #line 24 "ui\Commons.Client\_Imports.razor"
-using Zaldetor.Model.CFT.GHG.SerDes.Misc;
-
-#line default
-#line hidden
-#nullable disable
-#nullable restore
     #line 25 "ui\Commons.Client\_Imports.razor"
 using Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN;
-
-#line default
-#line hidden
-#nullable disable
-#nullable restore
-    #line 26 "ui\Commons.Client\_Imports.razor"
-using Zaldetor.Api.Proxy.CFT.DTO;
-
-#line default
-#line hidden
-#nullable disable
-#nullable restore
-    #line 27 "ui\Commons.Client\_Imports.razor"
-using Zaldetor.Api.Proxy.CFT.SerDes;
-
-#line default
-#line hidden
-#nullable disable
-#nullable restore
-    #line 28 "ui\Commons.Client\_Imports.razor"
-using Zaldetor.Api.Proxy.CFT.SerDes.Misc;
-
-#line default
-#line hidden
-#nullable disable
-#nullable restore
-    #line 29 "ui\Commons.Client\_Imports.razor"
-using Zaldetor.Api.Proxy.CFT;
 
 #line default
 #line hidden
@@ -179,113 +116,8 @@ using Zaldetor.Web.UI.Commons.Client.CFT.GHG;
 #line hidden
 #nullable disable
 #nullable restore
-    #line 31 "ui\Commons.Client\_Imports.razor"
-using Zaldetor.Web.UI.Commons.Client.CFT.GHG.UI;
-
-#line default
-#line hidden
-#nullable disable
-#nullable restore
-    #line 32 "ui\Commons.Client\_Imports.razor"
-using Zaldetor.Model.CFT.Stubble;
-
-#line default
-#line hidden
-#nullable disable
-#nullable restore
-    #line 33 "ui\Commons.Client\_Imports.razor"
-using Zaldetor.Model.CFT.Organic;
-
-#line default
-#line hidden
-#nullable disable
-#nullable restore
-    #line 34 "ui\Commons.Client\_Imports.razor"
-using Zaldetor.Model.CFT.NonOrganic;
-
-#line default
-#line hidden
-#nullable disable
-#nullable restore
-    #line 35 "ui\Commons.Client\_Imports.razor"
-using Zaldetor.Model.CFT.LongTermCarbon;
-
-#line default
-#line hidden
-#nullable disable
-#nullable restore
-    #line 38 "ui\Commons.Client\_Imports.razor"
-using Zaldetor.Model.CFT.Livestock;
-
-#line default
-#line hidden
-#nullable disable
-#nullable restore
-    #line 39 "ui\Commons.Client\_Imports.razor"
-using Zaldetor.Model.CFT.Irrigation;
-
-#line default
-#line hidden
-#nullable disable
-#nullable restore
-    #line 40 "ui\Commons.Client\_Imports.razor"
-using Zaldetor.Model.CFT.FossilFuel;
-
-#line default
-#line hidden
-#nullable disable
-#nullable restore
-    #line 41 "ui\Commons.Client\_Imports.razor"
-using Zaldetor.Model.CFT.Fertiliser;
-
-#line default
-#line hidden
-#nullable disable
-#nullable restore
-    #line 42 "ui\Commons.Client\_Imports.razor"
-using Zaldetor.Model.CFT.EmitterUnit;
-
-#line default
-#line hidden
-#nullable disable
-#nullable restore
-    #line 43 "ui\Commons.Client\_Imports.razor"
-using Zaldetor.Model.CFT.Eligibility;
-
-#line default
-#line hidden
-#nullable disable
-#nullable restore
-    #line 44 "ui\Commons.Client\_Imports.razor"
-using Zaldetor.Model.CFT.Details;
-
-#line default
-#line hidden
-#nullable disable
-#nullable restore
-    #line 46 "ui\Commons.Client\_Imports.razor"
-using Zaldetor.Model.CFT.Sequestration;
-
-#line default
-#line hidden
-#nullable disable
-#nullable restore
     #line 47 "ui\Commons.Client\_Imports.razor"
 using Zaldetor.Web.UI.Commons.Client.CFT.GHG.Shared;
-
-#line default
-#line hidden
-#nullable disable
-#nullable restore
-    #line 48 "ui\Commons.Client\_Imports.razor"
-using Zaldetor.Web.UI.Commons.Client.CFT.Summary;
-
-#line default
-#line hidden
-#nullable disable
-#nullable restore
-    #line 49 "ui\Commons.Client\_Imports.razor"
-using Zaldetor.Api.Proxy.CFT.SerDes.Sequestration;
 
 #line default
 #line hidden
@@ -300,20 +132,6 @@ using Zaldetor.Model.CFT;
 #nullable restore
     #line 2 "ui\Commons.Client\CFT\GHG\Shared\IrrigationView.razor"
 using Zaldetor.Model.CFT.Misc;
-
-#line default
-#line hidden
-#nullable disable
-#nullable restore
-    #line 3 "ui\Commons.Client\CFT\GHG\Shared\IrrigationView.razor"
-using Zaldetor.Model.CFT.Irrigation;
-
-#line default
-#line hidden
-#nullable disable
-#nullable restore
-    #line 4 "ui\Commons.Client\CFT\GHG\Shared\IrrigationView.razor"
-using Zaldetor.Model.CFT.Sequestration;
 
 #line default
 #line hidden
@@ -1006,7 +824,7 @@ using Zaldetor.Web.UI.Commons.Client.CFT.Models.Misc;
             )));
             // Visibility is driven only by eventDialogVisible, which the card button, the select's
             // false choice and the two dialog actions flip.
-            __builder.AddAttribute(162, "IsVisible", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(
+            __builder.AddAttribute(162, "Visible", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(
 #nullable restore
 #line 168 "ui\Commons.Client\CFT\GHG\Shared\IrrigationView.razor"
                                                                                                             eventDialogVisible
@@ -1018,7 +836,7 @@ using Zaldetor.Web.UI.Commons.Client.CFT.Models.Misc;
             // Two-way visibility binding: when the dialog reports a change of its own visibility,
             // eventDialogVisible follows, so the next toggle from the card starts from the real
             // state.
-            __builder.AddAttribute(163, "IsVisibleChanged", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Boolean>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Boolean>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => eventDialogVisible = __value, eventDialogVisible)))));
+            __builder.AddAttribute(163, "VisibleChanged", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Boolean>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Boolean>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => eventDialogVisible = __value, eventDialogVisible)))));
             // The title repeats EventCount, matching the card header, so the dialog says which
             // event it changes.
             __builder.AddAttribute(164, "TitleContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
@@ -1746,3 +1564,119 @@ using Zaldetor.Web.UI.Commons.Client.CFT.Models.Misc;
     }
 }
 #pragma warning restore 1591
+
+namespace __Blazor.Zaldetor.Web.UI.Commons.Client.CFT.GHG.Shared.IrrigationView
+{
+    internal static class TypeInference
+    {
+        public static void CreateMudNumericField_0<T>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, object __arg0, int __seq1, global::System.Linq.Expressions.Expression<global::System.Func<T>> __arg1, int __seq2, bool __arg2, int __seq3, bool __arg3, int __seq4, global::MudBlazor.Variant __arg4, int __seq5, T __arg5, int __seq6, global::Microsoft.AspNetCore.Components.EventCallback<T> __arg6)
+        {
+            __builder.OpenComponent<global::MudBlazor.MudNumericField<T>>(seq);
+            __builder.AddAttribute(__seq0, "zaldetor-id", __arg0);
+            __builder.AddAttribute(__seq1, "For", __arg1);
+            __builder.AddAttribute(__seq2, "ReadOnly", __arg2);
+            __builder.AddAttribute(__seq3, "HideSpinButtons", __arg3);
+            __builder.AddAttribute(__seq4, "Variant", __arg4);
+            __builder.AddAttribute(__seq5, "Value", __arg5);
+            __builder.AddAttribute(__seq6, "ValueChanged", __arg6);
+            __builder.CloseComponent();
+        }
+        public static void CreateMudSelectItem_1<T>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, string __arg0, int __seq1, bool __arg1, int __seq2, T __arg2, int __seq3, global::Microsoft.AspNetCore.Components.RenderFragment __arg3)
+        {
+            __builder.OpenComponent<global::MudBlazor.MudSelectItem<T>>(seq);
+            __builder.AddAttribute(__seq0, "Class", __arg0);
+            __builder.AddAttribute(__seq1, "Disabled", __arg1);
+            __builder.AddAttribute(__seq2, "Value", __arg2);
+            __builder.AddAttribute(__seq3, "ChildContent", __arg3);
+            __builder.CloseComponent();
+        }
+        public static void CreateMudSelectItem_2<T>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, string __arg0, int __seq1, T __arg1, int __seq2, global::Microsoft.AspNetCore.Components.RenderFragment __arg2)
+        {
+            __builder.OpenComponent<global::MudBlazor.MudSelectItem<T>>(seq);
+            __builder.AddAttribute(__seq0, "Class", __arg0);
+            __builder.AddAttribute(__seq1, "Value", __arg1);
+            __builder.AddAttribute(__seq2, "ChildContent", __arg2);
+            __builder.CloseComponent();
+        }
+        public static void CreateMudSelectItem_3<T>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, string __arg0, int __seq1, bool __arg1, int __seq2, T __arg2, int __seq3, global::Microsoft.AspNetCore.Components.RenderFragment __arg3)
+        {
+            __builder.OpenComponent<global::MudBlazor.MudSelectItem<T>>(seq);
+            __builder.AddAttribute(__seq0, "Class", __arg0);
+            __builder.AddAttribute(__seq1, "Disabled", __arg1);
+            __builder.AddAttribute(__seq2, "Value", __arg2);
+            __builder.AddAttribute(__seq3, "ChildContent", __arg3);
+            __builder.CloseComponent();
+        }
+        public static void CreateMudSelectItem_4<T>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, string __arg0, int __seq1, T __arg1, int __seq2, global::Microsoft.AspNetCore.Components.RenderFragment __arg2)
+        {
+            __builder.OpenComponent<global::MudBlazor.MudSelectItem<T>>(seq);
+            __builder.AddAttribute(__seq0, "Class", __arg0);
+            __builder.AddAttribute(__seq1, "Value", __arg1);
+            __builder.AddAttribute(__seq2, "ChildContent", __arg2);
+            __builder.CloseComponent();
+        }
+        public static void CreateMudNumericField_5<T>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, object __arg0, int __seq1, T __arg1, int __seq2, T __arg2, int __seq3, bool __arg3, int __seq4, bool __arg4, int __seq5, global::MudBlazor.Variant __arg5, int __seq6, global::System.Linq.Expressions.Expression<global::System.Func<T>> __arg6, int __seq7, string __arg7, int __seq8, T __arg8, int __seq9, global::Microsoft.AspNetCore.Components.EventCallback<T> __arg9)
+        {
+            __builder.OpenComponent<global::MudBlazor.MudNumericField<T>>(seq);
+            __builder.AddAttribute(__seq0, "zaldetor-id", __arg0);
+            __builder.AddAttribute(__seq1, "Min", __arg1);
+            __builder.AddAttribute(__seq2, "Max", __arg2);
+            __builder.AddAttribute(__seq3, "ReadOnly", __arg3);
+            __builder.AddAttribute(__seq4, "HideSpinButtons", __arg4);
+            __builder.AddAttribute(__seq5, "Variant", __arg5);
+            __builder.AddAttribute(__seq6, "For", __arg6);
+            __builder.AddAttribute(__seq7, "Placeholder", __arg7);
+            __builder.AddAttribute(__seq8, "Value", __arg8);
+            __builder.AddAttribute(__seq9, "ValueChanged", __arg9);
+            __builder.CloseComponent();
+        }
+        public static void CreateMudSlider_6<T>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, object __arg0, int __seq1, bool __arg1, int __seq2, T __arg2, int __seq3, T __arg3, int __seq4, global::MudBlazor.Color __arg4, int __seq5, T __arg5, int __seq6, global::Microsoft.AspNetCore.Components.EventCallback<T> __arg6, int __seq7, global::Microsoft.AspNetCore.Components.RenderFragment __arg7) where T : struct, global::System.Numerics.INumber<T>
+        {
+            __builder.OpenComponent<global::MudBlazor.MudSlider<T>>(seq);
+            __builder.AddAttribute(__seq0, "zaldetor-id", __arg0);
+            __builder.AddAttribute(__seq1, "Disabled", __arg1);
+            __builder.AddAttribute(__seq2, "Min", __arg2);
+            __builder.AddAttribute(__seq3, "Max", __arg3);
+            __builder.AddAttribute(__seq4, "Color", __arg4);
+            __builder.AddAttribute(__seq5, "Value", __arg5);
+            __builder.AddAttribute(__seq6, "ValueChanged", __arg6);
+            __builder.AddAttribute(__seq7, "ChildContent", __arg7);
+            __builder.CloseComponent();
+        }
+        public static void CreateMudSelectItem_7<T>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, T __arg0, int __seq1, global::Microsoft.AspNetCore.Components.RenderFragment __arg1)
+        {
+            __builder.OpenComponent<global::MudBlazor.MudSelectItem<T>>(seq);
+            __builder.AddAttribute(__seq0, "Value", __arg0);
+            __builder.AddAttribute(__seq1, "ChildContent", __arg1);
+            __builder.CloseComponent();
+        }
+        public static void CreateMudSelectItem_8<T>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, T __arg0, int __seq1, global::Microsoft.AspNetCore.Components.RenderFragment __arg1)
+        {
+            __builder.OpenComponent<global::MudBlazor.MudSelectItem<T>>(seq);
+            __builder.AddAttribute(__seq0, "Value", __arg0);
+            __builder.AddAttribute(__seq1, "ChildContent", __arg1);
+            __builder.CloseComponent();
+        }
+        public static void CreateMudSelectItem_9<T>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, T __arg0, int __seq1, global::Microsoft.AspNetCore.Components.RenderFragment __arg1)
+        {
+            __builder.OpenComponent<global::MudBlazor.MudSelectItem<T>>(seq);
+            __builder.AddAttribute(__seq0, "Value", __arg0);
+            __builder.AddAttribute(__seq1, "ChildContent", __arg1);
+            __builder.CloseComponent();
+        }
+        public static void CreateMudSelectItem_10<T>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, T __arg0, int __seq1, global::Microsoft.AspNetCore.Components.RenderFragment __arg1)
+        {
+            __builder.OpenComponent<global::MudBlazor.MudSelectItem<T>>(seq);
+            __builder.AddAttribute(__seq0, "Value", __arg0);
+            __builder.AddAttribute(__seq1, "ChildContent", __arg1);
+            __builder.CloseComponent();
+        }
+        public static void CreateMudSelectItem_11<T>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, T __arg0, int __seq1, global::Microsoft.AspNetCore.Components.RenderFragment __arg1)
+        {
+            __builder.OpenComponent<global::MudBlazor.MudSelectItem<T>>(seq);
+            __builder.AddAttribute(__seq0, "Value", __arg0);
+            __builder.AddAttribute(__seq1, "ChildContent", __arg1);
+            __builder.CloseComponent();
+        }
+    }
+}

@@ -1,7 +1,6 @@
 using System.Linq.Expressions;
 using Zaldetor.Web.UI.Commons.Client.CFT.Models.Misc;
 using Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN.Model;
-using Zaldetor.Web.UI.Commons.Client.Forms.Shared.Misc;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;

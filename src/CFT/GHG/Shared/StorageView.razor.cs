@@ -439,3 +439,144 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Shared
         }
     }
 }
+
+namespace __Blazor.Zaldetor.Web.UI.Commons.Client.CFT.GHG.Shared.StorageView
+{
+    internal static class TypeInference
+    {
+        public static void CreateMudNumericField_0<T>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, object __arg0, int __seq1, T __arg1, int __seq2, T __arg2, int __seq3, bool __arg3, int __seq4, bool __arg4, int __seq5, global::MudBlazor.Variant __arg5, int __seq6, global::System.Linq.Expressions.Expression<global::System.Func<T>> __arg6, int __seq7, string __arg7, int __seq8, T __arg8, int __seq9, global::Microsoft.AspNetCore.Components.EventCallback<T> __arg9)
+        {
+            __builder.OpenComponent<global::MudBlazor.MudNumericField<T>>(seq);
+            __builder.AddAttribute(__seq0, "zaldetor-id", __arg0);
+            __builder.AddAttribute(__seq1, "Min", __arg1);
+            __builder.AddAttribute(__seq2, "Max", __arg2);
+            __builder.AddAttribute(__seq3, "ReadOnly", __arg3);
+            __builder.AddAttribute(__seq4, "HideSpinButtons", __arg4);
+            __builder.AddAttribute(__seq5, "Variant", __arg5);
+            __builder.AddAttribute(__seq6, "For", __arg6);
+            __builder.AddAttribute(__seq7, "Placeholder", __arg7);
+            __builder.AddAttribute(__seq8, "Value", __arg8);
+            __builder.AddAttribute(__seq9, "ValueChanged", __arg9);
+            __builder.CloseComponent();
+        }
+        public static void CreateMudSlider_1<T>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, object __arg0, int __seq1, bool __arg1, int __seq2, T __arg2, int __seq3, T __arg3, int __seq4, global::MudBlazor.Color __arg4, int __seq5, T __arg5, int __seq6, global::Microsoft.AspNetCore.Components.EventCallback<T> __arg6, int __seq7, global::Microsoft.AspNetCore.Components.RenderFragment __arg7) where T : struct, global::System.Numerics.INumber<T>
+        {
+            __builder.OpenComponent<global::MudBlazor.MudSlider<T>>(seq);
+            __builder.AddAttribute(__seq0, "zaldetor-id", __arg0);
+            __builder.AddAttribute(__seq1, "Disabled", __arg1);
+            __builder.AddAttribute(__seq2, "Min", __arg2);
+            __builder.AddAttribute(__seq3, "Max", __arg3);
+            __builder.AddAttribute(__seq4, "Color", __arg4);
+            __builder.AddAttribute(__seq5, "Value", __arg5);
+            __builder.AddAttribute(__seq6, "ValueChanged", __arg6);
+            __builder.AddAttribute(__seq7, "ChildContent", __arg7);
+            __builder.CloseComponent();
+        }
+        public static void CreateMudSelectItem_2<T>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, T __arg0, int __seq1, global::Microsoft.AspNetCore.Components.RenderFragment __arg1)
+        {
+            __builder.OpenComponent<global::MudBlazor.MudSelectItem<T>>(seq);
+            __builder.AddAttribute(__seq0, "Value", __arg0);
+            __builder.AddAttribute(__seq1, "ChildContent", __arg1);
+            __builder.CloseComponent();
+        }
+        public static void CreateMudSelectItem_3<T>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, T __arg0, int __seq1, global::Microsoft.AspNetCore.Components.RenderFragment __arg1)
+        {
+            __builder.OpenComponent<global::MudBlazor.MudSelectItem<T>>(seq);
+            __builder.AddAttribute(__seq0, "Value", __arg0);
+            __builder.AddAttribute(__seq1, "ChildContent", __arg1);
+            __builder.CloseComponent();
+        }
+        public static void CreateMudSelectItem_4<T>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, T __arg0, int __seq1, global::Microsoft.AspNetCore.Components.RenderFragment __arg1)
+        {
+            __builder.OpenComponent<global::MudBlazor.MudSelectItem<T>>(seq);
+            __builder.AddAttribute(__seq0, "Value", __arg0);
+            __builder.AddAttribute(__seq1, "ChildContent", __arg1);
+            __builder.CloseComponent();
+        }
+        public static void CreateMudNumericField_5<T>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, object __arg0, int __seq1, T __arg1, int __seq2, T __arg2, int __seq3, bool __arg3, int __seq4, bool __arg4, int __seq5, string __arg5, int __seq6, global::System.Linq.Expressions.Expression<global::System.Func<T>> __arg6, int __seq7, global::MudBlazor.Variant __arg7, int __seq8, T __arg8, int __seq9, global::Microsoft.AspNetCore.Components.EventCallback<T> __arg9)
+        {
+            __builder.OpenComponent<global::MudBlazor.MudNumericField<T>>(seq);
+            __builder.AddAttribute(__seq0, "zaldetor-id", __arg0);
+            __builder.AddAttribute(__seq1, "Min", __arg1);
+            __builder.AddAttribute(__seq2, "Max", __arg2);
+            __builder.AddAttribute(__seq3, "ReadOnly", __arg3);
+            __builder.AddAttribute(__seq4, "HideSpinButtons", __arg4);
+            __builder.AddAttribute(__seq5, "Placeholder", __arg5);
+            __builder.AddAttribute(__seq6, "For", __arg6);
+            __builder.AddAttribute(__seq7, "Variant", __arg7);
+            __builder.AddAttribute(__seq8, "Value", __arg8);
+            __builder.AddAttribute(__seq9, "ValueChanged", __arg9);
+            __builder.CloseComponent();
+        }
+        public static void CreateMudSelectItem_6<T>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, T __arg0, int __seq1, global::Microsoft.AspNetCore.Components.RenderFragment __arg1)
+        {
+            __builder.OpenComponent<global::MudBlazor.MudSelectItem<T>>(seq);
+            __builder.AddAttribute(__seq0, "Value", __arg0);
+            __builder.AddAttribute(__seq1, "ChildContent", __arg1);
+            __builder.CloseComponent();
+        }
+        public static void CreateMudNumericField_7<T>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, object __arg0, int __seq1, T __arg1, int __seq2, T __arg2, int __seq3, bool __arg3, int __seq4, bool __arg4, int __seq5, string __arg5, int __seq6, global::System.Linq.Expressions.Expression<global::System.Func<T>> __arg6, int __seq7, global::MudBlazor.Variant __arg7, int __seq8, T __arg8, int __seq9, global::Microsoft.AspNetCore.Components.EventCallback<T> __arg9)
+        {
+            __builder.OpenComponent<global::MudBlazor.MudNumericField<T>>(seq);
+            __builder.AddAttribute(__seq0, "zaldetor-id", __arg0);
+            __builder.AddAttribute(__seq1, "Min", __arg1);
+            __builder.AddAttribute(__seq2, "Max", __arg2);
+            __builder.AddAttribute(__seq3, "ReadOnly", __arg3);
+            __builder.AddAttribute(__seq4, "HideSpinButtons", __arg4);
+            __builder.AddAttribute(__seq5, "Placeholder", __arg5);
+            __builder.AddAttribute(__seq6, "For", __arg6);
+            __builder.AddAttribute(__seq7, "Variant", __arg7);
+            __builder.AddAttribute(__seq8, "Value", __arg8);
+            __builder.AddAttribute(__seq9, "ValueChanged", __arg9);
+            __builder.CloseComponent();
+        }
+        public static void CreateMudSelectItem_8<T>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, T __arg0, int __seq1, global::Microsoft.AspNetCore.Components.RenderFragment __arg1)
+        {
+            __builder.OpenComponent<global::MudBlazor.MudSelectItem<T>>(seq);
+            __builder.AddAttribute(__seq0, "Value", __arg0);
+            __builder.AddAttribute(__seq1, "ChildContent", __arg1);
+            __builder.CloseComponent();
+        }
+        public static void CreateMudNumericField_9<T>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, object __arg0, int __seq1, T __arg1, int __seq2, T __arg2, int __seq3, bool __arg3, int __seq4, bool __arg4, int __seq5, global::System.Linq.Expressions.Expression<global::System.Func<T>> __arg5, int __seq6, global::MudBlazor.Variant __arg6, int __seq7, T __arg7, int __seq8, global::Microsoft.AspNetCore.Components.EventCallback<T> __arg8)
+        {
+            __builder.OpenComponent<global::MudBlazor.MudNumericField<T>>(seq);
+            __builder.AddAttribute(__seq0, "zaldetor-id", __arg0);
+            __builder.AddAttribute(__seq1, "Min", __arg1);
+            __builder.AddAttribute(__seq2, "Max", __arg2);
+            __builder.AddAttribute(__seq3, "ReadOnly", __arg3);
+            __builder.AddAttribute(__seq4, "HideSpinButtons", __arg4);
+            __builder.AddAttribute(__seq5, "For", __arg5);
+            __builder.AddAttribute(__seq6, "Variant", __arg6);
+            __builder.AddAttribute(__seq7, "Value", __arg7);
+            __builder.AddAttribute(__seq8, "ValueChanged", __arg8);
+            __builder.CloseComponent();
+        }
+        public static void CreateMudNumericField_10<T>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, object __arg0, int __seq1, T __arg1, int __seq2, T __arg2, int __seq3, bool __arg3, int __seq4, bool __arg4, int __seq5, global::System.Linq.Expressions.Expression<global::System.Func<T>> __arg5, int __seq6, global::MudBlazor.Variant __arg6, int __seq7, T __arg7, int __seq8, global::Microsoft.AspNetCore.Components.EventCallback<T> __arg8)
+        {
+            __builder.OpenComponent<global::MudBlazor.MudNumericField<T>>(seq);
+            __builder.AddAttribute(__seq0, "zaldetor-id", __arg0);
+            __builder.AddAttribute(__seq1, "Min", __arg1);
+            __builder.AddAttribute(__seq2, "Max", __arg2);
+            __builder.AddAttribute(__seq3, "ReadOnly", __arg3);
+            __builder.AddAttribute(__seq4, "HideSpinButtons", __arg4);
+            __builder.AddAttribute(__seq5, "For", __arg5);
+            __builder.AddAttribute(__seq6, "Variant", __arg6);
+            __builder.AddAttribute(__seq7, "Value", __arg7);
+            __builder.AddAttribute(__seq8, "ValueChanged", __arg8);
+            __builder.CloseComponent();
+        }
+        public static void CreateMudTextField_11<T>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, object __arg0, int __seq1, int __arg1, int __seq2, bool __arg2, int __seq3, string __arg3, int __seq4, global::System.Linq.Expressions.Expression<global::System.Func<T>> __arg4, int __seq5, global::MudBlazor.Variant __arg5, int __seq6, T __arg6, int __seq7, global::Microsoft.AspNetCore.Components.EventCallback<T> __arg7)
+        {
+            __builder.OpenComponent<global::MudBlazor.MudTextField<T>>(seq);
+            __builder.AddAttribute(__seq0, "zaldetor-id", __arg0);
+            __builder.AddAttribute(__seq1, "Lines", __arg1);
+            __builder.AddAttribute(__seq2, "ReadOnly", __arg2);
+            __builder.AddAttribute(__seq3, "Placeholder", __arg3);
+            __builder.AddAttribute(__seq4, "For", __arg4);
+            __builder.AddAttribute(__seq5, "Variant", __arg5);
+            __builder.AddAttribute(__seq6, "Value", __arg6);
+            __builder.AddAttribute(__seq7, "ValueChanged", __arg7);
+            __builder.CloseComponent();
+        }
+    }
+}

@@ -155,8 +155,8 @@ If it is difficult to determine the energy used by the single product you are ev
                     __builder3.OpenComponent<MudCheckBox<bool>>(38);
                     __builder3.AddAttribute(39, "zaldetor-id", "irrigation_not_applicable_check");
                     __builder3.AddAttribute(40, "ReadOnly", !IsEditable);
-                    __builder3.AddAttribute(41, "Checked", irrigationNotApplicable);
-                    __builder3.AddAttribute(42, "CheckedChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<bool>(this, new Action<bool>((value) =>
+                    __builder3.AddAttribute(41, "Value", irrigationNotApplicable);
+                    __builder3.AddAttribute(42, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<bool>(this, new Action<bool>((value) =>
                     {
                         IsApplicable(value);
                     }

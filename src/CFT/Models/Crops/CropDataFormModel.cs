@@ -1,8 +1,5 @@
 using Zaldetor.Model.CFT.Crops;
 using Zaldetor.Web.UI.Commons.Client.CFT.Models.Misc;
-using Common.CFT.enums;
-using Common.CFT.Languages;
-using Common.generic;
 using FluentValidation;
 using MudBlazor;
 using System;

@@ -1,6 +1,4 @@
 using Zaldetor.Model.CFT.Crops;
-using Zaldetor.Model.CFT.Forestry;
-using Zaldetor.Model.CFT.Livestock;
 using Zaldetor.Model.CFT.Misc;
 using Zaldetor.Model.CFT.Rices;
 using Zaldetor.Web.UI.Commons.Client.CFT.Models.Misc;

@@ -1,9 +1,12 @@
+using Zaldetor.Model.CFT.Misc;
+
 namespace Zaldetor.Model.CFT.Crops;
 
 public class CropGhg
 {
     public string Id { get; set; }
     public string Status { get; set; }
+    public List<GhgField> Fields { get; set; } = new();
     public CropData CropData { get; set; } = new();
     public CropResult CropResult { get; set; }
 }

@@ -5,4 +5,5 @@ namespace Zaldetor.Model.CFT.Crops;
 public class CropResult
 {
     public GhgResults summary { get; set; } = new();
+    public List<TotalEmission> total_emissions { get; set; } = new();
 }

@@ -5,4 +5,5 @@ namespace Zaldetor.Model.CFT.Rices;
 public class RiceResult
 {
     public GhgResults summary { get; set; } = new();
+    public List<TotalEmission> total_emissions { get; set; } = new();
 }

@@ -5,4 +5,5 @@ public class ProjectTimeline : CommonProjectInterestNoteEntity
     public string ImplementationStatus { get; set; }
     public string MonitoringStatus { get; set; }
     public int ProjectLength { get; set; }
+    public long CreditingPeriodStartDate { get; set; }
 }

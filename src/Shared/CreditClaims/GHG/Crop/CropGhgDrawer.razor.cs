@@ -8,6 +8,7 @@
 using Zaldetor.Model.CFT.Crops;
 using Zaldetor.Model.Projects.PDRP;
 using Microsoft.AspNetCore.Components;
+using Microsoft.JSInterop;
 using Zaldetor.Web.UI.Commons.Client.Helper;
 using Zaldetor.Web.UI.Commons.Client.Shared.Misc.BackDrawer;
 using Zaldetor.Web.UI.Commons.Client.CFT.Models.Crops;

@@ -1,0 +1,7 @@
+namespace Zaldetor.Web.UI.Commons.Client.Helper;
+
+public enum FormAction
+{
+    Create,
+    Edit
+}

@@ -1,0 +1,7 @@
+namespace Zaldetor.Model.CFT.Misc;
+
+public class GhgField
+{
+    public string FieldId { get; set; }
+    public string FieldName { get; set; }
+}

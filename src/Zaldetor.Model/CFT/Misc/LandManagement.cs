@@ -1,0 +1,6 @@
+namespace Zaldetor.Model.CFT.Misc;
+
+public class LandManagement
+{
+    public List<CarbonChanges> carbon_changes { get; set; } = new();
+}
