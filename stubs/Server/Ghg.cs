@@ -1,6 +1,6 @@
 // Stand-in for the GHG calculation API that the library's CFT.API clients call (POST crop, rice, potato, dairy):
-// walks the posted data model (snake_case JSON) and sums each numeric leaf times a plain emission factor chosen
-// by its key. To be refined per commodity.
+// crop, rice and potato are computed input by input in CropGhg.cs; for the others this walks the posted data model
+// (snake_case JSON) and sums each numeric leaf times a plain emission factor chosen by its key.
 using System.Globalization;
 using Newtonsoft.Json.Linq;
 
@@ -33,7 +33,7 @@ public static class Ghg
                 JToken data;
                 try { data = JToken.Parse(await new StreamReader(c.Request.Body).ReadToEndAsync()); }
                 catch (Newtonsoft.Json.JsonException ex) { return Results.BadRequest(new { message = "The body is not JSON: " + ex.Message }); }
-                return Results.Content(Calculate(commodity, data).ToString(Newtonsoft.Json.Formatting.None), "application/json");
+                return Results.Content((commodity == "dairy" ? Calculate(commodity, data) : CropGhg.Calculate(data)).ToString(Newtonsoft.Json.Formatting.None), "application/json");
             });
     }
 
