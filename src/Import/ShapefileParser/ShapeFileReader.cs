@@ -6,9 +6,15 @@ public static class ShapeFileReader
 {
     /// <summary>
     /// The centre of a set of positions: the mean of their unit vectors on the sphere, turned back into latitude and longitude.
+    /// A closed ring's last position repeats its first and is counted once.
     /// </summary>
     public static LatLngLiteral GetCentralGeoCoordinate(List<LatLngLiteral> coordinates)
     {
+        if (coordinates.Count > 2 && coordinates[0].Lat == coordinates[^1].Lat && coordinates[0].Lng == coordinates[^1].Lng)
+        {
+            coordinates = coordinates.SkipLast(1).ToList();
+        }
+
         if (coordinates.Count == 1)
         {
             return coordinates[0];
