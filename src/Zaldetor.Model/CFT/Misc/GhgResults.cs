@@ -1,7 +1,7 @@
 namespace Zaldetor.Model.CFT.Misc;
 
 /// <summary>
-/// Summary of a computed assessment: emissions in tonnes CO2e, as strings, the total first.
+/// Summary of a computed assessment: its CO2e emissions as strings, the total first.
 /// </summary>
 public class GhgResults
 {
