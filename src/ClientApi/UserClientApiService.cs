@@ -27,12 +27,12 @@ public class UserClientApiService : BaseClientApiService
         return response;
     }
     
-    public async Task<UsersApiResponseDto<Auditor>> GetAuditors()
+    public async Task<UsersApiResponseDto<Zaldetor.Model.Users.Auditor>> GetAuditors()
     {
         var requestUrl = "api/user/auditors";
         
-        var response = await Execute<UsersApiResponseDto<Auditor>>(async () => await requestUrl
-            .GetJsonAsync<UsersApiResponseDto<Auditor>>(), new UsersApiResponseDto<Auditor>(){ErrorCode = "Fail"}, null, requestUrl);
+        var response = await Execute<UsersApiResponseDto<Zaldetor.Model.Users.Auditor>>(async () => await requestUrl
+            .GetJsonAsync<UsersApiResponseDto<Zaldetor.Model.Users.Auditor>>(), new UsersApiResponseDto<Zaldetor.Model.Users.Auditor>(){ErrorCode = "Fail"}, null, requestUrl);
 
         return response;
     }
@@ -238,13 +238,13 @@ public class UserClientApiService : BaseClientApiService
         return response;
     }
     
-    public async Task<UserApiResponseDto<Auditor>> GetAuditor(string objectId)
+    public async Task<UserApiResponseDto<Zaldetor.Model.Users.Auditor>> GetAuditor(string objectId)
     {
         var requestUrl = "api/user/auditor";
         
-        var response = await Execute<UserApiResponseDto<Auditor>>(async () => await requestUrl
+        var response = await Execute<UserApiResponseDto<Zaldetor.Model.Users.Auditor>>(async () => await requestUrl
             .SetQueryParam("objectId", objectId, NullValueHandling.Remove)
-            .GetJsonAsync<UserApiResponseDto<Auditor>>(), new UserApiResponseDto<Auditor>(){ErrorCode = "Fail"}, null, requestUrl);
+            .GetJsonAsync<UserApiResponseDto<Zaldetor.Model.Users.Auditor>>(), new UserApiResponseDto<Zaldetor.Model.Users.Auditor>(){ErrorCode = "Fail"}, null, requestUrl);
 
         return response;
     }

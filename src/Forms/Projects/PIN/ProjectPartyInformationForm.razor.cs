@@ -61,7 +61,7 @@ public partial class ProjectPartyInformationForm : ComponentBase
     [Parameter]
     public EventCallback<DropdownOptionViewModel> OnAuditorSelected { get; set; }
     private FileUpload fileUpload = new();
-    private List<Auditor> auditors = new();
+    private List<Zaldetor.Model.Users.Auditor> auditors = new();
     private String auditorName = "";
     private Country country;
     private PhoneNumber phoneNumber;

@@ -124,7 +124,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
             await OnDownloadGovernmentalId.InvokeAsync();
         }
 
-        private List<Auditor> auditors = new List<Auditor>();
+        private List<Zaldetor.Model.Users.Auditor> auditors = new List<Zaldetor.Model.Users.Auditor>();
         private string auditorName = string.Empty;
         public void GetAuditor()
         {
@@ -133,7 +133,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
                 return;
             }
 
-            Auditor? auditor = auditors.Where(pm => pm.Name == (auditorName.Split(" - ").FirstOrDefault() ?? string.Empty).Trim() && pm.Email == (auditorName.Split(" - ").LastOrDefault() ?? string.Empty).Trim()).FirstOrDefault();
+            Zaldetor.Model.Users.Auditor? auditor = auditors.Where(pm => pm.Name == (auditorName.Split(" - ").FirstOrDefault() ?? string.Empty).Trim() && pm.Email == (auditorName.Split(" - ").LastOrDefault() ?? string.Empty).Trim()).FirstOrDefault();
 
             if (auditor != null)
             {

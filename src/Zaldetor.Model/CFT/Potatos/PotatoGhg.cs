@@ -6,7 +6,8 @@ public class PotatoGhg
 {
     public string Id { get; set; }
     public string Status { get; set; }
+    public int GhgIndex { get; set; }
     public List<GhgField> Fields { get; set; } = new();
     public PotatoData PotatoData { get; set; } = new();
-    public PotatoResult PotatoResult { get; set; }
+    public PotatoResult PotatoResult { get; set; } = new();
 }

@@ -6,7 +6,8 @@ public class RiceGhg
 {
     public string Id { get; set; }
     public string Status { get; set; }
+    public int GhgIndex { get; set; }
     public List<GhgField> Fields { get; set; } = new();
     public RiceData RiceData { get; set; } = new();
-    public RiceResult RiceResult { get; set; }
+    public RiceResult RiceResult { get; set; } = new();
 }

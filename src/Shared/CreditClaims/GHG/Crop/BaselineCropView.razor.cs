@@ -3,20 +3,15 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Zaldetor.Model.CFT;
 using Zaldetor.Model.CFT.Crops;
-using Zaldetor.Model.HERD;
-using Zaldetor.Model.HERD.CUipGHG;
-using Zaldetor.Model.HERD.CUipGHG.Ruminant;
 using Zaldetor.Model.Projects.PDRP;
 using Zaldetor.Model.Projects.PDRP.GHG;
 using Zaldetor.Web.UI.Commons.Client.Commands;
 using Zaldetor.Web.UI.Commons.Client.Helper;
 using Zaldetor.Web.UI.Commons.Client.Helpers;
-using Zaldetor.Web.UI.Commons.Client.Queries;
 using Zaldetor.Web.UI.Commons.Client.Shared.Misc;
 using Zaldetor.Web.UI.Commons.Client.Shared.Misc.BackDrawer;
 using Zaldetor.Web.UI.Commons.Client.Units;
 using Zaldetor.Web.UI.Shared.Constants;
-using Zaldetor.Web.UI.Shared.Requests.Base;
 using Zaldetor.Web.UI.Shared.Responses.Base;
 using MediatR;
 using Microsoft.AspNetCore.Components;
@@ -124,8 +119,8 @@ public class BaselineCropView : BaseDrawerComponent
             builder.OpenComponent<MudExpansionPanel>(8);
             builder.AddAttribute(9, "Class", "pa-1");
             builder.AddAttribute(10, "HideIcon", true);
-            builder.AddAttribute(11, "IsExpanded", isOpenYear1);
-            builder.AddAttribute(12, "IsExpandedChanged", EventCallback.Factory.Create<bool>(this, value => isOpenYear1 = value));
+            builder.AddAttribute(11, "Expanded", isOpenYear1);
+            builder.AddAttribute(12, "ExpandedChanged", EventCallback.Factory.Create<bool>(this, value => isOpenYear1 = value));
             builder.AddAttribute(13, "TitleContent", (RenderFragment)(title =>
             {
                 title.OpenElement(14, "div");
@@ -413,7 +408,7 @@ public class BaselineCropView : BaseDrawerComponent
 
     private async void OnCreateCrop(CropGhg ghg)
     {
-        if (string.IsNullOrEmpty(ghg.Status))
+        if (string.IsNullOrEmpty(ghg.Id))
         {
             ghg.Id = string.IsNullOrEmpty(ghg.Id) ? Guid.NewGuid().ToString() : ghg.Id;
             ghg.Status = string.IsNullOrEmpty(ghg.Status) ? "inProgress" : ghg.Status;
@@ -497,21 +492,6 @@ public class BaselineCropView : BaseDrawerComponent
         if (baselineCropQuantification.UseAverage)
         {
             baselineCropQuantification.AverageGhg = cropGhg;
-        }
-        else
-        {
-            switch (year)
-            {
-                case "Year 1":
-                    baselineCropQuantification.Year1 = cropGhg;
-                    break;
-                case "Year 2":
-                    baselineCropQuantification.Year2 = cropGhg;
-                    break;
-                case "Year 3":
-                    baselineCropQuantification.Year3 = cropGhg;
-                    break;
-            }
         }
 
         await OnSave();

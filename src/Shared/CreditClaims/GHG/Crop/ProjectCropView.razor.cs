@@ -119,8 +119,8 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Crop
                         panels.OpenComponent<MudExpansionPanel>(21);
                         panels.AddAttribute(22, "Class", "pa-1");
                         panels.AddAttribute(23, "HideIcon", true);
-                        panels.AddAttribute(24, "IsExpanded", isOpenPanel);
-                        panels.AddAttribute(25, "IsExpandedChanged", EventCallback.Factory.Create<bool>(this, value => isOpenPanel = value));
+                        panels.AddAttribute(24, "Expanded", isOpenPanel);
+                        panels.AddAttribute(25, "ExpandedChanged", EventCallback.Factory.Create<bool>(this, value => isOpenPanel = value));
                         panels.AddAttribute(26, "TitleContent", (RenderFragment)(title =>
                         {
                             title.OpenElement(27, "div");

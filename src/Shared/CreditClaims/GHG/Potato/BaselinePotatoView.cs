@@ -86,8 +86,8 @@ public class BaselinePotatoView : BaseDrawerComponent
                 panels.OpenComponent<MudExpansionPanel>(1);
                 panels.AddAttribute(2, "Class", "pa-1");
                 panels.AddAttribute(3, "HideIcon", true);
-                panels.AddAttribute(4, "IsExpanded", isOpenYear1);
-                panels.AddAttribute(5, "IsExpandedChanged", EventCallback.Factory.Create<bool>(this, value => isOpenYear1 = value));
+                panels.AddAttribute(4, "Expanded", isOpenYear1);
+                panels.AddAttribute(5, "ExpandedChanged", EventCallback.Factory.Create<bool>(this, value => isOpenYear1 = value));
                 panels.AddAttribute(6, "TitleContent", (RenderFragment)(title =>
                 {
                     title.OpenElement(0, "div");
@@ -443,7 +443,7 @@ public class BaselinePotatoView : BaseDrawerComponent
 
     private async void OnCreatePotato(PotatoGhg ghg)
     {
-        if (string.IsNullOrEmpty(ghg.Status))
+        if (string.IsNullOrEmpty(ghg.Id))
         {
             ghg.Id = !string.IsNullOrEmpty(ghg.Id) ? ghg.Id : Guid.NewGuid().ToString();
             ghg.Status = string.IsNullOrEmpty(ghg.Status) ? "inProgress" : ghg.Status;
@@ -507,24 +507,6 @@ public class BaselinePotatoView : BaseDrawerComponent
         {
             baselinePotatoQuantification.AverageGhg = potatoGhg;
         }
-        else
-        {
-            switch (year)
-            {
-                case "Year 1":
-                    baselinePotatoQuantification.Year1 = potatoGhg;
-                    break;
-                case "Year 2":
-                    baselinePotatoQuantification.Year2 = potatoGhg;
-                    break;
-                case "Year 3":
-                    baselinePotatoQuantification.Year3 = potatoGhg;
-                    break;
-
-                default:
-                    break;
-            }
-        }
 
         await OnSave();
     }
@@ -536,24 +518,6 @@ public class BaselinePotatoView : BaseDrawerComponent
             if (baselinePotatoQuantification.UseAverage)
             {
                 baselinePotatoQuantification.AverageGhg = potatoGhg;
-            }
-            else
-            {
-                switch (year)
-                {
-                    case "Year 1":
-                        baselinePotatoQuantification.Year1 = potatoGhg;
-                        break;
-                    case "Year 2":
-                        baselinePotatoQuantification.Year2 = potatoGhg;
-                        break;
-                    case "Year 3":
-                        baselinePotatoQuantification.Year3 = potatoGhg;
-                        break;
-
-                    default:
-                        break;
-                }
             }
 
             ProjectDesignReviewPlan.BaselineGhgQuantification.Potato = baselinePotatoQuantification;

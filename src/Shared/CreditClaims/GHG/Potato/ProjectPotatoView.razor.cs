@@ -1,11 +1,8 @@
-using Zaldetor.Model.Builder;
 using Zaldetor.Model.CFT.Potatos;
-using Zaldetor.Model.CFT.Shared;
 using Zaldetor.Model.Projects.PDRP;
 using Zaldetor.Web.UI.Commons.Client.Commands;
 using Zaldetor.Web.UI.Commons.Client.Helper;
 using Zaldetor.Web.UI.Commons.Client.Shared.Misc.BackDrawer;
-using Zaldetor.Web.UI.Commons.Client.Shared.Misc.Drawer;
 using Zaldetor.Web.UI.Commons.Client.Units;
 using Zaldetor.Web.UI.Shared.Responses.Base;
 using MediatR;
@@ -82,7 +79,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Potato
 
         private async Task OnActivePotatoGhgChange(PotatoGhg potatoghg)
         {
-            var index = projectPotatoQuantification.Ghg.FindIndex(d => d.PotatoData.crop.type == potatoghg.PotatoData.crop.type);
+            var index = projectPotatoQuantification.Ghg.FindIndex(d => d.Id == potatoghg.Id);
             if (index != -1)
             {
                 projectPotatoQuantification.Ghg[index] = potatoghg;

@@ -12,7 +12,6 @@ using Microsoft.Extensions.DependencyInjection;
 using MudBlazor;
 using Flurl;
 using Zaldetor.Web.UI.Shared.Constants;
-using Zaldetor.Web.UI.Shared.Helpers;
 using Zaldetor.Web.UI.Commons.Client.Shared.Misc;
 using Newtonsoft.Json;
 
@@ -219,7 +218,7 @@ public class BaselineRiceView : BaseDrawerComponent
 
     private async void OnCreateRice(RiceGhg ghg)
     {
-        if (string.IsNullOrEmpty(ghg.Status))
+        if (string.IsNullOrEmpty(ghg.Id))
         {
             ghg.Id = !string.IsNullOrEmpty(ghg.Id) ? ghg.Id : Guid.NewGuid().ToString();
             ghg.Status = string.IsNullOrEmpty(ghg.Status)
@@ -293,27 +292,6 @@ public class BaselineRiceView : BaseDrawerComponent
         if (baselineRiceQuantification.UseAverage)
         {
             baselineRiceQuantification.AverageGhg = riceGhg;
-        }
-        else
-        {
-            switch (year)
-            {
-                case "Year 1":
-                    {
-                        baselineRiceQuantification.Year1 = riceGhg;
-                        break;
-                    }
-                case "Year 2":
-                    {
-                        baselineRiceQuantification.Year2 = riceGhg;
-                        break;
-                    }
-                case "Year 3":
-                    {
-                        baselineRiceQuantification.Year3 = riceGhg;
-                        break;
-                    }
-            }
         }
         await OnSave();
     }
@@ -410,8 +388,8 @@ public class BaselineRiceView : BaseDrawerComponent
                 panels.OpenComponent<MudExpansionPanel>(1);
                 panels.AddAttribute(2, "Class", "pa-1");
                 panels.AddAttribute(3, "HideIcon", true);
-                panels.AddAttribute(4, "IsExpanded", isOpenYear1);
-                panels.AddAttribute(5, "IsExpandedChanged", EventCallback.Factory.Create<bool>(this, value => isOpenYear1 = value));
+                panels.AddAttribute(4, "Expanded", isOpenYear1);
+                panels.AddAttribute(5, "ExpandedChanged", EventCallback.Factory.Create<bool>(this, value => isOpenYear1 = value));
                 panels.AddAttribute(6, "TitleContent", (RenderFragment)(title =>
                 {
                     title.OpenElement(0, "div");

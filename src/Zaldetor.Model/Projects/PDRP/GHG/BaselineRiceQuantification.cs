@@ -9,4 +9,8 @@ public class BaselineRiceQuantification
     public List<RiceGhg> Year1 { get; set; } = new();
     public List<RiceGhg> Year2 { get; set; } = new();
     public List<RiceGhg> Year3 { get; set; } = new();
+
+    public double AnnualEmissions() => UseAverage ? Emissions(AverageGhg) : (Emissions(Year1) + Emissions(Year2) + Emissions(Year3)) / 3;
+
+    private static double Emissions(List<RiceGhg> ghgs) => ghgs.Sum(g => g.RiceResult.total_emissions.Sum(e => e.total_CO2e));
 }

@@ -6,6 +6,7 @@
 using Zaldetor.Model.Projects.PDRP;
 using Microsoft.AspNetCore.Components;
 using Zaldetor.Web.UI.Commons.Client.Shared.Misc.BackDrawer;
+using Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Crop;
 
 namespace Zaldetor.Web.UI.Auditor.Client.Shared.GHG;
 
