@@ -1,19 +1,24 @@
 using Bunit;
-using Bunit.TestDoubles;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
 using MudBlazor;
 using MudBlazor.Services;
 using Zaldetor.Model.CFT.Crops;
+using Zaldetor.Model.CFT.Potatos;
+using Zaldetor.Model.CFT.Rices;
 using Zaldetor.Model.Projects.PDRP;
 using Zaldetor.Web.UI.Commons.Client.CFT.GHG.Crop;
+using Zaldetor.Web.UI.Commons.Client.CFT.GHG.Potato;
+using Zaldetor.Web.UI.Commons.Client.CFT.GHG.Rice;
+using Zaldetor.Web.UI.Commons.Client.CFT.Models.Crops;
+using Zaldetor.Web.UI.Commons.Client.CFT.Models.Misc;
 using Zaldetor.Web.UI.Commons.Client.Commands;
 using Zaldetor.Web.UI.Commons.Client.Extensions;
 using Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG;
 
 namespace Zaldetor.Web.UI.Commons.Client.Tests;
 
-/// <summary>Job 23: baseline and project GHG quantification per commodity, through GHGCalculationsDrawer and each drawer to the saved PDRP.</summary>
+/// <summary>Job 23: baseline and project GHG quantification per commodity, from GHGCalculationsDrawer through each drawer to the saved PDRP.</summary>
 [Collection("api")]
 public class GhgQuantificationTests : BunitContext, IAsyncLifetime
 {
@@ -37,31 +42,35 @@ public class GhgQuantificationTests : BunitContext, IAsyncLifetime
 
     private async Task<ProjectDesignReviewPlan> Load(string id) => (await api.Send(new GetPdrpByIdRequestCommand { PdrpId = id })).Data.Pdrp;
 
-    private async Task<ProjectDesignReviewPlan> NewPdrp()
+    private async Task<ProjectDesignReviewPlan> NewPdrp(Action<ProjectDesignReviewPlan> setup = null)
     {
         var pdrp = await Load("pdrp-1");
         pdrp.Id = Guid.NewGuid().ToString();
+        setup?.Invoke(pdrp);
         await api.Send(new CreatePdrpRequestCommand { Pdrp = pdrp });
         return await Load(pdrp.Id);
     }
 
-    [Fact]
-    public async Task Explore()
+    private static async Task<T> Eventually<T>(Func<Task<T>> get, Func<T, bool> done)
     {
-        var pdrp = await NewPdrp();
-        var nav = Services.GetRequiredService<NavigationManager>();
-        nav.NavigateTo($"ghg-quantification/{pdrp.Id}/baseline/crop/create");
-        var drawer = Render<GHGCalculationsDrawer>(p => p.Add(x => x.Open, true));
-        await drawer.InvokeAsync(() => drawer.Instance.PrepareAsync(pdrp, "PDRP / GHG Calculations", "claim-1", null, "baseline/crop"));
-        System.IO.File.WriteAllText("/tmp/x/markup.html", drawer.Markup);
-        var view = drawer.FindComponent<CropView>().Instance;
-        Fill(view.CropData.farm, view.CropData.crop, 40);
-        await drawer.Find("[zaldetor-id=save_btn]").ClickAsync(new());
-        var stored = (await Load(pdrp.Id)).BaselineGhgQuantification.Crop;
-        Assert.Single(stored.Year1);
+        for (var i = 0; ; i++)
+        {
+            var value = await get();
+            if (done(value) || i == 50) return value;
+            await Task.Delay(100);
+        }
     }
 
-    private static void Fill(CFT.Models.Misc.FarmFormModel farm, CFT.Models.Crops.CropFormModel crop, double hectares)
+    /// <summary>Opens the section's drawer as a deep link does (page address .../{section}/{ghgId or create}).</summary>
+    private async Task<IRenderedComponent<GHGCalculationsDrawer>> Open(ProjectDesignReviewPlan pdrp, string section, string ghgId)
+    {
+        Services.GetRequiredService<NavigationManager>().NavigateTo($"/pdrp/{pdrp.Id}/{section}/{ghgId ?? "create"}");
+        var drawer = Render<GHGCalculationsDrawer>(p => p.Add(x => x.Open, true));
+        await drawer.InvokeAsync(() => drawer.Instance.PrepareAsync(pdrp, "GHG Calculations", "claim-1", ghgId, section));
+        return drawer;
+    }
+
+    private static void Fill(FarmFormModel farm, CropFormModel crop, double hectares)
     {
         farm.climate = "Cool Temperate Moist";
         farm.soil_characteristics = "High Activity Clay Soils";
@@ -79,5 +88,156 @@ public class GhgQuantificationTests : BunitContext, IAsyncLifetime
         crop.residue.Unit = "tonne / ha";
         crop.residue.management = "Incorporated";
         crop.soil.drainage_id = 1;
+    }
+
+    /// <summary>
+    /// For the baseline and the project section of a commodity: adds a GHG in its drawer and saves, reopens the
+    /// saved GHG by its id, changes its field size and saves; each time the reloaded PDRP holds the one GHG.
+    /// </summary>
+    private async Task AddAndEdit<TView, TGhg>(string commodity, Func<TView, (FarmFormModel Farm, CropFormModel Crop)> form, Action<TView> fillRest,
+        Func<ProjectDesignReviewPlan, List<TGhg>> baseline, Func<ProjectDesignReviewPlan, List<TGhg>> project, Func<TGhg, string> id, Func<TGhg, double> hectares)
+        where TView : IComponent
+    {
+        var pdrp = await NewPdrp();
+        foreach (var (section, stored) in new[] { ("baseline/" + commodity, baseline), ("project/" + commodity, project) })
+        {
+            var drawer = await Open(pdrp, section, null);
+            var view = drawer.FindComponent<TView>().Instance;
+            Fill(form(view).Farm, form(view).Crop, 40);
+            fillRest(view);
+            await drawer.Find("[zaldetor-id=save_btn]").ClickAsync(new());
+            pdrp = await Eventually(() => Load(pdrp.Id), p => stored(p).Count > 0);
+            var added = Assert.Single(stored(pdrp));
+            Assert.Equal(40, hectares(added));
+
+            drawer = await Open(pdrp, section, id(added));
+            view = drawer.FindComponent<TView>().Instance;
+            Assert.Equal(40, form(view).Crop.field_size.Value);
+            Assert.Contains($"{char.ToUpper(commodity[0])}{commodity[1..]} GHG Quantification 1", drawer.Markup);
+            form(view).Crop.field_size.Value = 60;
+            await drawer.Find("[zaldetor-id=save_btn]").ClickAsync(new());
+            pdrp = await Eventually(() => Load(pdrp.Id), p => hectares(stored(p)[0]) == 60);
+            Assert.Equal(id(added), id(Assert.Single(stored(pdrp))));
+            Assert.Equal(60, hectares(stored(pdrp)[0]));
+        }
+
+        var overview = await Open(pdrp, "pdrp", null);
+        Assert.Equal(2, overview.FindAll("p").Count(p => p.TextContent.Contains(": 1 GHG")));
+    }
+
+    [Fact]
+    public Task CropQuantification_AddsAndEditsBaselineAndProjectGhgs() => AddAndEdit<CropView, CropGhg>("crop",
+        v => (v.CropData.farm, v.CropData.crop), _ => { },
+        p => p.BaselineGhgQuantification.Crop.Year1, p => p.ProjectGhgQuantification.Crop.Ghg, g => g.Id, g => g.CropData.crop.field_size.Value);
+
+    [Fact]
+    public Task RiceQuantification_AddsAndEditsBaselineAndProjectGhgs() => AddAndEdit<RiceView, RiceGhg>("rice",
+        v => (v.RiceData.farm, v.RiceData.crop), v =>
+        {
+            v.RiceData.flooding.before_cultivation = "Not flooded pre-season (for < 180 days)";
+            v.RiceData.flooding.during_cultivation = "Intermittently flooded";
+            v.RiceData.flooding.time_under_cultivation.Value = 120;
+            v.RiceData.flooding.time_under_cultivation.Unit = "day";
+            v.RiceData.green_manure.amount.Value = 2;
+            v.RiceData.green_manure.amount.Unit = "tonne / ha";
+        },
+        p => p.BaselineGhgQuantification.Rice.Year1, p => p.ProjectGhgQuantification.Rice.Ghg, g => g.Id, g => g.RiceData.crop.field_size.Value);
+
+    [Fact]
+    public Task PotatoQuantification_AddsAndEditsBaselineAndProjectGhgs() => AddAndEdit<PotatoView, PotatoGhg>("potato",
+        v => (v.PotatoData.farm, v.PotatoData.crop), v =>
+        {
+            v.PotatoData.crop.seed_amount.Value = 2000;
+            v.PotatoData.crop.seed_amount.Unit = "kg";
+        },
+        p => p.BaselineGhgQuantification.Potato.Year1, p => p.ProjectGhgQuantification.Potato.Ghg, g => g.Id, g => g.PotatoData.crop.field_size.Value);
+
+    /// <summary>
+    /// Two project GHGs of the same crop: computing the second from its card saves its result in its own place
+    /// (the entry is found by its id), leaving the first as it was.
+    /// </summary>
+    private async Task ComputeSecondOfTwo<TGhg>(string commodity, Func<TGhg> make, Func<ProjectDesignReviewPlan, List<TGhg>> stored, Func<TGhg, string> status, Func<TGhg, string> id)
+    {
+        var pdrp = await NewPdrp();
+        var ghgs = new List<TGhg> { make(), make() };
+        var name = char.ToUpper(commodity[0]) + commodity[1..];
+        await api.Send(new EditPdrpRequestCommand
+        {
+            Id = pdrp.Id, PartitionId = pdrp.ProjectPeriodId, Section = "projectGhgQuantification/" + commodity,
+            Data = new($"Project{name}Quantification", new { Ghg = ghgs }),
+        });
+        pdrp = await Load(pdrp.Id);
+
+        var drawer = await Open(pdrp, "project/" + commodity, null);
+        await drawer.FindAll("button").Where(b => b.TextContent.Trim() == "VIEW").ElementAt(1).ClickAsync(new());
+        await drawer.FindAll("button").Single(b => b.TextContent.Trim() == "Compute").ClickAsync(new());
+        pdrp = await Eventually(() => Load(pdrp.Id), p => stored(p).Any(g => status(g) == "computed"));
+        Assert.Equal(new[] { "pending", "computed" }, stored(pdrp).Select(status));
+        Assert.Equal(ghgs.Select(id), stored(pdrp).Select(id));
+    }
+
+    [Fact]
+    public async Task ProjectRiceAndPotato_ComputingOneOfTwoGhgsOfTheSameCrop_SavesItInItsOwnPlace()
+    {
+        await ComputeSecondOfTwo("rice", () =>
+        {
+            var data = new CFT.Models.Rices.RiceDataFormModel();
+            data.crop.type = "Rice";
+            Fill(data.farm, data.crop, 10);
+            data.flooding.before_cultivation = "Not flooded pre-season (for < 180 days)";
+            data.flooding.during_cultivation = "Continuously flooded";
+            data.flooding.time_under_cultivation.Value = 120;
+            data.flooding.time_under_cultivation.Unit = "day";
+            return new RiceGhg { Id = Guid.NewGuid().ToString(), Status = "pending", RiceData = data.ToDbEntity() };
+        }, p => p.ProjectGhgQuantification.Rice.Ghg, g => g.Status, g => g.Id);
+
+        await ComputeSecondOfTwo("potato", () =>
+        {
+            var data = new CFT.Models.Potatos.PotatoDataFormModel();
+            data.crop.type = "Potato";
+            Fill(data.farm, data.crop, 20);
+            data.crop.seed_amount.Value = 2000;
+            data.crop.seed_amount.Unit = "kg";
+            return new PotatoGhg { Id = Guid.NewGuid().ToString(), Status = "pending", PotatoData = data.ToDbEntity() };
+        }, p => p.ProjectGhgQuantification.Potato.Ghg, g => g.Status, g => g.Id);
+    }
+
+    private static CropGhg Crop(double kg, int year) => new()
+    {
+        Id = Guid.NewGuid().ToString(), Status = "computed", CropData = { crop = { harvesting_year = year } },
+        CropResult = { total_emissions = { new() { name = "total", total_CO2e = kg } } }
+    };
+
+    [Fact]
+    public async Task Overview_AveragesTheBaselineOverThreeYearsOrTakesItsAverageEntries_AndTheProjectOverItsHarvestYears()
+    {
+        var pdrp = await NewPdrp(p =>
+        {
+            p.BaselineGhgQuantification.Crop.Year1 = new() { Crop(3000, 2020), Crop(1500, 2020) };
+            p.BaselineGhgQuantification.Crop.Year2 = new() { Crop(4500, 2021) };
+            p.BaselineGhgQuantification.Rice.UseAverage = true;
+            p.BaselineGhgQuantification.Rice.AverageGhg = new() { new() { RiceResult = { total_emissions = { new() { total_CO2e = 4500 } } } } };
+            p.BaselineGhgQuantification.Rice.Year1 = new() { new() { RiceResult = { total_emissions = { new() { total_CO2e = 9000 } } } } };
+            p.ProjectGhgQuantification.Crop.Ghg = new() { Crop(1000, 2024), Crop(2000, 2024), Crop(5000, 2025) };
+        });
+        var lines = (await Open(pdrp, "pdrp", null)).FindAll("p").Select(p => p.TextContent).Where(t => t.Contains("annual average")).ToList();
+        Assert.Equal("Baseline: 3 GHG, annual average 3 tCO2-e", lines[0]);
+        Assert.Equal("Project: 3 GHG, annual average 4 tCO2-e", lines[1]);
+        Assert.Equal("Baseline: 1 GHG, annual average 4.5 tCO2-e", lines[2]);
+        Assert.Equal("Project: 0 GHG, annual average 0 tCO2-e", lines[3]);
+    }
+
+    [Fact]
+    public async Task SavingToAPlanTheServerDoesNotKnow_ShowsTheErrorAndStoresNothing()
+    {
+        var pdrp = await Load("pdrp-1");
+        pdrp.Id = "missing";
+        var drawer = await Open(pdrp, "project/crop", null);
+        var view = drawer.FindComponent<CropView>().Instance;
+        Fill(view.CropData.farm, view.CropData.crop, 40);
+        await drawer.Find("[zaldetor-id=save_btn]").ClickAsync(new());
+        var snackbar = Services.GetRequiredService<ISnackbar>();
+        drawer.WaitForAssertion(() => Assert.Contains(snackbar.ShownSnackbars, s => s.Severity == Severity.Error && s.Message == "We were unable to process your submission. Please, try later."));
+        Assert.Null((await api.Send(new GetPdrpByIdRequestCommand { PdrpId = "missing" })).Data.Pdrp);
     }
 }

@@ -61,17 +61,17 @@ public partial class GHGCalculationsDrawer : BaseGHGComponent
         var project = ProjectDesignReviewPlan.ProjectGhgQuantification;
         yield return ("Crop", "crop", new[]
         {
-            ("baseline", baseline.Crop.AverageGhg.Count + baseline.Crop.Year1.Count + baseline.Crop.Year2.Count + baseline.Crop.Year3.Count, baseline.Crop.AnnualEmissions()),
+            ("baseline", baseline.Crop.UseAverage ? baseline.Crop.AverageGhg.Count : baseline.Crop.Year1.Count + baseline.Crop.Year2.Count + baseline.Crop.Year3.Count, baseline.Crop.AnnualEmissions()),
             ("project", project.Crop.Ghg.Count, project.Crop.AverageAnnualEmissions()),
         });
         yield return ("Rice", "rice", new[]
         {
-            ("baseline", baseline.Rice.AverageGhg.Count + baseline.Rice.Year1.Count + baseline.Rice.Year2.Count + baseline.Rice.Year3.Count, baseline.Rice.AnnualEmissions()),
+            ("baseline", baseline.Rice.UseAverage ? baseline.Rice.AverageGhg.Count : baseline.Rice.Year1.Count + baseline.Rice.Year2.Count + baseline.Rice.Year3.Count, baseline.Rice.AnnualEmissions()),
             ("project", project.Rice.Ghg.Count, project.Rice.AverageAnnualEmissions()),
         });
         yield return ("Potato", "potato", new[]
         {
-            ("baseline", baseline.Potato.AverageGhg.Count + baseline.Potato.Year1.Count + baseline.Potato.Year2.Count + baseline.Potato.Year3.Count, baseline.Potato.AnnualEmissions()),
+            ("baseline", baseline.Potato.UseAverage ? baseline.Potato.AverageGhg.Count : baseline.Potato.Year1.Count + baseline.Potato.Year2.Count + baseline.Potato.Year3.Count, baseline.Potato.AnnualEmissions()),
             ("project", project.Potato.Ghg.Count, project.Potato.AverageAnnualEmissions()),
         });
     }

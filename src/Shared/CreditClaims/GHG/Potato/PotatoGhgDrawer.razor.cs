@@ -39,10 +39,8 @@ public class PotatoGhgDrawer : CFTBaseComponent
                 content.CloseComponent();
 
                 content.OpenComponent<PotatoView>(15);
-                content.AddAttribute(16, "ShowErrors", false);
                 content.AddAttribute(17, "YearOption", YearOption);
                 content.AddAttribute(18, "PotatoData", PotatoData);
-                content.AddAttribute(19, "OnShowResult", EventCallback.Factory.Create<bool>(this, OnShowResult));
                 content.AddAttribute(20, "PotatoGhg", PotatoGhg);
                 content.AddAttribute(21, "IsEditable", IsEditable);
                 content.AddAttribute(22, "ProjectDesignReviewPlan", ProjectDesignReviewPlan);
