@@ -141,10 +141,10 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Beef
                         panels.OpenComponent<MudExpansionPanel>(47);
                         panels.AddAttribute(48, "Class", "pa-1");
                         panels.AddAttribute(49, "HideIcon", true);
-                        panels.AddAttribute(50, "IsExpanded", isOpenPanel);
+                        panels.AddAttribute(50, "Expanded", isOpenPanel);
                         // The callback keeps isOpenPanel in step with the panel, so the header
                         // icon at sequence 61 swaps on the next render.
-                        panels.AddAttribute(51, "IsExpandedChanged", EventCallback.Factory.Create<bool>(this, value => isOpenPanel = value));
+                        panels.AddAttribute(51, "ExpandedChanged", EventCallback.Factory.Create<bool>(this, value => isOpenPanel = value));
                         panels.AddAttribute(52, "TitleContent", (RenderFragment)(panelTitle =>
                         {
                             panelTitle.OpenElement(53, "div");

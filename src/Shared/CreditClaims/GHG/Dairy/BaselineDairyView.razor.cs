@@ -139,8 +139,8 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Dairy
                             __builder4.OpenComponent(52, typeof(global::MudBlazor.MudExpansionPanel));
                             __builder4.AddAttribute(53, "Class", "pa-1");
                             __builder4.AddAttribute(54, "HideIcon", true);
-                            __builder4.AddAttribute(55, "IsExpanded", isOpenYear1);
-                            __builder4.AddAttribute(56, "IsExpandedChanged", global::Microsoft.AspNetCore.Components.EventCallback.Factory.Create<bool>(this, global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => isOpenYear1 = __value, isOpenYear1)));
+                            __builder4.AddAttribute(55, "Expanded", isOpenYear1);
+                            __builder4.AddAttribute(56, "ExpandedChanged", global::Microsoft.AspNetCore.Components.EventCallback.Factory.Create<bool>(this, global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => isOpenYear1 = __value, isOpenYear1)));
                             __builder4.AddAttribute(57, "TitleContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder5) =>
                             {
                                 __builder5.OpenElement(58, "div");

@@ -95,8 +95,8 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Livestock
                 builder.OpenComponent<MudExpansionPanel>(50);
                 builder.AddAttribute(51, "Class", "pa-1");
                 builder.AddAttribute(52, "HideIcon", true);
-                builder.AddAttribute(53, "IsExpanded", isOpenYear1);
-                builder.AddAttribute(54, "IsExpandedChanged", EventCallback.Factory.Create<bool>(this, value => { isOpenYear1 = value; }));
+                builder.AddAttribute(53, "Expanded", isOpenYear1);
+                builder.AddAttribute(54, "ExpandedChanged", EventCallback.Factory.Create<bool>(this, value => { isOpenYear1 = value; }));
                 builder.AddAttribute(55, "TitleContent", (RenderFragment)(title =>
                 {
                     title.OpenElement(56, "div");
