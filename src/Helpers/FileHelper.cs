@@ -8,7 +8,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Helpers
     public static class FileHelper
     {
         //Convert IBrowserFile to byte[]
-        public static async Task<byte[]> GetFileBytes(IBrowserFile file)
+        public static async Task<byte[]> GetFileBytes(this IBrowserFile file)
         {
             MemoryStream ms = new MemoryStream();
             try

@@ -144,7 +144,9 @@ public static class Api
         foreach (var route in new[] { "api/file", "api/document/file", "api/buyer/file", "api/mins-unit/file", "api/mins-unit-document/file", "api/measurement-file", "api/measurement/manual/file", "api/piaf/file" })
             On("GET", route, r => FileOf(r["path"]));
         foreach (var route in new[] { "api/save-with-snapshot", "api/save-with-snapshot/mins-unit" })
-            On("POST", route, r => SaveFile(r["Path"], r.Obj("File")) is { } path ? Ok("Path", path, "Snapshots", db.Snapshots(path)) : Fail("Invalid", "Path and File.Data are required"));
+            On("POST", route, r => SaveFile(r["Path"], r.Obj("File")) is { } path
+                ? Ok("Path", path, "Snapshots", db.Snapshots(path), "File", new JObject { ["Name"] = path, ["VersionId"] = db.Blob(path).VersionId, ["Uri"] = path })
+                : Fail("Invalid", "Path and File.Data are required"));
         On("POST", "api/mins-unit/replace-files", r =>
         {
             if (SaveFile(r["NewFileName"], r.Obj("File")) is not { } path) return Fail("Invalid", "NewFileName and File.Data are required");
@@ -271,10 +273,19 @@ public static class Api
         });
         On("POST", "api/credit-claim/calibration/histories", r =>
         {
+            // The maintenance records of the unit and of the equipment asked for (all of the unit's when none is named),
+            // each carrying its equipment's id as DetectorId and its element as Element.
             var unit = r["MinsUnitId"];
             IEnumerable<JObject> Of(string kind, List<string> picks) => db.Where(kind, e => picks.Count == 0
-                ? Is(e, "MinsUnitId", unit) : picks.Any(p => Eq(Str(e, "Id"), p) || Eq(Str(e, "Name"), p) || Eq(Str(e, "Element"), p)));
-            return Ok("MinsUnits", db.Where("minsUnits", u => Is(u, "Id", unit)), "Detectors", Of("detectors", r.List("DetectorIds")),
+                ? Is(e, "MinsUnitId", unit) : picks.Any(p => Eq(Str(e, "Id"), p) || Eq(Str(e, "Name"), p) || Eq(Str(e, "Element"), p)))
+                .SelectMany(e => db.Where(kind + "Maintenance", m => Eq(Str(m, "ParentId"), Str(e, "Id"))).Select(m =>
+                {
+                    var record = (JObject)m.DeepClone();
+                    record["DetectorId"] ??= e["Id"];
+                    record["Element"] ??= e["Element"];
+                    return record;
+                }));
+            return Ok("MinsUnits", db.Where("minsUnitsMaintenance", m => Is(m, "ParentId", unit)), "Detectors", Of("detectors", r.List("DetectorIds")),
                 "Areas", Of("areaCalculations", r.List("AreaElements")), "Formulas", Of("formulas", r.List("FormulaElements")),
                 "GPSRecords", Of("gps", new()), "Neutrons", Of("neutronDetectors", new()));
         });
@@ -284,22 +295,46 @@ public static class Api
             var ids = calibrations.Select(c => Str(c, "Id")).ToHashSet();
             return Ok("Calibrations", calibrations, "CalibrationMaintenances", db.Where("calibrationsMaintenance", m => ids.Contains(Str(m, "ParentId"))));
         });
-        JObject SaveCommunication(Req r, string status, bool mustExist)
+        // A communication belongs to the claim in its Claim.Id. Created threads get a readable id and start "open";
+        // every save stamps UpdatedAt; sending turns the sending side's draft into a message and clears it.
+        bool OfClaim(JObject c, string claimId) => Is(c["Claim"] as JObject ?? new JObject(), "Id", claimId);
+        JObject SaveCommunication(Req r, bool send, bool mustExist)
         {
             if (r.Obj("Communication") is not { } com) return Fail("Invalid", "Communication is required");
-            if (mustExist && db.Get("communications", Str(com, "Id")) == null) return NotFound("Communication");
-            if (status != null || Str(com, "Status") == null) com["Status"] = status ?? "Draft";
+            var stored = db.Get("communications", Str(com, "Id"));
+            if (mustExist && stored == null) return NotFound("Communication");
+            var now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            if (stored == null)
+            {
+                com["ReadableId"] ??= $"COM-{db.All("communications").Count + 1:D4}";
+                com["CreatedAt"] = now;
+            }
+            com["Status"] = Str(com, "Status") ?? Str(stored, "Status") ?? "open";
+            com["UpdatedAt"] = now;
+            if (send)
+            {
+                var auditor = r.Bool("IsAuditor") ?? true;
+                var draft = com[auditor ? "AuditorDraft" : "PmDraft"] as JObject ?? new JObject();
+                string Side(string member) => Str(com[member] as JObject ?? new JObject(), "Id") ?? "";
+                (com["Messages"] as JArray ?? (JArray)(com["Messages"] = new JArray())).Add(new JObject
+                {
+                    ["Id"] = Guid.NewGuid().ToString(), ["FromId"] = Side(auditor ? "Auditor" : "ProgramManager"), ["ToId"] = Side(auditor ? "ProgramManager" : "Auditor"),
+                    ["SentAt"] = now, ["Text"] = draft["Message"], ["Attachements"] = draft["Attachements"] ?? new JArray()
+                });
+                com[auditor ? "AuditorDraft" : "PmDraft"] = new JObject { ["Message"] = null, ["LastEdited"] = 0, ["Attachements"] = new JArray() };
+                com["IsDraft"] = false;
+            }
             return Ok("Communication", db.Put("communications", com));
         }
-        On("POST", "api/credit-claim/communication/create", r => SaveCommunication(r, null, false));
-        On("POST", "api/credit-claim/communication/edit", r => SaveCommunication(r, null, true));
-        On("POST", "api/credit-claim/communication/send", r => SaveCommunication(r, "Sent", false));
-        On("POST", "api/credit-claim/communication/get", r => One("Communication", db.Get("communications", r["CommunicationId"]) is { } c && Is(c, "ClaimId", r["ClaimId"]) ? c : null, "Communication"));
+        On("POST", "api/credit-claim/communication/create", r => SaveCommunication(r, false, false));
+        On("POST", "api/credit-claim/communication/edit", r => SaveCommunication(r, false, true));
+        On("POST", "api/credit-claim/communication/send", r => SaveCommunication(r, true, false));
+        On("POST", "api/credit-claim/communication/get", r => One("Communication", db.Get("communications", r["CommunicationId"]) is { } c && OfClaim(c, r["ClaimId"]) ? c : null, "Communication"));
         On("POST", "api/credit-claim/communication/get-all-by-claim", r => Paged("Communications",
-            db.Where("communications", c => Is(c, "ClaimId", r["ClaimId"]) && Eq(Str(c, "Status"), "Draft") == (r.Bool("IsDraft") ?? false)), r));
+            db.Where("communications", c => OfClaim(c, r["ClaimId"]) && (r.Bool("IsDraft") ?? false) == (c.Value<bool?>("IsDraft") ?? false)), r));
         On("POST", "api/credit-claim/communication/remove-attachement", r =>
         {
-            if (db.Get("communications", r["Id"]) is not { } com) return NotFound("Communication");
+            if (db.Get("communications", r["Id"]) is not { } com || !OfClaim(com, r["ClaimId"])) return NotFound("Communication");
             if (r["Path"] is { } path)
             {
                 foreach (var t in com.Descendants().Where(t => t is JValue v && Eq(v.Value as string, path) && t.Parent is JArray
@@ -308,9 +343,9 @@ public static class Api
             }
             return Ok("Communication", com);
         });
-        On("DELETE", "api/credit-claim/communication/delete", r => db.Get("communications", r["id"]) is { } c && Is(c, "ClaimId", r["claimId"]) && db.Remove("communications", r["id"]) ? Ok() : NotFound("Communication"));
+        On("DELETE", "api/credit-claim/communication/delete", r => db.Get("communications", r["id"]) is { } c && OfClaim(c, r["claimId"]) && db.Remove("communications", r["id"]) ? Ok() : NotFound("Communication"));
         On("GET", "api/credit-claim/communication/export-all", r => PdfDto($"Communications of claim {r["claimId"]}",
-            db.Where("communications", c => Is(c, "ClaimId", r["claimId"]) && r["claimId"] != null).SelectMany(c => Flatten(c).Prepend("")), "communications.pdf"));
+            db.Where("communications", c => OfClaim(c, r["claimId"]) && r["claimId"] != null).SelectMany(c => Flatten(c).Prepend("")), "communications.pdf"));
         On("GET", "api/credit-claim-fcru", r =>
         {
             var claim = db.Get("creditClaims", r["claimId"]) ?? Last("creditClaims", c => Is(c, "ProjectPeriodId", r["projectPeriodId"]) && r["projectPeriodId"] != null);
@@ -407,9 +442,10 @@ public static class Api
         {
             if (PdrpFor(r) is not { } pdrp) return NotFound("PDRP");
             var path = $"pdrp/{pdrp["Id"]}/pdrp-plan{(r.Bool("IsDraft") == true ? "-draft" : "")}.pdf";
-            db.SaveBlob(path, Files.Pdf($"Project design review plan {pdrp["Id"]}", Flatten(pdrp)), "application/pdf");
+            var pdf = Files.Pdf($"Project design review plan {pdrp["Id"]}", Flatten(pdrp));
+            db.SaveBlob(path, pdf, "application/pdf");
             if (r.Bool("SaveFileToPdrp") == true) pdrp["PlanFile"] = path;
-            return Ok("Files", new JObject { [Path.GetFileName(path)] = path });
+            return Ok("Files", new JArray(Convert.ToBase64String(pdf)));
         });
         On("POST", "api/pdrp-plan-by-claim", r => PdrpFor(r) is { } p ? PdfDto($"Project design review plan {p["Id"]}", Flatten(p), "pdrp-plan.pdf") : NotFound("PDRP"));
         On("POST", "api/mrv-pdf", r => db.Get("projects", r["ProjectId"]) is { } p

@@ -52,7 +52,7 @@ public class ClaimsAndMeasurementsApiTests
         Assert.Equal("FCRU", stored.Type);
         Assert.Equal("Submitted", stored.Status);
 
-        var communication = new AuditorCommunication { Id = "comm-1", ClaimId = "claim-1", Status = "Open" };
+        var communication = new AuditorCommunication { Id = "comm-1", Claim = { Id = "claim-1" }, Status = "Open" };
         Assert.True((await api.Send(new CreateAuditorCommunicationRequestCommnad { Communication = communication })).Data.IsSuccess);
         Assert.True((await api.Send(new SendAuditorCommunicationRequestCommand { Communication = communication, IsAuditor = true })).Data.IsSuccess);
         Assert.Contains((await api.Send(new GetCommunicationsRequestCommand { ClaimId = "claim-1", Page = 1, PageSize = 10 })).Data.Communications, c => c.Id == "comm-1");

@@ -89,6 +89,6 @@ public class EquipmentFilesAndBuyersApiTests
     [Fact]
     public async Task DataQualityManagementSetting_IsRead()
     {
-        Assert.Equal("documents/data-quality-management.pdf", (await api.Send(new GetDataQualityManagementRequestCommand { Id = "zaldetor-Documents" })).Data.DataQualityManagement);
+        Assert.Equal("documents/data-quality-management.pdf", (await api.Send(new GetDataQualityManagementRequestCommand { Id = "zaldetor-Documents" })).Data.DataQualityManagement.DataQualityManagementDocument);
     }
 }

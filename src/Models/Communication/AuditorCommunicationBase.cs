@@ -16,7 +16,6 @@ using Zaldetor.Web.UI.Commons.Client.Helpers;
 using Zaldetor.Web.UI.Commons.Client.Input;
 using Zaldetor.Web.UI.Commons.Client.Shared.Misc.BackDrawer;
 using Zaldetor.Web.UI.Commons.Client.Validation;
-using Zaldetor.Web.UI.Shared.Constants;
 using Zaldetor.Web.UI.Shared.Model;
 using MediatR;
 using Microsoft.AspNetCore.Components;
@@ -290,7 +289,7 @@ public class AuditorCommunicationBase : BaseDrawerComponent
 
             if (result.Data.IsSuccess)
             {
-                Toaster.Add($"{AuditorCommunication.Type.FirstCharToUpper()} was succesfully saved as draft!", Severity.Success);
+                Toaster.Add($"{AuditorCommunication.Type.UppercaseFirstChar()} was succesfully saved as draft!", Severity.Success);
             }else
             {
                 throw new Exception(result.Data.Message);
@@ -394,7 +393,7 @@ public class AuditorCommunicationBase : BaseDrawerComponent
 
             if (sendResult.Data.IsSuccess)
             {
-                Toaster.Add($"{AuditorCommunication.Type.FirstCharToUpper()} was succesfully updated!", Severity.Success);
+                Toaster.Add($"{AuditorCommunication.Type.UppercaseFirstChar()} was succesfully updated!", Severity.Success);
                 
             } else
             {
@@ -491,7 +490,7 @@ public class AuditorCommunicationBase : BaseDrawerComponent
 
             if (result.Data.IsSuccess)
             {
-                Toaster.Add($"{AuditorCommunication.Type.FirstCharToUpper()} draft was succesfully updated!", Severity.Success);
+                Toaster.Add($"{AuditorCommunication.Type.UppercaseFirstChar()} draft was succesfully updated!", Severity.Success);
             }
             else
             {
@@ -577,7 +576,7 @@ public class AuditorCommunicationBase : BaseDrawerComponent
         }
         else
         {
-            Toaster.Add($"{AuditorCommunication.Type.FirstCharToUpper()} draft was successfully canceled.", Severity.Success);
+            Toaster.Add($"{AuditorCommunication.Type.UppercaseFirstChar()} draft was successfully canceled.", Severity.Success);
         }
     }
 
@@ -659,7 +658,7 @@ public class AuditorCommunicationBase : BaseDrawerComponent
 
             if (result.Data.IsSuccess)
             {
-                Toaster.Add($"{AuditorCommunication.Type.FirstCharToUpper()} draft was succesfully sent!", Severity.Success);
+                Toaster.Add($"{AuditorCommunication.Type.UppercaseFirstChar()} draft was succesfully sent!", Severity.Success);
             }
             else
             {

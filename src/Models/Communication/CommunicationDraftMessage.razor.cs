@@ -4,7 +4,6 @@ using Zaldetor.Model.CreditClaims.Communication;
 using Zaldetor.CosmosDB.Extensions;
 using Zaldetor.Web.UI.Shared;
 using Zaldetor.Web.UI.Commons.Client.Commands;
-using FluentValidation;
 using MediatR;
 using BlazorDownloadFile;
 using Zaldetor.Web.UI.Shared.Responses.Base;

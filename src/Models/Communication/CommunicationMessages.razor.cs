@@ -3,21 +3,13 @@ using Zaldetor.Model.CreditClaims.Communication;
 using Zaldetor.Web.UI.Commons.Client.Commands;
 using Zaldetor.Web.UI.Commons.Client.Shared;
 using Zaldetor.Web.UI.Commons.Client.Shared.Misc;
-using Zaldetor.Web.UI.Commons.Client.Shared.Tables;
-using Zaldetor.Web.UI.Commons.Client.Shared.Tables.Base;
 using Zaldetor.Web.UI.Shared;
-using Zaldetor.Web.UI.Shared.Models;
-using Zaldetor.Web.UI.Shared.Models.Notification.Request;
 using Zaldetor.Web.UI.Shared.Responses;
 using Zaldetor.Web.UI.Shared.Responses.Base;
 using MediatR;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using MudBlazor;
-using Zaldetor.Web.UI.Shared.Misc;
-using Zaldetor.Web.UI.Shared.Extensions;
-using Zaldetor.Model.CreditClaims.Common;
-using Zaldetor.Model.CreditClaims.Reopenings;
 using BlazorDownloadFile;
 
 namespace Zaldetor.Web.UI.Commons.Client.Models.Communication;
@@ -97,9 +89,9 @@ public class CommunicationMessages: ComponentBase
         }
 
         builder.OpenComponent<MudExpansionPanel>(0);
-        builder.AddAttribute(1, "IsExpanded", isPanelExpanded.ToList()[panelIndex].Value);
+        builder.AddAttribute(1, "Expanded", isPanelExpanded.ToList()[panelIndex].Value);
         builder.AddAttribute(2, "Disabled", !ShowCollapseButton);
-        builder.AddAttribute(3, "IsExpandedChanged", EventCallback.Factory.Create<bool>(this, expanded => ExpandedChanged(expanded, panelIndex)));
+        builder.AddAttribute(3, "ExpandedChanged", EventCallback.Factory.Create<bool>(this, expanded => ExpandedChanged(expanded, panelIndex)));
         builder.AddAttribute(4, "HideIcon", true);
         builder.AddAttribute(5, "TitleContent", (RenderFragment)(title => RenderTitle(title, messageIndex, panelIndex)));
         builder.AddAttribute(6, "ChildContent", (RenderFragment)(body => RenderMessage(body, messageIndex)));

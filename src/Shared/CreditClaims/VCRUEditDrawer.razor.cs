@@ -3,7 +3,6 @@
  * with the parent, and passes PrepareAsync on to the captured form.
  */
 using System.Threading.Tasks;
-using ZaldetorModel.CmdFundingClaims;
 using MediatR;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;

@@ -30,7 +30,6 @@ using Zaldetor.Web.UI.Commons.Client.Shared.Misc.BackDrawer;
 using Zaldetor.Web.UI.Commons.Client.Shared.Misc;
 using Zaldetor.Web.UI.Commons.Client.Validation;
 using Zaldetor.Web.UI.Shared;
-using Zaldetor.Web.UI.Shared.Constants;
 using Zaldetor.Web.UI.Shared.Geometry;
 using Zaldetor.Web.UI.Shared.Responses.Base;
 using Zaldetor.Web.UI.Shared.Responses;
@@ -86,7 +85,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims
         /// PrepareAsync.
         /// </summary>
         private ProjectDesignReviewPlan ProjectDesignReviewPlan { get; set; } = new ProjectDesignReviewPlan();
-        private Project Project { get; set; } = new Project();
+        private Zaldetor.Model.Projects.Project Project { get; set; } = new();
         public List<AuditorCommunication> Communications { get; set; } = new List<AuditorCommunication>();
 
         /// <summary>
@@ -849,7 +848,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims
         /// stored values. The project period lookup provides the emission figure. The method ends
         /// with StateHasChanged because it is invoked from code, not from a Blazor event.
         /// </summary>
-        public async Task PrepareAsync(CreditClaim creditClaim, ProjectDesignReviewPlan projectDesignReviewPlan, Project project, List<AuditorCommunication> communications, string backTitle)
+        public async Task PrepareAsync(CreditClaim creditClaim, ProjectDesignReviewPlan projectDesignReviewPlan, Zaldetor.Model.Projects.Project project, List<AuditorCommunication> communications, string backTitle)
         {
             BackTitle = backTitle;
             CreditClaim = creditClaim;

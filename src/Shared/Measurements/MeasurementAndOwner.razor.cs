@@ -9,6 +9,8 @@ using MudBlazor;
 using Geocoding.Google;
 using Microsoft.Extensions.Configuration;
 using Zaldetor.Web.UI.Commons.Client.Service;
+using Zaldetor.Web.UI.Commons.Client.Commands;
+using MediatR;
 using Zaldetor.Web.UI.Commons.Client.Shared.Misc;
 
 namespace Zaldetor.Web.UI.Commons.Client.Shared.Measurements
@@ -28,6 +30,9 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.Measurements
 
         [Inject]
         private ISnackbar Toaster { get; set; }
+
+        [Inject]
+        private IMediator Mediator { get; set; }
 
         [Inject]
         private BrowserService BrowserService { get; set; }
@@ -232,8 +237,13 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.Measurements
         #endregion
 
 
-        private void ExportKml()
+        private async Task ExportKml()
         {
+            var response = await Mediator.Send(new ExportAsKmlRequestCommand { MeasurementId = Measurement.Id, ProjectPeriodId = Measurement.ProjectPeriodId });
+            if (response.Data.IsSuccess)
+                await DownloadFileService.DownloadFile(response.Data.FileName ?? $"{Measurement.Id}.kml", response.Data.Content, "application/vnd.google-earth.kml+xml");
+            else
+                Toaster.Add("Failed to export KML. Please, try again later.", Severity.Error);
         }
     }
 }

@@ -55,8 +55,7 @@ public class ProjectDetailsPINView : BaseProjectDetailsComponent
     /// </summary>
     public ProjectDesignReviewPlan projectDesignReviewPlan { get; set; } = new();
     /// <summary>
-    /// Filled only by PrepareAsync; Prepare leaves it as it was, which is the empty default on
-    /// first use.
+    /// Loaded by PrepareAsync, or given to Prepare with the plan.
     /// </summary>
     public Model.Projects.Project project { get; set; } = new();
 
@@ -84,10 +83,10 @@ public class ProjectDetailsPINView : BaseProjectDetailsComponent
     }
 
     /// <summary>
-    /// Loads from a plan the caller already has, without any request, and copies both its plan id
-    /// and project id into the base fields.
+    /// Loads from a plan and project the caller already has, without any request, and copies both
+    /// its plan id and project id into the base fields.
     /// </summary>
-    public void Prepare(ProjectDesignReviewPlan projectDesignReviewPlan)
+    public void Prepare(ProjectDesignReviewPlan projectDesignReviewPlan, Model.Projects.Project project)
     {
         // Forces the loading state on, so the ToggleLoading call below always starts from a known
         // state, however many times Prepare runs.
@@ -95,6 +94,7 @@ public class ProjectDetailsPINView : BaseProjectDetailsComponent
             IsLoading = !IsLoading;
 
         this.projectDesignReviewPlan = projectDesignReviewPlan;
+        this.project = project;
         ID = projectDesignReviewPlan.Id;
         ProjectId = projectDesignReviewPlan.ProjectId;
         ToggleLoading();
@@ -283,8 +283,7 @@ public class ProjectDetailsPINView : BaseProjectDetailsComponent
     }
 
     /// <summary>
-    /// Builds the summary rows from both the plan and the project. The title row shows project
-    /// data, so it stays blank after Prepare if no project was loaded before.
+    /// Builds the summary rows from both the plan and the project.
     /// </summary>
     private void BuildProjectDetails(RenderTreeBuilder builder)
     {
@@ -444,7 +443,7 @@ public class ProjectDetailsPINView : BaseProjectDetailsComponent
 
             builder.OpenComponent<MudExpansionPanel>(2);
             // Passes the new expanded state and this panel's field index to ExpandedChanged.
-            builder.AddAttribute(3, "IsExpandedChanged", EventCallback.Factory.Create<bool>(this, expanded => ExpandedChanged(expanded, index)));
+            builder.AddAttribute(3, "ExpandedChanged", EventCallback.Factory.Create<bool>(this, expanded => ExpandedChanged(expanded, index)));
             builder.AddAttribute(4, "HideIcon", true);
             builder.AddAttribute(5, "TitleContent", (RenderFragment)(title =>
             {
@@ -543,8 +542,8 @@ public class ProjectDetailsPINView : BaseProjectDetailsComponent
             panels.OpenComponent<MudExpansionPanel>(0);
             panels.AddAttribute(1, "Class", "pa-1");
             panels.AddAttribute(2, "HideIcon", true);
-            panels.AddAttribute(3, "IsExpanded", isOpen);
-            panels.AddAttribute(4, "IsExpandedChanged", EventCallback.Factory.Create<bool>(this, setOpen));
+            panels.AddAttribute(3, "Expanded", isOpen);
+            panels.AddAttribute(4, "ExpandedChanged", EventCallback.Factory.Create<bool>(this, setOpen));
             panels.AddAttribute(5, "TitleContent", (RenderFragment)(header =>
             {
                 header.OpenElement(0, "div");

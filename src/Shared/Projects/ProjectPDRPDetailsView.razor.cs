@@ -21,13 +21,11 @@ using Zaldetor.Model.Projects;
 using Zaldetor.Model.Projects.PDRP;
 using Zaldetor.Model.Settings;
 using Zaldetor.Web.UI.Commons.Client.Commands;
-using Zaldetor.Web.UI.Commons.Client.Commands.Project;
 using Zaldetor.Web.UI.Commons.Client.Commands.Setting;
 using Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.Calibration;
 using Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG;
 using Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.Measurements;
 using Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.Project;
-using Zaldetor.Web.UI.Commons.Client.Shared.Dialogs;
 using Zaldetor.Web.UI.Commons.Client.Input;
 using Zaldetor.Web.UI.Commons.Client.Shared.Misc;
 using Zaldetor.Web.UI.Shared;
@@ -121,7 +119,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.Projects
         /// </summary>
         private bool isLoading = true;
         /// <summary>
-        /// Two-way bound to the expansion panel's IsExpanded, so the panel starts open. The same
+        /// Two-way bound to the expansion panel's Expanded, so the panel starts open. The same
         /// value also chooses which of the two header icons is drawn.
         /// </summary>
         private bool isOpenPDRP = true;
@@ -294,7 +292,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.Projects
                                 __builder4.OpenComponent<MudText>(67);
                                 __builder4.AddAttribute(68, "Typo", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<MudBlazor.Typo>(MudBlazor.Typo.subtitle1));
                                 __builder4.AddAttribute(69, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
-                                    __builder5.AddContent(70, "projectDesignReviewPlan.ProjectDescription.Address.ToString()");
+                                    __builder5.AddContent(70, this.projectDesignReviewPlan.ProjectLocation.ToString());
                                 }
                                 ));
                                 __builder4.CloseComponent();
@@ -428,11 +426,11 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.Projects
                                 // The built-in expand arrow is hidden because the header draws its
                                 // own icon, which follows isOpenPDRP.
                                 __builder4.AddAttribute(145, "HideIcon", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(true));
-                                __builder4.AddAttribute(146, "IsExpanded", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(this.isOpenPDRP));
+                                __builder4.AddAttribute(146, "Expanded", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(this.isOpenPDRP));
                                 // Writes the panel's new expanded state back to isOpenPDRP. This
                                 // keeps the header icon matched to the panel after the user
                                 // toggles it, and the value survives re-renders.
-                                __builder4.AddAttribute(147, "IsExpandedChanged", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Boolean>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Boolean>(this, global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => this.isOpenPDRP = __value, this.isOpenPDRP))));
+                                __builder4.AddAttribute(147, "ExpandedChanged", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Boolean>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Boolean>(this, global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => this.isOpenPDRP = __value, this.isOpenPDRP))));
                                 __builder4.AddAttribute(148, "TitleContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
                                     __builder5.OpenElement(149, "div");
                                     __builder5.AddAttribute(150, "class", "d-flex");
@@ -485,7 +483,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.Projects
                                             // so its content is ready when it opens. A second
                                             // click flips the flag back and closes it, and a null
                                             // reference makes the click do nothing.
-                                            await ProjectDetailsPINDrawer.PrepareAsync(projectDesignReviewPlan);
+                                            await ProjectDetailsPINDrawer.PrepareAsync(projectDesignReviewPlan, project);
                                             this.viewProjectPINDetails = !this.viewProjectPINDetails;
                                             StateHasChanged();
                                         }

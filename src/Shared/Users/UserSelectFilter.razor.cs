@@ -23,7 +23,7 @@ public class UserSelectFilter : ComponentBase
         builder.AddAttribute(3, "OnBlur", EventCallback.Factory.Create<FocusEventArgs>(this, GetUser));
         builder.AddAttribute(4, "MaxItems", (int?)null);
         builder.AddAttribute(5, "Placeholder", Placeholder);
-        builder.AddAttribute(6, "SearchFunc", new Func<string, Task<IEnumerable<string>>>(SearchUser));
+        builder.AddAttribute(6, "SearchFunc", new Func<string, CancellationToken, Task<IEnumerable<string>>>(SearchUser));
         builder.AddAttribute(7, "Variant", Variant.Text);
         builder.AddAttribute(8, "Value", UserName);
         builder.AddAttribute(9, "ValueChanged", EventCallback.Factory.Create<string>(this, (string value) => UserName = value));
@@ -73,7 +73,7 @@ public class UserSelectFilter : ComponentBase
         await this.OnUserSelect.InvokeAsync(this.User);
     }
 
-    private async Task<IEnumerable<string>> SearchUser(string value)
+    private async Task<IEnumerable<string>> SearchUser(string value, CancellationToken token)
     {
         var usernames = new List<string>();
         if (this.IsFilterSelected)

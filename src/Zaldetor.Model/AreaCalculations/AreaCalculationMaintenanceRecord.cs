@@ -6,4 +6,8 @@ public class AreaCalculationMaintenanceRecord
     public string ParentId { get; set; }
     public string Description { get; set; }
     public long CreatedAt { get; set; }
+    public long RecordedOn { get; set; }
+    public string Report { get; set; }
+    public string ReportDocument { get; set; }
+    public string Element { get; set; }
 }

@@ -1,8 +1,11 @@
+using Zaldetor.Model.Misc;
+
 namespace Zaldetor.Model.Formulas;
 
-public class Formula
+public class Formula : CosmosEntity
 {
     public string Id { get; set; }
     public string Name { get; set; }
-    public bool IsActive { get; set; }
+    public string Element { get; set; }
+    public string ElementName { get; set; }
 }

@@ -6,4 +6,7 @@ public class MinsUnitMaintenanceRecord
     public string ParentId { get; set; }
     public string Description { get; set; }
     public long CreatedAt { get; set; }
+    public long RecordedOn { get; set; }
+    public string Report { get; set; }
+    public string ReportDocument { get; set; }
 }

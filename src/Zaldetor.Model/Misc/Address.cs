@@ -10,4 +10,7 @@ public class Address
     public string Country { get; set; }
     public double Latitude { get; set; }
     public double Longitude { get; set; }
+
+    public override string ToString() =>
+        string.Join(", ", new[] { Line1, Line2, City, State, PostalCode, Country }.Where(p => !string.IsNullOrWhiteSpace(p)));
 }

@@ -6,4 +6,5 @@ public class ProjectPeriod
     public string PartitionId { get; set; }
     public string ProjectId { get; set; }
     public string Status { get; set; }
+    public ProjectPeriodResults BaselineResults { get; set; } = new();
 }

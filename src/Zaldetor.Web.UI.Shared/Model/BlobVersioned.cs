@@ -4,4 +4,5 @@ public class BlobVersioned
 {
     public string Name { get; set; }
     public string VersionId { get; set; }
+    public string Uri { get; set; }
 }

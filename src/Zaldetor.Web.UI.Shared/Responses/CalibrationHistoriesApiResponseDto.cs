@@ -10,10 +10,10 @@ namespace Zaldetor.Web.UI.Shared.Responses;
 
 public class CalibrationHistoriesApiResponseDto : ApiResponseDto
 {
-    public List<MinsUnit> MinsUnits { get; set; }
-    public List<GammaDetector> Detectors { get; set; }
-    public List<AreaCalculation> Areas { get; set; }
-    public List<Formula> Formulas { get; set; }
-    public List<GPS> GPSRecords { get; set; }
-    public List<NeutronDetector> Neutrons { get; set; }
+    public List<MinsUnitMaintenanceRecord> MinsUnits { get; set; }
+    public List<DetectorMaintenanceRecord> Detectors { get; set; }
+    public List<AreaCalculationMaintenanceRecord> Areas { get; set; }
+    public List<FormulaMaintenanceRecord> Formulas { get; set; }
+    public List<GPSMaintenanceRecord> GPSRecords { get; set; }
+    public List<NeutronDetectorMaintenanceRecord> Neutrons { get; set; }
 }

@@ -7,4 +7,5 @@ public class FileSnapshotApiResponseDto : ApiResponseDto
 {
     public string Path { get; set; }
     public List<BlobVersioned> Snapshots { get; set; }
+    public BlobVersioned File { get; set; }
 }

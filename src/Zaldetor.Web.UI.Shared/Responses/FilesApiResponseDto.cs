@@ -4,5 +4,5 @@ namespace Zaldetor.Web.UI.Shared.Responses;
 
 public class FilesApiResponseDto : ApiResponseDto
 {
-    public Dictionary<string, string> Files { get; set; } = new();
+    public List<byte[]> Files { get; set; } = new();
 }

@@ -3,7 +3,7 @@ using Zaldetor.Model.CreditClaims;
 
 namespace Zaldetor.Web.UI.Shared.Responses;
 
-public class ValidationReportApiResponseDto : ApiResponseDto
+public class ValidationReportApiResponseDto : FileApiResponseDto
 {
     public CreditClaim CreditClaim { get; set; }
 }

@@ -152,17 +152,17 @@ public class CalibrationHistoryView : ComponentBase
     /// <summary>
     /// Gets or sets the maintenance records of all formulas.
     /// </summary>
-    private List<Model.Formulas.FormulaMaintenanceRecord> allFormulasMaintenanceRecords { get; set; } = new List<Model.Formulas.FormulaMaintenanceRecord>();
+    private List<Zaldetor.Model.Formulas.FormulaMaintenanceRecord> allFormulasMaintenanceRecords { get; set; } = new List<Zaldetor.Model.Formulas.FormulaMaintenanceRecord>();
 
     /// <summary>
     /// Gets or sets the GPS maintenance records.
     /// </summary>
-    private List<Model.MinsUnit.GPSs.GPSMaintenanceRecord> gpsMaintenanceRecords { get; set; } = new List<Model.MinsUnit.GPSs.GPSMaintenanceRecord>();
+    private List<Zaldetor.Model.MinsUnit.GPSs.GPSMaintenanceRecord> gpsMaintenanceRecords { get; set; } = new List<Zaldetor.Model.MinsUnit.GPSs.GPSMaintenanceRecord>();
 
     /// <summary>
     /// Gets or sets the neutron detector maintenance records.
     /// </summary>
-    private List<Model.MinsUnit.Neutrons.NeutronDetectorMaintenanceRecord> neutronDetectorMaintenanceRecords { get; set; } = new List<Model.MinsUnit.Neutrons.NeutronDetectorMaintenanceRecord>();
+    private List<Zaldetor.Model.MinsUnit.Neutrons.NeutronDetectorMaintenanceRecord> neutronDetectorMaintenanceRecords { get; set; } = new List<Zaldetor.Model.MinsUnit.Neutrons.NeutronDetectorMaintenanceRecord>();
 
     /// <summary>
     /// Holds the expanded state of each detector panel.
@@ -482,7 +482,7 @@ public class CalibrationHistoryView : ComponentBase
         }
 
         // The setter lambda writes the field back when the user toggles the panel, keeping
-        // IsExpanded and the title icon in step with it.
+        // Expanded and the title icon in step with it.
         RenderSectionPanel(builder, 10, isOpenMinsUnitMaintanance, value => isOpenMinsUnitMaintanance = value,
             title =>
             {
@@ -702,8 +702,8 @@ public class CalibrationHistoryView : ComponentBase
     }
 
     /// <summary>
-    /// Wraps one bound MudExpansionPanel. IsExpanded follows the caller's field, and
-    /// IsExpandedChanged feeds changes back through the setter lambda, so the section's open state
+    /// Wraps one bound MudExpansionPanel. Expanded follows the caller's field, and
+    /// ExpandedChanged feeds changes back through the setter lambda, so the section's open state
     /// holds across re-renders. It numbers sequence through sequence + 2.
     /// </summary>
     private void RenderSectionPanel(RenderTreeBuilder builder, int sequence, bool isOpen, Action<bool> isOpenChanged, RenderFragment title, RenderFragment content)
@@ -715,8 +715,8 @@ public class CalibrationHistoryView : ComponentBase
             panels.OpenComponent<MudExpansionPanel>(0);
             panels.AddAttribute(1, "Class", "pa-1");
             panels.AddAttribute(2, "HideIcon", true);
-            panels.AddAttribute(3, "IsExpanded", isOpen);
-            panels.AddAttribute(4, "IsExpandedChanged", EventCallback.Factory.Create(this, isOpenChanged));
+            panels.AddAttribute(3, "Expanded", isOpen);
+            panels.AddAttribute(4, "ExpandedChanged", EventCallback.Factory.Create(this, isOpenChanged));
             panels.AddAttribute(5, "TitleContent", new RenderFragment(header => RenderPanelTitle(header, title, isOpen)));
             panels.AddAttribute(6, "ChildContent", content);
             panels.CloseComponent();
@@ -738,8 +738,8 @@ public class CalibrationHistoryView : ComponentBase
         {
             panels.OpenComponent<MudExpansionPanel>(0);
             panels.AddAttribute(1, "Class", "pa-1");
-            panels.AddAttribute(2, "IsExpandedChanged", EventCallback.Factory.Create(this, expandedChanged));
-            panels.AddAttribute(3, "IsInitiallyExpanded", true);
+            panels.AddAttribute(2, "ExpandedChanged", EventCallback.Factory.Create(this, expandedChanged));
+            panels.AddAttribute(3, "Expanded", true);
             panels.AddAttribute(4, "HideIcon", true);
             panels.AddAttribute(5, "TitleContent", new RenderFragment(header => RenderPanelTitle(header, title, isExpanded)));
             panels.AddAttribute(6, "ChildContent", content);

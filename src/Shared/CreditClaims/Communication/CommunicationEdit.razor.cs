@@ -19,7 +19,6 @@ using Zaldetor.Web.UI.Commons.Client.Models.Communication;
 using Zaldetor.Web.UI.Commons.Client.Shared.Misc;
 using Zaldetor.Web.UI.Commons.Client.Shared.Misc.BackDrawer;
 using Zaldetor.Web.UI.Commons.Client.Validation;
-using Zaldetor.Web.UI.Shared.Constants;
 using Zaldetor.Web.UI.Shared.Model;
 using MediatR;
 using Microsoft.AspNetCore.Components;

@@ -15,11 +15,8 @@ using Zaldetor.Model.CreditClaims.Communication;
 using Zaldetor.Web.UI.Commons.Client.Commands;
 using Zaldetor.Web.UI.Commons.Client.Input;
 using Zaldetor.Web.UI.Commons.Client.Models.Communication;
-using Zaldetor.Web.UI.Commons.Client.Queries;
-using Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.ProjectPeriods;
 using Zaldetor.Web.UI.Commons.Client.Shared.Misc;
 using Zaldetor.Web.UI.Commons.Client.Shared.Misc.BackDrawer;
-using Zaldetor.Web.UI.Shared.Constants;
 using Zaldetor.Web.UI.Shared.Responses;
 using MediatR;
 using Microsoft.AspNetCore.Components;
@@ -656,17 +653,17 @@ public class CommunicationView : AuditorCommunicationBase
                                 file.FileName,
                                 false);
                         
-                        var response = await Mediatr!.Send(new SaveWithSnapshotFileStreamDtoRequestCommand{FileDto = file, Path = path });
+                        var saveResponse = await Mediatr!.Send(new SaveWithSnapshotFileStreamDtoRequestCommand{FileDto = file, Path = path });
 
-                        if (!response.Data!.IsSuccess)
+                        if (!saveResponse.Data!.IsSuccess)
                         {
                             // Turning a failed save into an exception stops the loop at the first
                             // failing file and sends it to the same catch.
-                            throw new Exception(response.Data!.Message);
+                            throw new Exception(saveResponse.Data!.Message);
                         }
                         
-                        files.Add(response.Data!.File.Uri);
-                        snapshots.Add(response.Data!.File);
+                        files.Add(saveResponse.Data!.File.Uri);
+                        snapshots.Add(saveResponse.Data!.File);
                     }
                 }
                 catch (Exception ex)

@@ -1,7 +1,5 @@
 using Zaldetor.Model.CreditClaims.Communication;
-using Zaldetor.Model.Files;
 using Zaldetor.Web.UI.Commons.Client.Models.Communication;
-using Zaldetor.Web.UI.Commons.Client.Services.Communication;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using OneOf.Types;

@@ -319,11 +319,11 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.Communication
                             form.AddAttribute(151, "Class", "pa-4 mt-8 mb-5");
                             form.AddAttribute(152, "HideIcon", true);
                             // isOpenSend is both passed in and written back from
-                            // IsExpandedChanged, which gives a manual two-way binding. The same
+                            // ExpandedChanged, which gives a manual two-way binding. The same
                             // field picks the title icon, so the icon always matches the panel
                             // state.
-                            form.AddAttribute(153, "IsExpanded", isOpenSend);
-                            form.AddAttribute(154, "IsExpandedChanged", EventCallback.Factory.Create<bool>(this, value =>
+                            form.AddAttribute(153, "Expanded", isOpenSend);
+                            form.AddAttribute(154, "ExpandedChanged", EventCallback.Factory.Create<bool>(this, value =>
                             {
                                 isOpenSend = value;
                             }));

@@ -86,12 +86,12 @@ public class ProjectDetailsPINDrawer : ComponentBase
         }
     }
 
-    private async Task DownloadContract(Model.Projects.PDRP.ProjectDesignReviewPlan projectDesignReviewPlan, Model.Projects.Project project)
+    private async Task DownloadContract(Zaldetor.Model.Projects.PDRP.ProjectDesignReviewPlan projectDesignReviewPlan, Zaldetor.Model.Projects.Project project)
     {
         await DownloadFile(projectDesignReviewPlan.MrvContract.SignedContract, "ProjectSignedPPAPDF.pdf", "application/pdf", project.TitleComponents.Entity);
     }
 
-    private async Task DownloadPIN(Model.Projects.PDRP.ProjectDesignReviewPlan projectDesignReviewPlan, Model.Projects.Project project)
+    private async Task DownloadPIN(Zaldetor.Model.Projects.PDRP.ProjectDesignReviewPlan projectDesignReviewPlan, Zaldetor.Model.Projects.Project project)
     {
         await DownloadFile(projectDesignReviewPlan.MrvContract.Pin, "ProjectDesignReviewPlanPDF.pdf", "application/pdf", project.TitleComponents.Entity);
     }
@@ -108,9 +108,9 @@ public class ProjectDetailsPINDrawer : ComponentBase
         StateHasChanged();
     }
 
-    public async Task PrepareAsync(Zaldetor.Model.Projects.PDRP.ProjectDesignReviewPlan projectDesignReviewPlan)
+    public async Task PrepareAsync(Zaldetor.Model.Projects.PDRP.ProjectDesignReviewPlan projectDesignReviewPlan, Zaldetor.Model.Projects.Project project)
     {
-        ProjectDetailsPINView?.Prepare(projectDesignReviewPlan);
+        ProjectDetailsPINView?.Prepare(projectDesignReviewPlan, project);
 
         StateHasChanged();
     }

@@ -1,8 +1,9 @@
+using Zaldetor.Model.Misc;
+
 namespace Zaldetor.Model.MinsUnit.Detectors;
 
-public class GammaDetector
+public class GammaDetector : CosmosEntity
 {
     public string Id { get; set; }
     public string Name { get; set; }
-    public bool IsActive { get; set; }
 }

@@ -4,5 +4,7 @@ namespace Zaldetor.Model.Projects.PDRP;
 
 public class MrvContract : CommonProjectInterestNoteEntity
 {
-
+    public string Pin { get; set; }
+    public long PinUploadedAt { get; set; }
+    public string SignedContract { get; set; }
 }

@@ -1,3 +1,4 @@
+using Zaldetor.Model.Measurements;
 using Zaldetor.Model.Projects;
 using Zaldetor.Model.Projects.PIN;
 using Zaldetor.Model.Projects.PDRP.GHG;
@@ -10,6 +11,13 @@ public class ProjectDesignReviewPlan
     public string PartitionId { get; set; }
     public string ProjectId { get; set; }
     public string ProjectPeriodId { get; set; }
+    public string ProjectOwnerId { get; set; }
+    public string ReadableProjectId { get; set; }
+    public string ClaimId { get; set; }
+    public int MajorVersion { get; set; }
+    public int MinorVersion { get; set; }
+    public List<MeasurementShort> BaselineMeasurements { get; set; } = new();
+    public List<MeasurementMinsUnit> MeasurementMinsUnits { get; set; } = new();
     public string Status { get; set; }
     public ProjectDescription ProjectDescription { get; set; } = new();
     public ProjectPartyInformation ProjectOwner { get; set; } = new();

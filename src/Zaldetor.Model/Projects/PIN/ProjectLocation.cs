@@ -9,4 +9,7 @@ public class ProjectLocation : CommonProjectInterestNoteEntity
     public string Country { get; set; }
     public string PostalCode { get; set; }
     public bool UseProjectOwnerAddress { get; set; }
+
+    public override string ToString() =>
+        string.Join(", ", new[] { Line1, Line2, City, State, PostalCode, Country }.Where(p => !string.IsNullOrWhiteSpace(p)));
 }

@@ -11,4 +11,6 @@ public class CarbonIntensityScore
     public double BaselineScore { get; set; }
     public double ProjectScore { get; set; }
     public long RecordedAt { get; set; }
+    public bool Validated { get; set; }
+    public string Validator { get; set; }
 }

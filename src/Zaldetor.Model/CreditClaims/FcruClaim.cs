@@ -1,0 +1,6 @@
+namespace Zaldetor.Model.CreditClaims;
+
+public class FcruClaim
+{
+    public string PdrpId { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace Zaldetor.Model.Measurements;
+
+public class MeasurementShort
+{
+    public string Id { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace Zaldetor.Model.Misc;
+
+public class CosmosEntity
+{
+    public bool IsActive { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace Zaldetor.Model.ProjectPeriods;
+
+public class ProjectPeriodResults
+{
+    public double NetAbatement { get; set; }
+}

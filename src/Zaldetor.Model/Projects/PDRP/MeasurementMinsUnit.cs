@@ -1,0 +1,6 @@
+namespace Zaldetor.Model.Projects.PDRP;
+
+public class MeasurementMinsUnit
+{
+    public string MinsUnitId { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace Zaldetor.Model.Projects;
+
+public class ProjectShortWithStats : ProjectShort
+{
+    public ProjectTitleComponents TitleComponents { get; set; } = new();
+}

@@ -1,0 +1,6 @@
+namespace Zaldetor.Model.Settings;
+
+public class DataQualityManagement
+{
+    public string DataQualityManagementDocument { get; set; }
+}
