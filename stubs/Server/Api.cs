@@ -460,8 +460,12 @@ public static class Api
             if (r.Obj("CreditClaim") is not { } claim) return Fail("Invalid", "CreditClaim is required");
             var saved = db.Put("creditClaims", claim);
             var path = $"credit-claims/{saved["Id"]}/validation-report.pdf";
-            db.SaveBlob(path, Files.Pdf($"Validation report {saved["Id"]}", Flatten(saved)), "application/pdf");
-            return Ok("CreditClaim", saved, "Message", path);
+            var report = saved["AuditorReport"] as JObject ?? (JObject)(saved["AuditorReport"] = new JObject());
+            report["ValidationReportFilePath"] = path;
+            report["ValidationReportFileVersion"] = (report.Value<int?>("ValidationReportFileVersion") ?? 0) + 1;
+            var pdf = Files.Pdf($"Validation report {saved["Id"]}", Flatten(saved));
+            db.SaveBlob(path, pdf, "application/pdf");
+            return Ok("CreditClaim", saved, "Message", path, "Content", pdf, "FileName", "ValidationReport.pdf", "ContentType", "application/pdf");
         });
 
         // ---- Project interest applications (PIAF) and e-mail verification (simulated) ----

@@ -10,6 +10,18 @@ public static class StubServer
     {
         var db = new Store();
         db.Load(Path.Combine(AppContext.BaseDirectory, "seed.json"));
+        // Seeded files ("files": [{ "Id": path }]): a PDF named after the path, a zip holding one, or a line of text.
+        foreach (var path in db.All("files").Select(f => J.Str(f, "Id")))
+        {
+            var pdf = Files.Pdf(Path.GetFileName(path), new[] { path });
+            var (data, type) = Path.GetExtension(path) switch
+            {
+                ".pdf" => (pdf, "application/pdf"),
+                ".zip" => (Files.Zip(new[] { (Path.ChangeExtension(Path.GetFileName(path), ".pdf"), pdf) }), "application/zip"),
+                _ => (System.Text.Encoding.UTF8.GetBytes("Stand-in file " + path), "text/plain")
+            };
+            db.SaveBlob(path, data, type);
+        }
         var builder = WebApplication.CreateBuilder(args);
         builder.Services.AddSingleton(db);
         var app = builder.Build();

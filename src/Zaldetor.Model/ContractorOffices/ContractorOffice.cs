@@ -10,7 +10,7 @@ public class ContractorOffice
     public string Email { get; set; }
     public string Phone { get; set; }
     public bool IsActive { get; set; }
-    public Address Address { get; set; }
+    public Address Address { get; set; } = new();
     public long CreatedAt { get; set; }
     public long UpdatedAt { get; set; }
 }
