@@ -281,8 +281,8 @@ public static class Api
                 .SelectMany(e => db.Where(kind + "Maintenance", m => Eq(Str(m, "ParentId"), Str(e, "Id"))).Select(m =>
                 {
                     var record = (JObject)m.DeepClone();
-                    record["DetectorId"] ??= e["Id"];
-                    record["Element"] ??= e["Element"];
+                    if (Str(record, "DetectorId") == null) record["DetectorId"] = e["Id"];
+                    if (Str(record, "Element") == null) record["Element"] = e["Element"];
                     return record;
                 }));
             return Ok("MinsUnits", db.Where("minsUnitsMaintenance", m => Is(m, "ParentId", unit)), "Detectors", Of("detectors", r.List("DetectorIds")),
@@ -306,7 +306,8 @@ public static class Api
             var now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             if (stored == null)
             {
-                com["ReadableId"] ??= $"COM-{db.All("communications").Count + 1:D4}";
+                if (Str(com, "ReadableId") == null)
+                    com["ReadableId"] = $"COM-{db.All("communications").Select(c => int.TryParse(Str(c, "ReadableId")?.Replace("COM-", ""), out var n) ? n : 0).DefaultIfEmpty().Max() + 1:D4}";
                 com["CreatedAt"] = now;
             }
             com["Status"] = Str(com, "Status") ?? Str(stored, "Status") ?? "open";
