@@ -118,6 +118,13 @@ public class CreditClaimReviewTests : IAsyncDisposable
         var draft = Assert.Single(await Stored(claim.Id, drafts: true));
         Assert.Equal(("Where are the fuel receipts?", 0), (draft.AuditorDraft.Message, draft.Messages.Count));
 
+        var communicationDraft = ctx.Render<CommunicationDraftView>(p => p.Add(x => x.Open, true));
+        await communicationDraft.InvokeAsync(() => communicationDraft.Instance.Prepare(draft, claim, "Claim"));
+        ReviewContext.Get<CommunicationFormModel>(communicationDraft.Instance, "formModel").Message = "Where are the 2023 fuel receipts?";
+        await communicationDraft.Button("Update DRAFT").ClickAsync(new MouseEventArgs());
+        draft = Assert.Single(await Stored(claim.Id, drafts: true));
+        Assert.Equal(("Where are the 2023 fuel receipts?", "query"), (draft.AuditorDraft.Message, draft.Type));
+
         var path = "projects/project-3/project-periods/period-3/communications/" + draft.Id + "/drafts/x/receipts.pdf";
         await api.Send(new SaveWithSnapshotFileStreamDtoRequestCommand { Path = path, FileDto = new FileStreamDto { FileName = "receipts.pdf", ContentType = "application/pdf", Data = [1, 2, 3] } });
         draft.AuditorDraft.Attachements.Add(path);
@@ -135,7 +142,7 @@ public class CreditClaimReviewTests : IAsyncDisposable
         await draftView.Button("SEND").ClickAsync(new MouseEventArgs());
         Assert.Empty(await Stored(claim.Id, drafts: true));
         var sent = Assert.Single(await Stored(claim.Id));
-        Assert.Equal(("Where are the fuel receipts?", "auditor-1", (string)null), (sent.Messages[0].Text, sent.Messages[0].FromId, sent.AuditorDraft.Message));
+        Assert.Equal(("Where are the 2023 fuel receipts?", "auditor-1", (string)null), (sent.Messages[0].Text, sent.Messages[0].FromId, sent.AuditorDraft.Message));
     }
 
     [Fact]

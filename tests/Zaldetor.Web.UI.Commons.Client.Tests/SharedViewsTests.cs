@@ -72,6 +72,7 @@ public class SharedViewsTests : IAsyncDisposable
         var profile = ctx.Render<UserProfileInteractable>(p => p.Add(x => x.User, owner).Add(x => x.CanViewDetails, true));
         Assert.Contains("View Program Manager Details", profile.Markup);
         Assert.Contains("pm1@example.test", profile.Markup);
+        Assert.Contains("mud-skeleton", ctx.Render<UserProfileInteractable>(p => p.Add(x => x.User, owner).Add(x => x.isLoading, true)).Markup);
         var shortProfile = ctx.Render<UserShortProfileInteractable>(p => p.Add(x => x.User, new UserShort { Id = "po-1", Name = "Owen Owner", Phone = "+1555000010" })
             .Add(x => x.Role, "projectOwner").Add(x => x.CanViewDetails, true));
         Assert.Contains("View Project Owner Details", shortProfile.Markup);
