@@ -36,7 +36,7 @@ public class CreditClaimReviewTests : IAsyncDisposable
     private readonly BunitContext ctx;
     private readonly IRenderedComponent<MudPopoverProvider> popovers;
 
-    public static readonly Auditor Auditor = new() { Id = "auditor-1", Name = "Aude Auditor", Email = "auditor1@example.test", Phone = "+1555000002", Role = "auditor" };
+    public static readonly Zaldetor.Model.Users.Auditor Auditor = new() { Id = "auditor-1", Name = "Aude Auditor", Email = "auditor1@example.test", Phone = "+1555000002", Role = "auditor" };
 
     public CreditClaimReviewTests(ApiFixture api)
     {

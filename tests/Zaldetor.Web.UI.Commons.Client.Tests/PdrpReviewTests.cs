@@ -57,6 +57,19 @@ public class PdrpReviewTests : IAsyncDisposable
 
         await page.Button("View MINS calibration schedule").ClickAsync(new MouseEventArgs());
         Assert.Contains("MC-0007", page.Markup);
+
+        await page.Button("View GHG Calculations").ClickAsync(new MouseEventArgs());
+        page.WaitForAssertion(() => Assert.Contains("Baseline: 0 GHG", page.Markup));
+    }
+
+    [Fact]
+    public async Task PdrpReview_PreparedWithAForm_OpensThatGhgDrawer()
+    {
+        var page = ctx.Render<ProjectPDRPDetailsView>();
+        await page.InvokeAsync(() => page.Instance.PrepareAsync("pdrp-3", "baseline/crop", "", "", ""));
+        Assert.Contains("Prairie Wind Ranch V2.1 / GHG Calculations", page.Markup);
+        // The GHG calculations drawer and, over it, the baseline crop drawer.
+        page.WaitForAssertion(() => Assert.Equal(2, page.FindAll(".mud-drawer--open").Count));
     }
 
     [Fact]

@@ -46,7 +46,7 @@ public class CISViewDrawer : ComponentBase
     /// validation runs.
     /// </summary>
     [CascadingParameter]
-    public Auditor UserProfile { get; set; }
+    public Zaldetor.Model.Users.Auditor UserProfile { get; set; }
 
     [Parameter]
     public bool Open { get; set; }

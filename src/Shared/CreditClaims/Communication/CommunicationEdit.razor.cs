@@ -53,7 +53,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.Communication
         /// succeeded or not, so the parent can refresh.
         /// </summary>
         [Parameter] public EventCallback<AuditorCommunication> OnChange { get; set; }
-        [Parameter] public Auditor? Auditor { get; set; }
+        [Parameter] public Zaldetor.Model.Users.Auditor? Auditor { get; set; }
         /// <summary>
         /// Bound two ways with OpenChanged; OnCloseDrawer writes the new value here and reports it,
         /// so the parent's copy stays in step.
