@@ -19,7 +19,6 @@ using Zaldetor.Web.UI.Commons.Client.Models.Communication;
 using Zaldetor.Web.UI.Commons.Client.Shared.Misc;
 using Zaldetor.Web.UI.Commons.Client.Shared.Misc.BackDrawer;
 using Zaldetor.Web.UI.Commons.Client.Validation;
-using Zaldetor.Web.UI.Shared.Constants;
 using Zaldetor.Web.UI.Shared.Model;
 using MediatR;
 using Microsoft.AspNetCore.Components;
@@ -54,7 +53,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.Communication
         /// succeeded or not, so the parent can refresh.
         /// </summary>
         [Parameter] public EventCallback<AuditorCommunication> OnChange { get; set; }
-        [Parameter] public Auditor? Auditor { get; set; }
+        [Parameter] public Zaldetor.Model.Users.Auditor? Auditor { get; set; }
         /// <summary>
         /// Bound two ways with OpenChanged; OnCloseDrawer writes the new value here and reports it,
         /// so the parent's copy stays in step.

@@ -22,7 +22,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Potato
         [Inject]
         private IMediator Mediatr { get; set; } = null!;
         public ProjectDesignReviewPlan ProjectDesignReviewPlan { get; set; } = new ProjectDesignReviewPlan();
-        private Model.Projects.PDRP.GHG.ProjectPotatoQuantification projectPotatoQuantification = new Model.Projects.PDRP.GHG.ProjectPotatoQuantification();
+        private Zaldetor.Model.Projects.PDRP.GHG.ProjectPotatoQuantification projectPotatoQuantification = new Zaldetor.Model.Projects.PDRP.GHG.ProjectPotatoQuantification();
         private bool isEditable = false;
         private bool isOpenPanel = true;
         public String GhgId { get; set; } = null!;

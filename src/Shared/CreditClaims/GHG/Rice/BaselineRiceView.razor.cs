@@ -28,7 +28,7 @@ public class BaselineRiceView : BaseDrawerComponent
 
     private bool isEditable;
 
-    public Model.Projects.PDRP.ProjectDesignReviewPlan ProjectDesignReviewPlan { get; set; } = new();
+    public Zaldetor.Model.Projects.PDRP.ProjectDesignReviewPlan ProjectDesignReviewPlan { get; set; } = new();
     private BaselineRiceQuantification baselineRiceQuantification = new();
 
     private bool isOpenYear1 = true;
@@ -78,7 +78,7 @@ public class BaselineRiceView : BaseDrawerComponent
     }
 
 
-    public async Task PrepareAsync(Model.Projects.PDRP.ProjectDesignReviewPlan projectDesignReviewPlan, string backTitle,
+    public async Task PrepareAsync(Zaldetor.Model.Projects.PDRP.ProjectDesignReviewPlan projectDesignReviewPlan, string backTitle,
         string ghgId, string uri)
     {
         BackTitle = backTitle;
