@@ -13,8 +13,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
 using Zaldetor.Web.UI.Commons.Client.CFT.Beefs;
-using Zaldetor.Web.UI.Commons.Client.CFT.BuffaloDairies;
-using Zaldetor.Web.UI.Commons.Client.CFT.Cows;
 using Zaldetor.Web.UI.Commons.Client.CFT.GHG.Crop;
 using Zaldetor.Web.UI.Commons.Client.CFT.GHG.Shared;
 using Zaldetor.Web.UI.Commons.Client.CFT.Misc;

@@ -1,9 +1,7 @@
 using Zaldetor.Model.CFT.Misc;
 using Zaldetor.Model.Projects;
-using Zaldetor.Web.UI.Commons.Client.CFT.Helpers;
 using Zaldetor.Web.UI.Commons.Client.CFT.Models.Beefs;
 using Zaldetor.Web.UI.Commons.Client.CFT.Models.Misc;
-using Zaldetor.Web.UI.Commons.Client.CFT.Validators;
 using Zaldetor.Web.UI.Commons.Client.Helper;
 using Zaldetor.Web.UI.Shared.Geometry;
 using Microsoft.AspNetCore.Components;
@@ -12,11 +10,6 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Beef;
 
 public partial class BeefView
 {
-    private bool IsDryMatter;
-    private bool IsAverageFeed;
-    private Int32 tabIndex;
-    private bool IsShowNPKError;
-    private bool isOpenPopover;
     [Parameter] public EventCallback<Boolean> OnChange { get; set; }
     [Parameter] public EventCallback OnDelete { get; set; }
     [Parameter] public EventCallback<Boolean> OnShowResult { get; set; }

@@ -15,5 +15,7 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Beef
         private int tabIndex;
         private bool IsShowNPKError = false;
         bool isOpenPopover = false;
+
+        public enum Tab { General, BeefProduction, Herd, Grazing, Feed, ManureMgt, EnergyStatic, TransportStatic }
     }
 }

@@ -1,26 +1,10 @@
 using Zaldetor.Model.CFT.Beefs;
 using Zaldetor.Model.Projects.PDRP;
-using Zaldetor.Model.Projects.PIN.Model;
 using Zaldetor.Model.Users;
-using Zaldetor.Web.UI.Commons.Client.CFT.Helper;
 using Zaldetor.Web.UI.Commons.Client.CFT.Misc;
 using Zaldetor.Web.UI.Commons.Client.CFT.Models.Beefs;
-using Zaldetor.Web.UI.Commons.Client.CFT.Models.Eggs;
 using Zaldetor.Web.UI.Commons.Client.CFT.Models.Misc;
-using Zaldetor.Web.UI.Commons.Client.CFT.Services.Commons;
-using Zaldetor.Web.UI.Commons.Client.CFT.Services.Helpers;
-using Zaldetor.Web.UI.Commons.Client.CFT.Services.Http;
-using Zaldetor.Web.UI.Commons.Client.CFT.Shared;
-using Zaldetor.Web.UI.Commons.Client.ESBGridComponent;
 using Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN.Model;
-using Zaldetor.Web.UI.Commons.Client.Forms.Projects.Shared.PIN.Neo;
-using Zaldetor.Web.UI.Commons.Client.Forms.Users;
-using Zaldetor.Web.UI.Commons.Client.Services.Commons;
-using Zaldetor.Web.UI.Commons.Client.Services.Http;
-using Zaldetor.Web.UI.Components.Shared.Components.DialogComponents;
-using Zaldetor.Web.UI.Core.Helpers;
-using Zaldetor.Web.UI.Core.Shared;
-using Zaldetor.Web.UI.Features.Projects.PIN.Dialogs;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.AspNetCore.Components.WebAssembly.Hosting;
@@ -84,8 +68,6 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Beef
         private string baseURI = string.Empty;
         private string AssessmentName = string.Empty;
         private string WeightUnit = "kg";
-        private bool IsDryMatter;
-        private bool IsAverageFeed;
         private List<SelectModel> animalCategory = new List<SelectModel>();
 
         protected override void OnParametersSet()

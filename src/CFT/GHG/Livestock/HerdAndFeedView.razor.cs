@@ -1,5 +1,6 @@
 using Zaldetor.Web.UI.Commons.Client.CFT.Models.Livestocks;
 using Zaldetor.Web.UI.Commons.Client.CFT.Models.Misc;
+using GrazingFormModel = Zaldetor.Web.UI.Commons.Client.CFT.Models.Livestocks.GrazingFormModel;
 using Microsoft.AspNetCore.Components;
 
 namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Livestock;

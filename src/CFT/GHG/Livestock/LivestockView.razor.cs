@@ -15,6 +15,7 @@ using Zaldetor.Web.UI.Commons.Client.CFT.GHG.Shared;
 using Zaldetor.Web.UI.Commons.Client.CFT.Livestock;
 using Zaldetor.Web.UI.Commons.Client.CFT.Models.Misc;
 using Zaldetor.Web.UI.Commons.Client.CFT.Models.Livestocks;
+using GrazingFormModel = Zaldetor.Web.UI.Commons.Client.CFT.Models.Livestocks.GrazingFormModel;
 using Zaldetor.Web.UI.Commons.Client.Helper;
 using Zaldetor.Web.UI.Commons.Client.Shared.Misc;
 using Microsoft.AspNetCore.Components;
@@ -57,12 +58,6 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Livestock
         private MudBlazor.MudTabs tabs = new();
 
         private string baseURI = string.Empty;
-
-        /// <summary>
-        /// Bound to the waste water checkbox, so it decides whether the waste water inputs are
-        /// shown.
-        /// </summary>
-        private bool IsWasteWaterEmissions;
 
         /// <summary>
         /// Two-way bound to the active panel index, with 0 for GENERAL up to 4 for TRANSPORT;
@@ -161,9 +156,7 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Livestock
 
                     validationErrors.AddRange(directEnergyListErrors);
 
-                    // Only adds waste water rules when the model's own isWasteWaterEmissions flag
-                    // is set; the IsWasteWaterEmissions field behind the checkbox has no effect on
-                    // this check.
+                    // Only adds waste water rules when the waste water checkbox is ticked.
                     if (LivestockData.waste_water.isWasteWaterEmissions)
                     {
                         var wasteWaterErrors = wasteWaterValidator.Validate(LivestockData.waste_water).Errors
@@ -299,7 +292,7 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Livestock
             // whatever value the field already had.
             if (LivestockData.waste_water.oxygen_demand_type != 0)
             {
-                IsWasteWaterEmissions = true;
+                LivestockData.waste_water.isWasteWaterEmissions = true;
             }
             // Phase names must match exactly. A match gives the same object held in herd_sections,
             // so edits in the child view change that list item; with no match, a new model that is

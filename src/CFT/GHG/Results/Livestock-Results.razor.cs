@@ -8,11 +8,8 @@
  * into the shared OtherLivestockGhg object and raise OnCompute for the parent.
  */
 using Zaldetor.Model.CFT.OtherLivestock;
-using Zaldetor.Model.Enums;
-using Zaldetor.Web.UI.Commons.Client.CFT.ResubmitGhg;
 using Zaldetor.Web.UI.Commons.Client.CFT.Result;
 using Zaldetor.Web.UI.Commons.Client.Helper;
-using Zaldetor.Web.UI.Commons.Client.Map;
 using Zaldetor.Web.UI.Commons.Client.Units;
 using Zaldetor.CosmosDB.Extensions;
 using Microsoft.AspNetCore.Components;

@@ -1,11 +1,7 @@
 using Zaldetor.Model.CFT.Misc;
-using Zaldetor.Model.Logging;
 using Zaldetor.Model.Projects.PDRP;
 using Zaldetor.Model.Users;
-using Zaldetor.UI.Commons.Shared.Validations.Tools;
-using Zaldetor.Web.UI.Shared.Common;
 using MediatR;
-using Zaldetor.Web.UI.Shared.CFT;
 using System.ComponentModel.DataAnnotations;
 using MudBlazor;
 

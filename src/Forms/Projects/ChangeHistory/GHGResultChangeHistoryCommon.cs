@@ -1,7 +1,6 @@
 using Zaldetor.Model.CFT.Misc;
 using Zaldetor.Model.CFT.Crops;
 using Zaldetor.Model.Projects.PDRP;
-using Zaldetor.Web.UI.Shared.Command.Projects.PDRP;
 using System.Collections.Generic;
 using System;
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Zaldetor.Model.CFT.Misc;
 using Zaldetor.Model.CFT.OtherLivestock;
+using Grazing = Zaldetor.Model.CFT.OtherLivestock.Grazing;
 using Zaldetor.Model.Projects.PDRP;
 
 namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.ChangeHistory

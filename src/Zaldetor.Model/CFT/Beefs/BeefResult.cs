@@ -4,5 +4,7 @@ namespace Zaldetor.Model.CFT.Beefs;
 
 public class BeefResult
 {
-    public GhgResults summary { get; set; } = new();
+    public FarmResult farm { get; set; } = new();
+    public BeefSummary summary { get; set; } = new();
+    public List<BeefTotalEmission> total_emissions { get; set; } = new();
 }

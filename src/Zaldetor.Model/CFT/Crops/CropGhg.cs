@@ -6,6 +6,7 @@ public class CropGhg
 {
     public string Id { get; set; }
     public string Status { get; set; }
+    public bool IrrigationNotApplicable { get; set; }
     public List<GhgField> Fields { get; set; } = new();
     public CropData CropData { get; set; } = new();
     public CropResult CropResult { get; set; }

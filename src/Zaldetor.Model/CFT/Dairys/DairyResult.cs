@@ -4,5 +4,7 @@ namespace Zaldetor.Model.CFT.Dairys;
 
 public class DairyResult
 {
-    public GhgResults summary { get; set; } = new();
+    public FarmResult farm { get; set; } = new();
+    public DairySummary summary { get; set; } = new();
+    public List<DairyTotalEmission> total_emissions { get; set; } = new();
 }

@@ -4,5 +4,7 @@ namespace Zaldetor.Model.CFT.OtherLivestock;
 
 public class OtherLivestockResult
 {
-    public GhgResults summary { get; set; } = new();
+    public FarmResult farm { get; set; } = new();
+    public OtherLivestockSummary summary { get; set; } = new();
+    public List<OtherLivestockTotalEmission> total_emissions { get; set; } = new();
 }

@@ -6,6 +6,7 @@ public class PotatoGhg
 {
     public string Id { get; set; }
     public string Status { get; set; }
+    public bool IrrigationNotApplicable { get; set; }
     public List<GhgField> Fields { get; set; } = new();
     public PotatoData PotatoData { get; set; } = new();
     public PotatoResult PotatoResult { get; set; }

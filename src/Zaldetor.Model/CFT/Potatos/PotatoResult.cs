@@ -4,6 +4,7 @@ namespace Zaldetor.Model.CFT.Potatos;
 
 public class PotatoResult
 {
-    public GhgResults summary { get; set; } = new();
+    public FarmResult farm { get; set; } = new();
+    public Summary summary { get; set; } = new();
     public List<TotalEmission> total_emissions { get; set; } = new();
 }

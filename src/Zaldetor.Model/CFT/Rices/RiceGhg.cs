@@ -6,6 +6,7 @@ public class RiceGhg
 {
     public string Id { get; set; }
     public string Status { get; set; }
+    public bool IrrigationNotApplicable { get; set; }
     public List<GhgField> Fields { get; set; } = new();
     public RiceData RiceData { get; set; } = new();
     public RiceResult RiceResult { get; set; }

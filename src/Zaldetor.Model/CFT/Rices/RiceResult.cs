@@ -4,6 +4,7 @@ namespace Zaldetor.Model.CFT.Rices;
 
 public class RiceResult
 {
-    public GhgResults summary { get; set; } = new();
+    public FarmResult farm { get; set; } = new();
+    public Summary summary { get; set; } = new();
     public List<TotalEmission> total_emissions { get; set; } = new();
 }

@@ -1,0 +1,10 @@
+namespace Zaldetor.Model.CFT.Beefs;
+
+public class BeefTotalEmission
+{
+    public string name { get; set; }
+    public string CO2 { get; set; }
+    public string N2O { get; set; }
+    public string CH4 { get; set; }
+    public string total_CO2e { get; set; }
+}

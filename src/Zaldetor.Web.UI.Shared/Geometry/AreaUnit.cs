@@ -1,0 +1,7 @@
+namespace Zaldetor.Web.UI.Shared.Geometry;
+
+public enum AreaUnit
+{
+    hectare,
+    acre
+}
