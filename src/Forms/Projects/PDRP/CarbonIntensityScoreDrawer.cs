@@ -307,7 +307,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PDRP
             }
             else
             {
-                Toaster.Add("Failed to generate CIS. Please try again later.", Severity.Error);
+                Toaster.Add("Failed to generate CIS. Please try again later.", MudBlazor.Severity.Error);
             }
 
             isGenerating = false;
