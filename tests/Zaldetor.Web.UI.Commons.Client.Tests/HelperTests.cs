@@ -17,7 +17,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Tests;
 
 public class HelperTests
 {
-    private static CropGhg Crop(double tonnes) => new() { CropResult = new CropResult { summary = new GhgResults { emissions_total = { tonnes.ToString(System.Globalization.CultureInfo.InvariantCulture) } } } };
+    private static CropGhg Crop(double tonnes) => new() { CropResult = new CropResult { summary = new Summary { emissions_total = { tonnes.ToString(System.Globalization.CultureInfo.InvariantCulture) } } } };
 
     [Fact]
     public void ResultsCalculator_PredictsFromBaselineProjectAndMeasurements()

@@ -932,7 +932,7 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Beef
         }
 
         /// <summary>
-        /// The checkbox is bound through Checked and CheckedChanged; the caller's onChanged decides
+        /// The checkbox is bound through Value and ValueChanged; the caller's onChanged decides
         /// what the new value does.
         /// </summary>
         private void RenderCheckBox(RenderTreeBuilder builder, int sequence, string id, bool value, Action<bool> onChanged, string label)
@@ -941,8 +941,8 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Beef
             builder.OpenComponent<MudCheckBox<bool>>(0);
             builder.AddAttribute(1, "zaldetor-id", id);
             builder.AddAttribute(2, "ReadOnly", !IsEditable);
-            builder.AddAttribute(3, "Checked", value);
-            builder.AddAttribute(4, "CheckedChanged", EventCallback.Factory.Create<bool>(this, onChanged));
+            builder.AddAttribute(3, "Value", value);
+            builder.AddAttribute(4, "ValueChanged", EventCallback.Factory.Create<bool>(this, onChanged));
             builder.AddAttribute(5, "Color", Color.Primary);
             builder.AddAttribute(6, "ChildContent", (RenderFragment)(content => content.AddContent(7, label)));
             builder.CloseComponent();

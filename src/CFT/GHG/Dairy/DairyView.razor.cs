@@ -1188,8 +1188,8 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Dairy
             builder.AddAttribute(3, "ReadOnly", !IsEditable);
             builder.AddAttribute(4, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, onClick));
             builder.AddAttribute(5, "Color", Color.Primary);
-            builder.AddAttribute(6, "Checked", value);
-            builder.AddAttribute(7, "CheckedChanged", EventCallback.Factory.Create<bool>(this, valueChanged));
+            builder.AddAttribute(6, "Value", value);
+            builder.AddAttribute(7, "ValueChanged", EventCallback.Factory.Create<bool>(this, valueChanged));
             builder.AddAttribute(8, "ChildContent", TextContent(label));
             builder.CloseComponent();
             builder.CloseRegion();

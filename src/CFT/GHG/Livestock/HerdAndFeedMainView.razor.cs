@@ -50,10 +50,10 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Livestock
                     itemBuilder.AddAttribute(7, "Disabled", !IsEditable);
                     // The checkbox is driven one way from isPhase, and every change goes through
                     // ShowsPhase.
-                    itemBuilder.AddAttribute(8, "Checked", isPhase);
+                    itemBuilder.AddAttribute(8, "Value", isPhase);
                     // Because the callback is created with this as receiver, the component
                     // re-renders after ShowsPhase, which shows or hides the inner view.
-                    itemBuilder.AddAttribute(9, "CheckedChanged", EventCallback.Factory.Create<bool>(this, value => ShowsPhase(value)));
+                    itemBuilder.AddAttribute(9, "ValueChanged", EventCallback.Factory.Create<bool>(this, value => ShowsPhase(value)));
                     itemBuilder.AddAttribute(10, "Color", Color.Primary);
                     itemBuilder.AddAttribute(11, "ChildContent", (RenderFragment)(labelBuilder =>
                     {
