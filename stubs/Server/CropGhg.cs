@@ -10,21 +10,21 @@ public static class CropGhg
 {
     const double N2O = 265, CH4 = 28;
 
-    static double Num(JToken t, string path) => t?.SelectToken(path) is JValue { Type: JTokenType.Integer or JTokenType.Float } v ? (double)v : 0;
+    internal static double Num(JToken t, string path) => t?.SelectToken(path) is JValue { Type: JTokenType.Integer or JTokenType.Float } v ? (double)v : 0;
 
-    static string Str(JToken t, string path) => (string)t?.SelectToken(path) ?? "";
+    internal static string Str(JToken t, string path) => (string)t?.SelectToken(path) ?? "";
 
-    static IEnumerable<JToken> Items(JToken d, string path) => d.SelectToken(path) as JArray ?? new JArray();
+    internal static IEnumerable<JToken> Items(JToken d, string path) => d.SelectToken(path) as JArray ?? new JArray();
 
     // Factors to hectares (field size unit codes), kg, kg per hectare, kWh, km and days.
-    static readonly Dictionary<string, double> Hectares = new() { ["10"] = 1, ["11"] = 0.4047, ["56"] = 0.0001 };
-    static readonly Dictionary<string, double> Kg = new() { ["tonne"] = 1000, ["ton"] = 907.2, ["lb"] = 0.4536, ["gal"] = 4.546, ["gal (US)"] = 3.785 };
-    static readonly Dictionary<string, double> KgPerHa = new() { ["kg / acre"] = 2.471, ["tonne / ha"] = 1000, ["tonne / acre"] = 2471, ["lb / acre"] = 1.121 };
-    static readonly Dictionary<string, double> KWh = new() { ["MJ"] = 0.2778, ["thm"] = 29.31, ["btu"] = 0.000293 };
-    static readonly Dictionary<string, double> Km = new() { ["mi"] = 1.609, ["miles"] = 1.609, ["m"] = 0.001 };
+    internal static readonly Dictionary<string, double> Hectares = new() { ["10"] = 1, ["11"] = 0.4047, ["56"] = 0.0001 };
+    internal static readonly Dictionary<string, double> Kg = new() { ["tonne"] = 1000, ["ton"] = 907.2, ["lb"] = 0.4536, ["gal"] = 4.546, ["gal (US)"] = 3.785 };
+    internal static readonly Dictionary<string, double> KgPerHa = new() { ["kg / acre"] = 2.471, ["tonne / ha"] = 1000, ["tonne / acre"] = 2471, ["lb / acre"] = 1.121 };
+    internal static readonly Dictionary<string, double> KWh = new() { ["MJ"] = 0.2778, ["thm"] = 29.31, ["btu"] = 0.000293 };
+    internal static readonly Dictionary<string, double> Km = new() { ["mi"] = 1.609, ["miles"] = 1.609, ["m"] = 0.001 };
     static readonly Dictionary<string, double> Days = new() { ["y"] = 365, ["mo"] = 30.4, ["wk"] = 7 };
 
-    static double In(JToken common, Dictionary<string, double> units) =>
+    internal static double In(JToken common, Dictionary<string, double> units) =>
         Num(common, "Value") * units.GetValueOrDefault(Str(common, "Unit"), 1);
 
     public static JObject Calculate(JToken d)

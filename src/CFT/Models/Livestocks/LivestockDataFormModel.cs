@@ -74,7 +74,7 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.Models.Livestocks
 
                 RuleForEach(x => x.manure).SetValidator(new ManureFormModel.ManureValidator());
                 RuleForEach(x => x.direct_energy).SetValidator(new DirectEnergyFormModel.DirectEnergyValidator());
-                RuleFor(x => x.waste_water).SetValidator(new WasteWaterFormModel.WasteWaterValidator());
+                When(x => x.waste_water.isWasteWaterEmissions, () => RuleFor(x => x.waste_water).SetValidator(new WasteWaterFormModel.WasteWaterValidator()));
                 RuleFor(x => x.farm).SetValidator(new FarmFormModel.FarmFormValidator());
                 RuleForEach(x => x.transport).SetValidator(new TransportFormModel.TransportValidator());
             }
