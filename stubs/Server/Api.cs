@@ -1,6 +1,7 @@
 // Stand-in for the platform REST API that the client library's ClientApi services call (routes api/...):
 // reads requests and writes responses with Newtonsoft.Json under the library's DTO member names (PascalCase),
 // keeps entities as JSON documents in the in-memory Store. Success: ErrorCode null; missing: ErrorCode "NotFound".
+using System.Globalization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using static Stubs.Server.J;
@@ -416,8 +417,28 @@ public static class Api
             ? PdfDto($"MRV contract - {Str(p, "Title")}", Flatten(p).Concat(Flatten(Last("pdrps", d => Is(d, "ProjectId", r["ProjectId"]))?["MrvContract"] ?? new JObject())), "mrv-contract.pdf") : NotFound("Project"));
         On("POST", "api/buyer-invoice-pdf", r => db.Get("orders", r["Id"]) is { } o && Is(o, "BuyerId", r["BuyerId"])
             ? PdfDto($"Invoice {Str(o, "InvoiceNumber") ?? Str(o, "Id")}", Flatten(o), "invoice.pdf") : NotFound("BuyerOrder"));
-        On("POST", "api/cis-pdf", r => PdfDto($"Carbon intensity score - {r["ProductName"]}", Flatten(r.Body).Concat(
-            db.Where("cis", c => Is(c, "PdrpId", r["PdrpId"]) && Is(c, "ProductName", r["ProductName"])).SelectMany(c => Flatten(c))), "cis.pdf"));
+        // Scores a product (kg CO2e per unit) from the PDRP's computed assessments of it, stores the score with its
+        // certificate, and answers with the certificate.
+        On("POST", "api/cis-pdf", r =>
+        {
+            if (db.Get("pdrps", r["PdrpId"]) is not { } pdrp) return NotFound("PDRP");
+            var (kind, data) = r["ProductName"] switch { "Milk" => ("Dairy", "DairyData"), "Beef" => ("Beef", "BeefData"), "Potato" => ("Potato", "PotatoData"), "Rice" => ("Rice", "RiceData"), _ => ("Crop", "CropData") };
+            double Total(JToken ghgs) => ghgs?.Children().Where(g => kind != "Crop" || Str(g[data]?["crop"], "type") == r["ProductName"])
+                .Sum(g => double.TryParse((string)g.SelectToken($"{kind}Result.summary.emissions_total[0]"), NumberStyles.Float, CultureInfo.InvariantCulture, out var t) ? t : 0) ?? 0;
+            var baseline = pdrp.SelectToken($"BaselineGhgQuantification.{kind}") as JObject ?? new JObject();
+            var years = new[] { "Year1", "Year2", "Year3" }.Where(y => baseline[y] is JArray { Count: > 0 }).ToList();
+            var quantity = r.Body.Value<double?>("ProductQuantity") is > 0 and var q ? q : 1;
+            var cis = db.Where("cis", c => Is(c, "PdrpId", r["PdrpId"]) && Is(c, "ProductName", r["ProductName"])).FirstOrDefault() ?? new JObject { ["PdrpId"] = r["PdrpId"], ["ProductName"] = r["ProductName"] };
+            cis["ProductQuantity"] = quantity;
+            cis["BaselineScore"] = Math.Round((baseline.Value<bool>("UseAverage") ? Total(baseline["AverageGhg"]) : years.Sum(y => Total(baseline[y])) / Math.Max(years.Count, 1)) / quantity, 2);
+            cis["ProjectScore"] = Math.Round(Total(pdrp.SelectToken($"ProjectGhgQuantification.{kind}.Ghg")) / quantity, 2);
+            cis["RecordedAt"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            var pdf = Files.Pdf($"Carbon intensity score - {r["ProductName"]}", Flatten(r.Body).Concat(Flatten(cis)));
+            cis["Certificate"] = $"pdrp/{r["PdrpId"]}/cis/{r["ProductName"]}_CIS_Certificate.pdf";
+            db.SaveBlob((string)cis["Certificate"], pdf, "application/pdf");
+            db.Put("cis", cis);
+            return FileDto(pdf, "cis.pdf", "application/pdf");
+        });
         On("POST", "api/independent-review", r => PdfDto("Independent review report", Flatten(r.Body), "independent-review.pdf"));
         On("POST", "api/validation-report", r =>
         {
