@@ -102,12 +102,7 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Livestock
                 var isAvailable = LivestockData.herd_sections.Where(p => p.phase == HerdSection.phase).FirstOrDefault();
                 if (isAvailable == null)
                 {
-                    // The added section is a new object carrying only the phase, not the
-                    // HerdSection parameter itself.
-                    var herdSection = new HerdSectionsFormModel();
-                    herdSection.phase = HerdSection.phase;
-
-                    LivestockData.herd_sections.Add(herdSection);
+                    LivestockData.herd_sections.Add(HerdSection);
                 }
             }
             else

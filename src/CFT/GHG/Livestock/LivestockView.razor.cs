@@ -295,9 +295,9 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Livestock
                 LivestockData.waste_water.isWasteWaterEmissions = true;
             }
             // Phase names must match exactly. A match gives the same object held in herd_sections,
-            // so edits in the child view change that list item; with no match, a new model that is
-            // not in herd_sections is used.
-            Juvenile = LivestockData.herd_sections.Where(p => p.phase == "Juvenile").FirstOrDefault() ?? new HerdSectionsFormModel();
+            // so edits in the child view change that list item; with no match, a new model carrying
+            // the phase is used, which the child view adds to herd_sections when its box is ticked.
+            Juvenile = LivestockData.herd_sections.Where(p => p.phase == "Juvenile").FirstOrDefault();
             if (Juvenile != null)
             {
                 isJuvenile = true;
@@ -310,7 +310,7 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Livestock
                 };
             }
 
-            AdultProductive = LivestockData.herd_sections.Where(p => p.phase == "Adult productive").FirstOrDefault() ?? new HerdSectionsFormModel();
+            AdultProductive = LivestockData.herd_sections.Where(p => p.phase == "Adult productive").FirstOrDefault();
             if (AdultProductive != null)
             {
                 isAdultProductive = true;
@@ -323,7 +323,7 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Livestock
                 };
             }
 
-            AdultNonProductive = LivestockData.herd_sections.Where(p => p.phase == "Adult non-productive").FirstOrDefault() ?? new HerdSectionsFormModel();
+            AdultNonProductive = LivestockData.herd_sections.Where(p => p.phase == "Adult non-productive").FirstOrDefault();
             if (AdultNonProductive != null)
             {
                 isAdultNonProductive = true;
