@@ -432,6 +432,7 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Dairy
 
             if (errors.Count > 0)
             {
+                StateHasChanged();
                 return;
             }
             DairyGhg.DairyData = DairyData.ToDbEntity();
