@@ -429,6 +429,7 @@ public static class Api
             var years = new[] { "Year1", "Year2", "Year3" }.Where(y => baseline[y] is JArray { Count: > 0 }).ToList();
             var quantity = r.Body.Value<double?>("ProductQuantity") is > 0 and var q ? q : 1;
             var cis = db.Where("cis", c => Is(c, "PdrpId", r["PdrpId"]) && Is(c, "ProductName", r["ProductName"])).FirstOrDefault() ?? new JObject { ["PdrpId"] = r["PdrpId"], ["ProductName"] = r["ProductName"] };
+            cis["Product"] = r["ProductName"];
             cis["ProductQuantity"] = quantity;
             cis["BaselineScore"] = Math.Round((baseline.Value<bool>("UseAverage") ? Total(baseline["AverageGhg"]) : years.Sum(y => Total(baseline[y])) / Math.Max(years.Count, 1)) / quantity, 2);
             cis["ProjectScore"] = Math.Round(Total(pdrp.SelectToken($"ProjectGhgQuantification.{kind}.Ghg")) / quantity, 2);
