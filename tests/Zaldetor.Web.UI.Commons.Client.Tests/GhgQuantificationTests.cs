@@ -3,11 +3,18 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
 using MudBlazor;
 using MudBlazor.Services;
+using Zaldetor.Model.CFT.Beefs;
 using Zaldetor.Model.CFT.Crops;
+using Zaldetor.Model.CFT.Dairys;
+using Zaldetor.Model.CFT.Misc;
+using Zaldetor.Model.CFT.OtherLivestock;
 using Zaldetor.Model.CFT.Potatos;
 using Zaldetor.Model.CFT.Rices;
 using Zaldetor.Model.Projects.PDRP;
+using Zaldetor.Web.UI.Commons.Client.CFT.GHG.Beef;
 using Zaldetor.Web.UI.Commons.Client.CFT.GHG.Crop;
+using Zaldetor.Web.UI.Commons.Client.CFT.GHG.Dairy;
+using Zaldetor.Web.UI.Commons.Client.CFT.GHG.Livestock;
 using Zaldetor.Web.UI.Commons.Client.CFT.GHG.Potato;
 using Zaldetor.Web.UI.Commons.Client.CFT.GHG.Rice;
 using Zaldetor.Web.UI.Commons.Client.CFT.Models.Crops;
@@ -90,35 +97,38 @@ public class GhgQuantificationTests : BunitContext, IAsyncLifetime
         crop.soil.drainage_id = 1;
     }
 
+    private static readonly GhgField NorthField = new() { FieldId = "field-1", FieldName = "North field" };
+
+    private static Task SaveAsync(IRenderedComponent<GHGCalculationsDrawer> drawer) => drawer.FindAll("button")
+        .First(b => b.GetAttribute("zaldetor-id") == "save_btn" || b.TextContent.Trim() is "Save & Continue" or "Save").ClickAsync(new());
+
     /// <summary>
     /// For the baseline and the project section of a commodity: adds a GHG in its drawer and saves, reopens the
-    /// saved GHG by its id, changes its field size and saves; each time the reloaded PDRP holds the one GHG.
+    /// saved GHG by its id, changes a value and saves; each time the reloaded PDRP holds the one GHG.
     /// </summary>
-    private async Task AddAndEdit<TView, TGhg>(string commodity, Func<TView, (FarmFormModel Farm, CropFormModel Crop)> form, Action<TView> fillRest,
-        Func<ProjectDesignReviewPlan, List<TGhg>> baseline, Func<ProjectDesignReviewPlan, List<TGhg>> project, Func<TGhg, string> id, Func<TGhg, double> hectares)
+    private async Task AddAndEdit<TView, TGhg>(string commodity, string card, Action<TView, double> fill, Func<TView, double> shown,
+        Func<ProjectDesignReviewPlan, List<TGhg>> baseline, Func<ProjectDesignReviewPlan, List<TGhg>> project, Func<TGhg, string> id, Func<TGhg, double> value)
         where TView : IComponent
     {
         var pdrp = await NewPdrp();
         foreach (var (section, stored) in new[] { ("baseline/" + commodity, baseline), ("project/" + commodity, project) })
         {
             var drawer = await Open(pdrp, section, null);
-            var view = drawer.FindComponent<TView>().Instance;
-            Fill(form(view).Farm, form(view).Crop, 40);
-            fillRest(view);
-            await drawer.Find("[zaldetor-id=save_btn]").ClickAsync(new());
+            fill(drawer.FindComponent<TView>().Instance, 40);
+            await SaveAsync(drawer);
             pdrp = await Eventually(() => Load(pdrp.Id), p => stored(p).Count > 0);
             var added = Assert.Single(stored(pdrp));
-            Assert.Equal(40, hectares(added));
+            Assert.Equal(40, value(added));
 
             drawer = await Open(pdrp, section, id(added));
-            view = drawer.FindComponent<TView>().Instance;
-            Assert.Equal(40, form(view).Crop.field_size.Value);
-            Assert.Contains($"{char.ToUpper(commodity[0])}{commodity[1..]} GHG Quantification 1", drawer.Markup);
-            form(view).Crop.field_size.Value = 60;
-            await drawer.Find("[zaldetor-id=save_btn]").ClickAsync(new());
-            pdrp = await Eventually(() => Load(pdrp.Id), p => hectares(stored(p)[0]) == 60);
+            var view = drawer.FindComponent<TView>().Instance;
+            Assert.Equal(40, shown(view));
+            Assert.Contains($"{card} GHG Quantification 1", drawer.Markup);
+            fill(view, 60);
+            await SaveAsync(drawer);
+            pdrp = await Eventually(() => Load(pdrp.Id), p => value(stored(p)[0]) == 60);
             Assert.Equal(id(added), id(Assert.Single(stored(pdrp))));
-            Assert.Equal(60, hectares(stored(pdrp)[0]));
+            Assert.Equal(60, value(stored(pdrp)[0]));
         }
 
         var overview = await Open(pdrp, "pdrp", null);
@@ -126,31 +136,53 @@ public class GhgQuantificationTests : BunitContext, IAsyncLifetime
     }
 
     [Fact]
-    public Task CropQuantification_AddsAndEditsBaselineAndProjectGhgs() => AddAndEdit<CropView, CropGhg>("crop",
-        v => (v.CropData.farm, v.CropData.crop), _ => { },
+    public Task CropQuantification_AddsAndEditsBaselineAndProjectGhgs() => AddAndEdit<CropView, CropGhg>("crop", "Crop",
+        (v, ha) => Fill(v.CropData.farm, v.CropData.crop, ha), v => v.CropData.crop.field_size.Value,
         p => p.BaselineGhgQuantification.Crop.Year1, p => p.ProjectGhgQuantification.Crop.Ghg, g => g.Id, g => g.CropData.crop.field_size.Value);
 
     [Fact]
-    public Task RiceQuantification_AddsAndEditsBaselineAndProjectGhgs() => AddAndEdit<RiceView, RiceGhg>("rice",
-        v => (v.RiceData.farm, v.RiceData.crop), v =>
+    public Task RiceQuantification_AddsAndEditsBaselineAndProjectGhgs() => AddAndEdit<RiceView, RiceGhg>("rice", "Rice", (v, ha) =>
         {
+            Fill(v.RiceData.farm, v.RiceData.crop, ha);
             v.RiceData.flooding.before_cultivation = "Not flooded pre-season (for < 180 days)";
             v.RiceData.flooding.during_cultivation = "Intermittently flooded";
             v.RiceData.flooding.time_under_cultivation.Value = 120;
             v.RiceData.flooding.time_under_cultivation.Unit = "day";
             v.RiceData.green_manure.amount.Value = 2;
             v.RiceData.green_manure.amount.Unit = "tonne / ha";
-        },
+        }, v => v.RiceData.crop.field_size.Value,
         p => p.BaselineGhgQuantification.Rice.Year1, p => p.ProjectGhgQuantification.Rice.Ghg, g => g.Id, g => g.RiceData.crop.field_size.Value);
 
     [Fact]
-    public Task PotatoQuantification_AddsAndEditsBaselineAndProjectGhgs() => AddAndEdit<PotatoView, PotatoGhg>("potato",
-        v => (v.PotatoData.farm, v.PotatoData.crop), v =>
+    public Task PotatoQuantification_AddsAndEditsBaselineAndProjectGhgs() => AddAndEdit<PotatoView, PotatoGhg>("potato", "Potato", (v, ha) =>
         {
+            Fill(v.PotatoData.farm, v.PotatoData.crop, ha);
             v.PotatoData.crop.seed_amount.Value = 2000;
             v.PotatoData.crop.seed_amount.Unit = "kg";
-        },
+        }, v => v.PotatoData.crop.field_size.Value,
         p => p.BaselineGhgQuantification.Potato.Year1, p => p.ProjectGhgQuantification.Potato.Ghg, g => g.Id, g => g.PotatoData.crop.field_size.Value);
+
+    private static void FillFarm(List<GhgField> fields, FarmFormModel farm, double temperature)
+    {
+        if (fields.Count == 0) fields.Add(NorthField);
+        Fill(farm, new CropFormModel(), 0);
+        farm.average_temperature.Value = temperature;
+    }
+
+    [Fact]
+    public Task BeefQuantification_AddsAndEditsBaselineAndProjectGhgs() => AddAndEdit<BeefView, BeefGhg>("beef", "Beef",
+        (v, t) => FillFarm(v.BeefGhg.Fields, v.BeefData.farm, t), v => v.BeefData.farm.average_temperature.Value,
+        p => p.BaselineGhgQuantification.Beef.Year1, p => p.ProjectGhgQuantification.Beef.Ghg, g => g.Id, g => g.BeefData.farm.average_temperature.Value);
+
+    [Fact]
+    public Task DairyQuantification_AddsAndEditsBaselineAndProjectGhgs() => AddAndEdit<DairyView, DairyGhg>("dairy", "Dairy",
+        (v, t) => FillFarm(v.DairyGhg.Fields, v.DairyData.farm, t), v => v.DairyData.farm.average_temperature.Value,
+        p => p.BaselineGhgQuantification.Dairy.Year1, p => p.ProjectGhgQuantification.Dairy.Ghg, g => g.Id, g => g.DairyData.farm.average_temperature.Value);
+
+    [Fact]
+    public Task OtherLivestockQuantification_AddsAndEditsBaselineAndProjectGhgs() => AddAndEdit<LivestockView, OtherLivestockGhg>("livestock", "Livestock",
+        (v, t) => FillFarm(v.LivestockGhg.Fields, v.LivestockData.farm, t), v => v.LivestockData.farm.average_temperature.Value,
+        p => p.BaselineGhgQuantification.OtherLivestock.Year1, p => p.ProjectGhgQuantification.OtherLivestock.Ghg, g => g.Id, g => g.OtherLivestockData.farm.average_temperature.Value);
 
     /// <summary>
     /// Two project GHGs of the same crop: computing the second from its card saves its result in its own place
@@ -239,5 +271,24 @@ public class GhgQuantificationTests : BunitContext, IAsyncLifetime
         var snackbar = Services.GetRequiredService<ISnackbar>();
         drawer.WaitForAssertion(() => Assert.Contains(snackbar.ShownSnackbars, s => s.Severity == Severity.Error && s.Message == "We were unable to process your submission. Please, try later."));
         Assert.Null((await api.Send(new GetPdrpByIdRequestCommand { PdrpId = "missing" })).Data.Pdrp);
+    }
+
+    [Fact]
+    public async Task BaselineBeef_ResultsUploadedForTheOpenGhgAreSavedWithIt()
+    {
+        var form = new CFT.Models.Beefs.BeefDataFormModel();
+        Fill(form.farm, new CropFormModel(), 0);
+        var ghg = new BeefGhg { Id = "beef-1", Status = "pending", Fields = { NorthField }, BeefData = form.ToDbEntity() };
+        var pdrp = await NewPdrp(p => p.BaselineGhgQuantification.Beef.Year1.Add(ghg));
+        var drawer = await Open(pdrp, "baseline/beef", ghg.Id);
+
+        var data = Newtonsoft.Json.Linq.JObject.FromObject(ghg.BeefData);
+        data["farm"]!["country"] = 1;
+        const string results = """[{"summary":{"emissions_total":["52000"]},"total_emissions":[{"name":"enteric_fermentation","CO2":"0","N2O":"0","CH4":"1500","total_CO2e":"52000"}]}]""";
+        await drawer.InvokeAsync(() => drawer.FindComponent<Microsoft.AspNetCore.Components.Forms.InputFile>().UploadFiles(
+            InputFileContent.CreateFromText(new Newtonsoft.Json.Linq.JArray(data).ToString(), "data.json"), InputFileContent.CreateFromText(results, "results.json")));
+
+        pdrp = await Eventually(() => Load(pdrp.Id), p => p.BaselineGhgQuantification.Beef.Year1[0].BeefResult.total_emissions.Count > 0);
+        Assert.Equal("52000", Assert.Single(pdrp.BaselineGhgQuantification.Beef.Year1).BeefResult.summary.emissions_total[0]);
     }
 }

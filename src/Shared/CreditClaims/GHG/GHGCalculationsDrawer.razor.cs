@@ -1,7 +1,10 @@
 using System.Text.RegularExpressions;
 using Zaldetor.Model.Projects.PDRP;
 using Zaldetor.Web.UI.Auditor.Client.Shared.GHG;
+using Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Beef;
 using Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Crop;
+using Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Dairy;
+using Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Livestock;
 using Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Potato;
 using Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Rice;
 
@@ -20,7 +23,8 @@ public partial class GHGCalculationsDrawer : BaseGHGComponent
     private readonly Dictionary<string, bool> open = new()
     {
         ["baseline/crop"] = false, ["project/crop"] = false, ["baseline/rice"] = false, ["project/rice"] = false,
-        ["baseline/potato"] = false, ["project/potato"] = false,
+        ["baseline/potato"] = false, ["project/potato"] = false, ["baseline/beef"] = false, ["project/beef"] = false,
+        ["baseline/dairy"] = false, ["project/dairy"] = false, ["baseline/livestock"] = false, ["project/livestock"] = false,
     };
 
     private string BaseUri = string.Empty;
@@ -30,6 +34,12 @@ public partial class GHGCalculationsDrawer : BaseGHGComponent
     private GHGProjectRiceDrawer projectRice;
     private GHGBaselinePotatoDrawer baselinePotato;
     private GHGProjectPotatoDrawer projectPotato;
+    private GHGBaselineBeefDrawer baselineBeef;
+    private GHGProjectBeefDrawer projectBeef;
+    private GHGBaselineDairyDrawer baselineDairy;
+    private GHGProjectDairyDrawer projectDairy;
+    private GHGBaselineLivestockDrawer baselineLivestock;
+    private GHGProjectLivestockDrawer projectLivestock;
 
     public void Prepare(ProjectDesignReviewPlan projectDesignReviewPlan, string claimId, string ghgId, string form)
     {
@@ -55,25 +65,21 @@ public partial class GHGCalculationsDrawer : BaseGHGComponent
         }
     }
 
+    private static (string Name, string Commodity, (string Kind, int Count, double Annual)[] Sections) Row(string name, string commodity,
+        bool useAverage, IEnumerable<object> average, IEnumerable<object> years, double baselineAnnual, int projectCount, double projectAnnual)
+        => (name, commodity, new[] { ("baseline", (useAverage ? average : years).Count(), baselineAnnual), ("project", projectCount, projectAnnual) });
+
     private IEnumerable<(string Name, string Commodity, (string Kind, int Count, double Annual)[] Sections)> Commodities()
     {
-        var baseline = ProjectDesignReviewPlan.BaselineGhgQuantification;
-        var project = ProjectDesignReviewPlan.ProjectGhgQuantification;
-        yield return ("Crop", "crop", new[]
-        {
-            ("baseline", baseline.Crop.UseAverage ? baseline.Crop.AverageGhg.Count : baseline.Crop.Year1.Count + baseline.Crop.Year2.Count + baseline.Crop.Year3.Count, baseline.Crop.AnnualEmissions()),
-            ("project", project.Crop.Ghg.Count, project.Crop.AverageAnnualEmissions()),
-        });
-        yield return ("Rice", "rice", new[]
-        {
-            ("baseline", baseline.Rice.UseAverage ? baseline.Rice.AverageGhg.Count : baseline.Rice.Year1.Count + baseline.Rice.Year2.Count + baseline.Rice.Year3.Count, baseline.Rice.AnnualEmissions()),
-            ("project", project.Rice.Ghg.Count, project.Rice.AverageAnnualEmissions()),
-        });
-        yield return ("Potato", "potato", new[]
-        {
-            ("baseline", baseline.Potato.UseAverage ? baseline.Potato.AverageGhg.Count : baseline.Potato.Year1.Count + baseline.Potato.Year2.Count + baseline.Potato.Year3.Count, baseline.Potato.AnnualEmissions()),
-            ("project", project.Potato.Ghg.Count, project.Potato.AverageAnnualEmissions()),
-        });
+        var b = ProjectDesignReviewPlan.BaselineGhgQuantification;
+        var p = ProjectDesignReviewPlan.ProjectGhgQuantification;
+        yield return Row("Crop", "crop", b.Crop.UseAverage, b.Crop.AverageGhg, b.Crop.Year1.Concat(b.Crop.Year2).Concat(b.Crop.Year3), b.Crop.AnnualEmissions(), p.Crop.Ghg.Count, p.Crop.AverageAnnualEmissions());
+        yield return Row("Rice", "rice", b.Rice.UseAverage, b.Rice.AverageGhg, b.Rice.Year1.Concat(b.Rice.Year2).Concat(b.Rice.Year3), b.Rice.AnnualEmissions(), p.Rice.Ghg.Count, p.Rice.AverageAnnualEmissions());
+        yield return Row("Potato", "potato", b.Potato.UseAverage, b.Potato.AverageGhg, b.Potato.Year1.Concat(b.Potato.Year2).Concat(b.Potato.Year3), b.Potato.AnnualEmissions(), p.Potato.Ghg.Count, p.Potato.AverageAnnualEmissions());
+        yield return Row("Beef", "beef", b.Beef.UseAverage, b.Beef.AverageGhg, b.Beef.Year1.Concat(b.Beef.Year2).Concat(b.Beef.Year3), b.Beef.AnnualEmissions(), p.Beef.Ghg.Count, p.Beef.AverageAnnualEmissions());
+        yield return Row("Dairy", "dairy", b.Dairy.UseAverage, b.Dairy.AverageGhg, b.Dairy.Year1.Concat(b.Dairy.Year2).Concat(b.Dairy.Year3), b.Dairy.AnnualEmissions(), p.Dairy.Ghg.Count, p.Dairy.AverageAnnualEmissions());
+        yield return Row("Other livestock", "livestock", b.OtherLivestock.UseAverage, b.OtherLivestock.AverageGhg, b.OtherLivestock.Year1.Concat(b.OtherLivestock.Year2).Concat(b.OtherLivestock.Year3),
+            b.OtherLivestock.AnnualEmissions(), p.OtherLivestock.Ghg.Count, p.OtherLivestock.AverageAnnualEmissions());
     }
 
     private async Task OpenAsync(string section, string ghgId)
@@ -89,6 +95,12 @@ public partial class GHGCalculationsDrawer : BaseGHGComponent
             "project/rice" => projectRice.PrepareAsync(ProjectDesignReviewPlan, title, ClaimId, ghgId, BaseUri),
             "baseline/potato" => baselinePotato.PrepareAsync(ProjectDesignReviewPlan, title, ClaimId, ghgId, BaseUri),
             "project/potato" => projectPotato.PrepareAsync(ProjectDesignReviewPlan, title, ClaimId, ghgId, BaseUri),
+            "baseline/beef" => baselineBeef.PrepareAsync(ProjectDesignReviewPlan, title, ClaimId, ghgId, BaseUri),
+            "project/beef" => projectBeef.PrepareAsync(ProjectDesignReviewPlan, title, ClaimId, ghgId, BaseUri),
+            "baseline/dairy" => baselineDairy.PrepareAsync(ProjectDesignReviewPlan, title, ClaimId, ghgId, BaseUri),
+            "project/dairy" => projectDairy.PrepareAsync(ProjectDesignReviewPlan, title, ClaimId, ghgId, BaseUri),
+            "baseline/livestock" => baselineLivestock.PrepareAsync(ProjectDesignReviewPlan, ClaimId, ghgId, BaseUri),
+            "project/livestock" => projectLivestock.PrepareAsync(ProjectDesignReviewPlan, ClaimId, ghgId, BaseUri),
             _ => Task.CompletedTask,
         });
     }

@@ -6,7 +6,8 @@ public class DairyGhg
 {
     public string Id { get; set; }
     public string Status { get; set; }
+    public int GhgIndex { get; set; }
     public List<GhgField> Fields { get; set; } = new();
     public DairyData DairyData { get; set; } = new();
-    public DairyResult DairyResult { get; set; }
+    public DairyResult DairyResult { get; set; } = new();
 }

@@ -6,7 +6,8 @@ public class OtherLivestockGhg
 {
     public string Id { get; set; }
     public string Status { get; set; }
+    public int GhgIndex { get; set; }
     public List<GhgField> Fields { get; set; } = new();
     public OtherLivestockData OtherLivestockData { get; set; } = new();
-    public OtherLivestockResult OtherLivestockResult { get; set; }
+    public OtherLivestockResult OtherLivestockResult { get; set; } = new();
 }

@@ -2,13 +2,10 @@ using Zaldetor.Model.CFT.Beefs;
 using Zaldetor.Model.Projects.PDRP;
 using Zaldetor.Model.Projects.PDRP.GHG;
 using Zaldetor.Web.UI.Commons.Client.Commands;
-using Zaldetor.Web.UI.Commons.Client.Messages;
-using Zaldetor.Web.UI.Commons.Client.PageComponents;
 using Zaldetor.Web.UI.Commons.Client.Shared.Misc;
 using Zaldetor.Web.UI.Commons.Client.Shared.Misc.BackDrawer;
 using Zaldetor.Web.UI.Commons.Client.Units;
 using Zaldetor.Web.UI.Shared.Constants;
-using Zaldetor.Web.UI.Shared.Requests.Base;
 using Zaldetor.Web.UI.Shared.Responses.Base;
 using MediatR;
 using Microsoft.AspNetCore.Components;
@@ -274,23 +271,6 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Beef
             {
                 baselineBeefQuantification.AverageGhg = beefGhg;
             }
-            else
-            {
-                switch (year)
-                {
-                    case "Year 1":
-                        baselineBeefQuantification.Year1 = beefGhg;
-                        break;
-                    case "Year 2":
-                        baselineBeefQuantification.Year2 = beefGhg;
-                        break;
-                    case "Year 3":
-                        baselineBeefQuantification.Year3 = beefGhg;
-                        break;
-                    default:
-                        break;
-                }
-            }
 
             await OnSave();
         }
@@ -302,21 +282,6 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Beef
                 if (baselineBeefQuantification.UseAverage)
                 {
                     baselineBeefQuantification.AverageGhg = beefGhg;
-                }
-                else
-                {
-                    switch (year)
-                    {
-                        case "Year 1":
-                            baselineBeefQuantification.Year1 = beefGhg;
-                            break;
-                        case "Year 2":
-                            baselineBeefQuantification.Year2 = beefGhg;
-                            break;
-                        case "Year 3":
-                            baselineBeefQuantification.Year3 = beefGhg;
-                            break;
-                    }
                 }
 
                 ProjectDesignReviewPlan.BaselineGhgQuantification.Beef = baselineBeefQuantification;

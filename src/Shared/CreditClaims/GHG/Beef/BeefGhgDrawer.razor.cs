@@ -1,11 +1,11 @@
 using Zaldetor.Model.CFT.Beefs;
 using Zaldetor.Model.Projects.PDRP;
 using Zaldetor.Web.UI.Commons.Client.CFT.BaseComponents;
-using Zaldetor.Web.UI.Commons.Client.CFT.Helper;
 using Zaldetor.Web.UI.Commons.Client.CFT.Models.Beefs;
 using Zaldetor.Web.UI.Commons.Client.Helper;
 using Zaldetor.Web.UI.Commons.Client.Shared.Misc.BackDrawer;
 using Microsoft.AspNetCore.Components;
+using Microsoft.JSInterop;
 using System;
 using System.Linq;
 using System.Threading.Tasks;

@@ -3,7 +3,6 @@ using Zaldetor.Model.Projects.PDRP;
 using MediatR;
 using Zaldetor.Web.UI.Commons.Client.Commands;
 using Zaldetor.Web.UI.Commons.Client.Units;
-using Zaldetor.Web.UI.Commons.Client.Component.CreditClaims.GHG;
 using Zaldetor.Model.Projects.PDRP.GHG;
 using MudBlazor;
 using Zaldetor.Model.CFT.Dairys;
@@ -674,21 +673,6 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Dairy
 
                 baselineDairyQuantification.AverageGhg = dairyGhg;
             }
-            else
-            {
-                switch (year)
-                {
-                    case "Year 1":
-                        baselineDairyQuantification.Year1 = dairyGhg;
-                        break;
-                    case "Year 2":
-                        baselineDairyQuantification.Year2 = dairyGhg;
-                        break;
-                    case "Year 3":
-                        baselineDairyQuantification.Year3 = dairyGhg;
-                        break;
-                }
-            }
             await OnSave();
         }
         private async Task OnSave()
@@ -699,21 +683,6 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Dairy
                 if (baselineDairyQuantification.UseAverage)
                 {
                     baselineDairyQuantification.AverageGhg = dairyGhg;
-                }
-                else
-                {
-                    switch (year)
-                    {
-                        case "Year 1":
-                            baselineDairyQuantification.Year1 = dairyGhg;
-                            break;
-                        case "Year 2":
-                            baselineDairyQuantification.Year2 = dairyGhg;
-                            break;
-                        case "Year 3":
-                            baselineDairyQuantification.Year3 = dairyGhg;
-                            break;
-                    }
                 }
 
                 ProjectDesignReviewPlan.BaselineGhgQuantification.Dairy = baselineDairyQuantification;

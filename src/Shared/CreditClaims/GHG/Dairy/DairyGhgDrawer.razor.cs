@@ -14,6 +14,7 @@ using Zaldetor.Web.UI.Commons.Client.CFT.Models.Dairys;
 using Zaldetor.Web.UI.Commons.Client.Helper;
 using Zaldetor.Web.UI.Commons.Client.Shared.Misc.BackDrawer;
 using Microsoft.AspNetCore.Components;
+using Microsoft.JSInterop;
 using Microsoft.AspNetCore.Components.Rendering;
 using MudBlazor;
 using System;

@@ -6,7 +6,6 @@
  */
 using Zaldetor.Model.Projects.PDRP;
 using Zaldetor.Web.UI.Auditor.Client.Shared.GHG;
-using Zaldetor.Web.UI.Commons.Client.Shared.GHG;
 using Zaldetor.Web.UI.Commons.Client.Shared.Misc.BackDrawer;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;

@@ -12,7 +12,6 @@ using Zaldetor.Model.Projects.PDRP.GHG;
 using Zaldetor.Web.UI.Commons.Client.Commands;
 using Zaldetor.Web.UI.Commons.Client.Helper;
 using Zaldetor.Web.UI.Commons.Client.Shared.Misc.BackDrawer;
-using Zaldetor.Web.UI.Commons.Client.Shared.PDRP;
 using Zaldetor.Web.UI.Commons.Client.Units;
 using Zaldetor.Web.UI.Shared.Constants;
 using MediatR;

@@ -4,8 +4,8 @@
  * list or the three year lists, pages Year 1, and may open the edit drawer when the address
  * contains /livestock/. Rendering reads those lists to show totals and then either an average
  * panel or three paged year tabs. Edits come back from the drawer or the record cards through
- * OnCreateLivestock and OnActiveLivestockGhgChange, which write livestockGhg into the list chosen
- * by the year field and send the whole livestock section through MediatR.
+ * OnCreateLivestock and OnActiveLivestockGhgChange, which send the whole livestock section through
+ * MediatR.
  */
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -298,7 +298,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Livestock
         /// base address, points the display lists at the plan's livestock data, and may open the
         /// drawer.
         /// </summary>
-        public async Task PrepareAsync(Model.Projects.PDRP.ProjectDesignReviewPlan projectDesignReviewPlan, string ghgId, string uri)
+        public async Task PrepareAsync(Zaldetor.Model.Projects.PDRP.ProjectDesignReviewPlan projectDesignReviewPlan, string ghgId, string uri)
         {
             ProjectDesignReviewPlan = projectDesignReviewPlan;
             GhgId = ghgId;
@@ -417,11 +417,11 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Livestock
                 if (!string.IsNullOrEmpty(GhgId))
                 {
                     var transport = addLivestocks.Where(c => c.Id == GhgId).FirstOrDefault();
-                    await LivestockViewEdit.PrepareAsync(isEdit: true, otherLivestockGhg: transport, uri: Uri, ghgId: GhgId, true);
+                    await LivestockViewEdit.PrepareAsync(isViewDrawer: true, livestockGhg: transport, uri: Uri, ghgId: GhgId, true);
                 }
                 else
                 {
-                    await LivestockViewEdit.PrepareAsync(isEdit: true, otherLivestockGhg: null, uri: Uri, ghgId: null, true);
+                    await LivestockViewEdit.PrepareAsync(isViewDrawer: true, livestockGhg: null, uri: Uri, ghgId: null, true);
                 }
             }
         }
@@ -432,12 +432,12 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Livestock
         /// <summary>
         /// Starts as a new, empty plan; PrepareAsync replaces it.
         /// </summary>
-        public Model.Projects.PDRP.ProjectDesignReviewPlan ProjectDesignReviewPlan { get; set; } = new Model.Projects.PDRP.ProjectDesignReviewPlan();
+        public Zaldetor.Model.Projects.PDRP.ProjectDesignReviewPlan ProjectDesignReviewPlan { get; set; } = new Zaldetor.Model.Projects.PDRP.ProjectDesignReviewPlan();
         /// <summary>
         /// Replaced by the plan's own object in PrepareAsync; until then the totals read this new
         /// instance.
         /// </summary>
-        private Model.Projects.PDRP.GHG.BaselineOtherLivestockQuantification baselineLivestockQuantification = new Model.Projects.PDRP.GHG.BaselineOtherLivestockQuantification();
+        private Zaldetor.Model.Projects.PDRP.GHG.BaselineOtherLivestockQuantification baselineLivestockQuantification = new Zaldetor.Model.Projects.PDRP.GHG.BaselineOtherLivestockQuantification();
 
         /// <summary>
         /// Points livestockGhg at a full year list chosen by the first string, then rerenders; an
@@ -469,8 +469,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Livestock
 
 
         /// <summary>
-        /// Decides which year list OnCreateLivestock, OnSaveGhg and OnSave write to in per-year
-        /// mode; it starts at Year 1.
+        /// Decides which year list OnCreateLivestock adds to in per-year mode; it starts at Year 1.
         /// </summary>
         private string year = "Year 1";
 
@@ -587,8 +586,8 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Livestock
             }
         }
         /// <summary>
-        /// Writes livestockGhg back as the average list, or as the year list picked by year, then
-        /// sends the section through OnSave, which repeats the same write before sending.
+        /// In average mode writes livestockGhg back as the average list, then sends the section
+        /// through OnSave, which repeats the same write before sending.
         /// </summary>
         async Task OnSaveGhg()
         {
@@ -596,26 +595,11 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Livestock
             {
                 baselineLivestockQuantification.AverageGhg = livestockGhg;
             }
-            else
-            {
-                switch (year)
-                {
-                    case "Year 1":
-                        baselineLivestockQuantification.Year1 = livestockGhg;
-                        break;
-                    case "Year 2":
-                        baselineLivestockQuantification.Year2 = livestockGhg;
-                        break;
-                    case "Year 3":
-                        baselineLivestockQuantification.Year3 = livestockGhg;
-                        break;
-                }
-            }
             await OnSave();
         }
 
         /// <summary>
-        /// Stores livestockGhg in the chosen list, attaches the quantification to the plan, and
+        /// Stores livestockGhg as the average list in average mode, attaches the quantification to the plan, and
         /// sends it as the baselineGhgQuantification/otherLivestock section keyed by the plan id
         /// and the project period id.
         /// </summary>
@@ -626,21 +610,6 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Livestock
                 if (baselineLivestockQuantification.UseAverage)
                 {
                     baselineLivestockQuantification.AverageGhg = livestockGhg;
-                }
-                else
-                {
-                    switch (year)
-                    {
-                        case "Year 1":
-                            baselineLivestockQuantification.Year1 = livestockGhg;
-                            break;
-                        case "Year 2":
-                            baselineLivestockQuantification.Year2 = livestockGhg;
-                            break;
-                        case "Year 3":
-                            baselineLivestockQuantification.Year3 = livestockGhg;
-                            break;
-                    }
                 }
 
                 ProjectDesignReviewPlan.BaselineGhgQuantification.OtherLivestock = baselineLivestockQuantification;

@@ -6,18 +6,11 @@
  */
 using System;
 using System.Threading.Tasks;
-using ZaldetorProto.Global;
-using Zaldetor.Model.Global;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
-using Zaldetor.Model.Projects.Summary;
-using Zaldetor.Model.CreditClaims.Claims;
 using Flurl;
-using Zaldetor.Model.CreditClaims.Claims.GHG;
-using Zaldetor.Web.UI.Commons.Client.Shared.Misc.ButtonRequestAudit;
-using ZaldetorProto.Projects.PDRP;
 using Zaldetor.Model.Projects.PDRP;
 using Zaldetor.Web.UI.Auditor.Client.Shared.GHG;
 using MudBlazor;

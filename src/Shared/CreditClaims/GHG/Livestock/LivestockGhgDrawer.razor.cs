@@ -1,10 +1,10 @@
 using Zaldetor.Model.CFT.OtherLivestock;
-using Zaldetor.Model.GHG;
 using Zaldetor.Model.Projects.PDRP;
 using Zaldetor.Web.UI.Commons.Client.CFT.BaseComponents;
 using Zaldetor.Web.UI.Commons.Client.CFT.Models.Livestocks;
 using Zaldetor.Web.UI.Commons.Client.Helper;
 using Microsoft.AspNetCore.Components;
+using Microsoft.JSInterop;
 namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Livestock
 {
     public partial class LivestockGhgDrawer : CFTBaseComponent

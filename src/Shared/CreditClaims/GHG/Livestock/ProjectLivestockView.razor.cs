@@ -66,10 +66,13 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Livestock
     
         private async void OnCreateOtherLivestock(OtherLivestockGhg ghg)
         {
-            ghg.Id = Guid.NewGuid().ToString();
+            if (string.IsNullOrEmpty(ghg.Id))
+            {
+                ghg.Id = Guid.NewGuid().ToString();
+                ghg.GhgIndex = projectOtherLivestockQuantification.Ghg.Count + 1;
+                projectOtherLivestockQuantification.Ghg.Add(ghg);
+            }
             ghg.Status = "pending";
-            ghg.GhgIndex = projectOtherLivestockQuantification.Ghg.Count + 1;
-            projectOtherLivestockQuantification.Ghg.Add(ghg);
             await OnSave();
         }
         

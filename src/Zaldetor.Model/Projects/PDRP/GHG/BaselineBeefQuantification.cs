@@ -9,4 +9,8 @@ public class BaselineBeefQuantification
     public List<BeefGhg> Year1 { get; set; } = new();
     public List<BeefGhg> Year2 { get; set; } = new();
     public List<BeefGhg> Year3 { get; set; } = new();
+
+    public double AnnualEmissions() => UseAverage ? Emissions(AverageGhg) : (Emissions(Year1) + Emissions(Year2) + Emissions(Year3)) / 3;
+
+    private static double Emissions(List<BeefGhg> ghgs) => ghgs.Sum(g => g.BeefResult.total_emissions.Sum(e => Convert.ToDouble(e.total_CO2e)));
 }
