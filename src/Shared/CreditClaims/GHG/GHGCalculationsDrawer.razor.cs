@@ -84,8 +84,6 @@ public partial class GHGCalculationsDrawer : BaseGHGComponent
 
     private async Task OpenAsync(string section, string ghgId)
     {
-        open[section] = true;
-        StateHasChanged();
         var title = $"{BackTitle} / {char.ToUpper(section[0])}{section[1..].Replace("/", " ")}";
         await (section switch
         {
@@ -103,6 +101,8 @@ public partial class GHGCalculationsDrawer : BaseGHGComponent
             "project/livestock" => projectLivestock.PrepareAsync(ProjectDesignReviewPlan, ClaimId, ghgId, BaseUri),
             _ => Task.CompletedTask,
         });
+        open[section] = true;
+        StateHasChanged();
     }
 
     private async Task CloseAsync()
