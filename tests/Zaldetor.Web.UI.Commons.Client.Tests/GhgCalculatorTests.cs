@@ -49,7 +49,7 @@ public class GhgCalculatorTests : BunitContext, IAsyncLifetime
 
     private async Task<ProjectDesignReviewPlan> Pdrp() => (await api.Send(new GetPdrpByIdRequestCommand { PdrpId = "pdrp-1" })).Data.Pdrp;
 
-    private static void Fill(FarmFormModel farm, CropFormModel crop, double hectares)
+    internal static void Fill(FarmFormModel farm, CropFormModel crop, double hectares)
     {
         farm.climate = "Cool Temperate Moist";
         farm.soil_characteristics = "High Activity Clay Soils";

@@ -77,25 +77,7 @@ public class GhgQuantificationTests : BunitContext, IAsyncLifetime
         return drawer;
     }
 
-    private static void Fill(FarmFormModel farm, CropFormModel crop, double hectares)
-    {
-        farm.climate = "Cool Temperate Moist";
-        farm.soil_characteristics = "High Activity Clay Soils";
-        farm.average_temperature.Value = 9;
-        farm.average_temperature.Unit = "°C";
-        crop.type ??= "Wheat";
-        crop.harvesting_year = 2024;
-        crop.field_size.Value = hectares;
-        crop.field_size.Unit = 10;
-        crop.product_fresh.Value = 300;
-        crop.product_fresh.Unit = "tonne";
-        crop.product_finished.Value = 290;
-        crop.product_finished.Unit = "tonne";
-        crop.residue.Value = 5;
-        crop.residue.Unit = "tonne / ha";
-        crop.residue.management = "Incorporated";
-        crop.soil.drainage_id = 1;
-    }
+    private static void Fill(FarmFormModel farm, CropFormModel crop, double hectares) => GhgCalculatorTests.Fill(farm, crop, hectares);
 
     private static readonly GhgField NorthField = new() { FieldId = "field-1", FieldName = "North field" };
 
