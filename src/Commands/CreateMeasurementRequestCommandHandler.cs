@@ -18,15 +18,19 @@ namespace Zaldetor.Web.UI.Commons.Client.Commands
         public async Task<DataCommandClientResponse<MeasurementApiResponseDto>> Handle(CreateMeasurementRequestCommand req, CancellationToken cancellationToken)
         {
             var result = await this.measurementClientApiService.CreateMeasurement(req.Measurement);
-            if (result == null)
+            if (result?.Measurement == null)
             {
                 return new DataCommandClientResponse<MeasurementApiResponseDto>()
                 {
-                    Data = new MeasurementApiResponseDto()
+                    Data = result ?? new MeasurementApiResponseDto()
                     {
                         ErrorCode = "Fail"
                     }
                 };
+            }
+            if (result.Measurement.Zone == null)
+            {
+                return new DataCommandClientResponse<MeasurementApiResponseDto>() { Data = result };
             }
             foreach (var cell in result.Measurement.Zone.Cells)
             {

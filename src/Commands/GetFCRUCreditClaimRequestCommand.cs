@@ -66,7 +66,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Commands
 
             if (result?.Measurements != null && result.Measurements.Any())
             {
-                foreach (var measurement in result.Measurements)
+                foreach (var measurement in result.Measurements.Where(m => m.Zone != null))
                 {
                     foreach (var cell in measurement.Zone.Cells)
                     {

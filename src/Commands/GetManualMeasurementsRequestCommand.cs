@@ -33,7 +33,7 @@ public class GetManualMeasurementsRequestCommandHandler : IRequestHandler<GetMan
             };
         }
 
-        foreach (var manualMeasurement in result.ManualMeasurements)
+        foreach (var manualMeasurement in result.ManualMeasurements.Where(m => m.Zone != null))
         {
             foreach (var cell in manualMeasurement.Zone.Cells)
             {

@@ -17,15 +17,19 @@ namespace Zaldetor.Web.UI.Commons.Client.Commands
         public async Task<DataCommandClientResponse<MeasurementApiResponseDto>> Handle(GetMeasurementRequestCommand req, CancellationToken cancellationToken)
         {
             var result = await this.measurementClientApiService.GetMeasurement(req.MeasurementId, req.ProjectPeriodId);
-            if (result == null)
+            if (result?.Measurement == null)
             {
                 return new DataCommandClientResponse<MeasurementApiResponseDto>()
                 {
-                    Data = new MeasurementApiResponseDto()
+                    Data = result ?? new MeasurementApiResponseDto()
                     {
                         ErrorCode = "Fail"
                     }
                 };
+            }
+            if (result.Measurement.Zone == null)
+            {
+                return new DataCommandClientResponse<MeasurementApiResponseDto>() { Data = result };
             }
             foreach (var cell in result.Measurement.Zone.Cells)
             {

@@ -15,11 +15,11 @@ public class GetPINRequestCommandHandler(PINClientApiService pinClientApiService
     {
         var result = await this.pinClientApiService.GetProjectInterestNote(req.ProjectId, req.Id);
 
-        if (result == null)
+        if (result?.ProjectInterestNote == null)
         {
             return new DataCommandClientResponse<PINApiResponseDto>
             {
-                Data = new PINApiResponseDto
+                Data = result ?? new PINApiResponseDto
                 {
                     ErrorCode = "Fail"
                 }

@@ -31,11 +31,11 @@ namespace Zaldetor.Web.UI.Commons.Client.Commands
         {
             var result = await pdrpClientApiService.GetPdrp(req.Id, req.PartitionId);
 
-            if (result == null)
+            if (result?.Pdrp == null)
             {
                 return new DataCommandClientResponse<PdrpApiResponseDto>
                 {
-                    Data = new PdrpApiResponseDto
+                    Data = result ?? new PdrpApiResponseDto
                     {
                         ErrorCode = "Fail"
                     }

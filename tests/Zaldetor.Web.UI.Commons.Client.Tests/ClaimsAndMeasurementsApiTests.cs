@@ -76,4 +76,18 @@ public class ClaimsAndMeasurementsApiTests
         Assert.Contains("10,50", Encoding.UTF8.GetString(kml.Content));
         Assert.Contains("11,51", (await api.Send(new ExportZoneRequestCommand { Zone = zone })).Data.Kml);
     }
+
+    [Fact]
+    public async Task FailedAnswersAndRecordsWithoutAZone_AreHandedBackWithoutAThrow()
+    {
+        Assert.Equal("NotFound", (await api.Send(new GetPINRequestCommand { Id = "pin-unknown" })).Data.ErrorCode);
+        Assert.Equal("NotFound", (await api.Send(new GetPdrpRequestCommand { Id = "pdrp-unknown", PartitionId = "period-1" })).Data.ErrorCode);
+        Assert.Equal("NotFound", (await api.Send(new GetMeasurementRequestCommand { MeasurementId = "measurement-unknown", ProjectPeriodId = "period-1" })).Data.ErrorCode);
+
+        var created = (await api.Send(new CreateMeasurementRequestCommand { Measurement = new Measurement { Id = "measurement-nozone", ProjectId = "project-nozone" } })).Data;
+        Assert.Equal("measurement-nozone", created.Measurement.Id);
+        Assert.Null((await api.Send(new GetMeasurementRequestCommand { MeasurementId = "measurement-nozone", ProjectPeriodId = "period-1" })).Data.Measurement.Zone);
+        await api.Send(new EditCreditClaimRequestCommand { CreditClaim = new CreditClaim { Id = "claim-nozone", ProjectId = "project-nozone", ProjectPeriodId = "period-nozone", Type = "FCRU" } });
+        Assert.Single((await api.Send(new GetFCRUCreditClaimRequestCommand { ClaimId = "claim-nozone", ProjectPeriodId = "period-nozone" })).Data.Measurements);
+    }
 }
