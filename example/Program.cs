@@ -15,6 +15,9 @@ FlurlHttp.Configure(settings => settings.HttpClientFactory = new ApiHttpClientFa
 var app = builder.Build();
 
 app.UseStaticFiles();
+// Blank placeholders for the images SDGTooltip loads: /images/sdg/sdg{1-17}{|Gray|Outline|White}.svg.
+app.MapGet("/images/sdg/{name}.svg", (string name) => System.Text.RegularExpressions.Regex.IsMatch(name, "^sdg(1[0-7]|[1-9])(Gray|Outline|White)?$")
+    ? Results.Text("<svg xmlns=\"http://www.w3.org/2000/svg\" width=\"30\" height=\"30\"/>", "image/svg+xml") : Results.NotFound());
 app.UseAntiforgery();
 app.MapRazorComponents<App>().AddInteractiveServerRenderMode();
 
