@@ -236,6 +236,24 @@ public class PinFormsTests : IAsyncLifetime
     }
 
     [Fact]
+    public void ChangeHistory_OfThePartyForms_RecordsAPhoneOnlyWhenItChanges()
+    {
+        var stored = Party();
+        stored.ProjectProponent.IsEntity = true;
+        var owners = new PropertyOwnerList { Parties = { Party() } };
+        var parties = new ProjectPartiesList { Parties = { new ProjectRoleInformationFormModel(Party()).ToDbEntity() } };
+        var (party, ownersForm, partiesForm) = (new ProjectPartyInformationFormModel(stored), new PropertyOwnerListFormModel(owners), new ProjectPartiesListFormModel(parties));
+        var phones = () => ProjectPartyInformationFormModel.GetChangerHistory("owner", party, stored)
+            .Concat(PropertyOwnerListFormModel.GetChangerHistory("owners", ownersForm, owners))
+            .Concat(ProjectPartiesListFormModel.GetChangerHistory("parties", partiesForm, parties)).Where(c => c.ParameterName.EndsWith("Phone")).ToList();
+        Assert.Empty(phones());
+
+        party.Phone = ownersForm.Parties[0].Phone = partiesForm.Parties[0].Phone = "3065550199";
+        Assert.Equal(4, phones().Count);
+        Assert.All(phones(), c => Assert.Equal(("Canada +1 3065550100", "Canada +1 3065550199", "edited"), (c.OldValue, c.NewValue, c.Action)));
+    }
+
+    [Fact]
     public void BuyerCart_VolumeMayNotExceedWhatIsOnSale()
     {
         // on sale: 20 % of 1000 issued - 50 assigned - 30 already in the cart - 20 ordered = 100

@@ -72,7 +72,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN.Model
                     var partiesOld = index < oldModel.Parties.Count ? oldModel.Parties[index] : new ProjectRoleInformation();
 
                     ChangeHistoryCommon.GetChangedProperty(changeHistories, parties.Name, partiesOld.Name, $"{formName}.Parties[{index}].Name");
-                    ChangeHistoryCommon.GetChangedProperty(changeHistories, parties.Phone, partiesOld.Phone, $"{formName}.Parties[{index}].Phone");
+                    ChangeHistoryCommon.GetChangedProperty(changeHistories, parties.ToDbEntity().Phone.Trim(), partiesOld.Phone, $"{formName}.Parties[{index}].Phone");
                     ChangeHistoryCommon.GetChangedProperty(changeHistories, parties.Email, partiesOld.Email, $"{formName}.Parties[{index}].Email");
                     ChangeHistoryCommon.GetChangedPropertyForFile(changeHistories, parties.GovernmentId, parties.GovernmentIdPath, partiesOld.GovernmentId, $"{formName}.Parties[{index}].GovernmentId");
 
@@ -95,7 +95,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN.Model
                     var parties = index < newModel.Parties.Count ? newModel.Parties[index] : new ProjectRoleInformationFormModel();
 
                     ChangeHistoryCommon.GetChangedProperty(changeHistories, parties.Name, partiesOld.Name, $"{formName}.Parties[{index}].Name");
-                    ChangeHistoryCommon.GetChangedProperty(changeHistories, parties.Phone, partiesOld.Phone, $"{formName}.Parties[{index}].Phone");
+                    ChangeHistoryCommon.GetChangedProperty(changeHistories, parties.ToDbEntity().Phone.Trim(), partiesOld.Phone, $"{formName}.Parties[{index}].Phone");
                     ChangeHistoryCommon.GetChangedProperty(changeHistories, parties.Email, partiesOld.Email, $"{formName}.Parties[{index}].Email");
                     ChangeHistoryCommon.GetChangedPropertyForFile(changeHistories, parties.GovernmentId, parties.GovernmentIdPath, partiesOld.GovernmentId, $"{formName}.Parties[{index}].GovernmentId");
 

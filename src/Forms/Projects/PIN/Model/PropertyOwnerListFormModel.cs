@@ -71,7 +71,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN.Model
                 {
                     var oldParty = index < oldModel.Parties.Count ? oldModel.Parties[index] : new ProjectPartyInformation();
                     ChangeHistoryCommon.GetChangedProperty(changeHistory, newParty.Name, oldParty.Name, $"{formName}.Parties[{index}].Name");
-                    ChangeHistoryCommon.GetChangedProperty(changeHistory, newParty.Phone, oldParty.Phone, $"{formName}.Parties[{index}].Phone");
+                    ChangeHistoryCommon.GetChangedProperty(changeHistory, newParty.ToDbEntity().Phone.Trim(), oldParty.Phone, $"{formName}.Parties[{index}].Phone");
                     ChangeHistoryCommon.GetChangedProperty(changeHistory, newParty.Email, oldParty.Email, $"{formName}.Parties[{index}].Email");
                     ChangeHistoryCommon.GetChangedPropertyForFile(changeHistory, newParty.GovernmentId, newParty.GovernmentIdPath, oldParty.GovernmentId, $"{formName}.Parties[{index}].GovernmentId");
                     ChangeHistoryCommon.GetChangedProperty(changeHistory, newParty.AddressLine1, oldParty.Address.Line1, $"{formName}.Parties[{index}].Address.Line1");
@@ -90,7 +90,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN.Model
                 {
                     var newParty = index < newModel.Parties.Count ? newModel.Parties[index] : new ProjectPartyInformationFormModel();
                     ChangeHistoryCommon.GetChangedProperty(changeHistory, newParty.Name, oldParty.Name, $"{formName}.Parties[{index}].Name");
-                    ChangeHistoryCommon.GetChangedProperty(changeHistory, newParty.Phone, oldParty.Phone, $"{formName}.Parties[{index}].Phone");
+                    ChangeHistoryCommon.GetChangedProperty(changeHistory, newParty.ToDbEntity().Phone.Trim(), oldParty.Phone, $"{formName}.Parties[{index}].Phone");
                     ChangeHistoryCommon.GetChangedProperty(changeHistory, newParty.Email, oldParty.Email, $"{formName}.Parties[{index}].Email");
                     ChangeHistoryCommon.GetChangedPropertyForFile(changeHistory, newParty.GovernmentId, newParty.GovernmentIdPath, oldParty.GovernmentId, $"{formName}.Parties[{index}].GovernmentId");
                     ChangeHistoryCommon.GetChangedProperty(changeHistory, newParty.AddressLine1, oldParty.Address.Line1, $"{formName}.Parties[{index}].Address.Line1");
