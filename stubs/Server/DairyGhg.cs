@@ -36,9 +36,11 @@ public static class DairyGhg
         rows.Add(("feed_production", Items(d, "feed_components").Sum(f => Heads(Str(f, "herd_section")) * Num(f, "percentage") / 100
             * In(f["dry_matter"], Kg) * 365 * (Str(f, "item").StartsWith("Compound") ? 0.8 : 0.3)), 0, 0));
 
-        // Manure: the share of each category's manure under a management type.
-        rows.Add(("manure_management", 0, Items(d, "manure").Sum(m => Heads(Str(m, "herd_section")) * Num(m, "allocation") / 100 * 0.5),
-            Items(d, "manure").Sum(m => Heads(Str(m, "herd_section")) * Num(m, "allocation") / 100 * Str(m, "type") switch
+        // Manure: the share of each category's manure under a management type. The library sends a manure row's category
+        // as its select shows it ("Milk cows (lactating dairy cows)"): the herd's phase is the text before the bracket.
+        double ManureHeads(JToken m) => herd.Where(h => string.Equals(h.Key, Str(m, "herd_section").Split(" (")[0], StringComparison.OrdinalIgnoreCase)).Sum(h => h.Value);
+        rows.Add(("manure_management", 0, Items(d, "manure").Sum(m => ManureHeads(m) * Num(m, "allocation") / 100 * 0.5),
+            Items(d, "manure").Sum(m => ManureHeads(m) * Num(m, "allocation") / 100 * Str(m, "type") switch
             {
                 var t when t.Contains("iquid") || t.Contains("lurry") => 40,
                 var t when t.Contains("asture") || t.Contains("razing") => 2,

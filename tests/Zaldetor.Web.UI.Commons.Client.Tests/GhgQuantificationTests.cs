@@ -166,6 +166,26 @@ public class GhgQuantificationTests : BunitContext, IAsyncLifetime
         (v, t) => FillFarm(v.LivestockGhg.Fields, v.LivestockData.farm, t), v => v.LivestockData.farm.average_temperature.Value,
         p => p.BaselineGhgQuantification.OtherLivestock.Year1, p => p.ProjectGhgQuantification.OtherLivestock.Ghg, g => g.Id, g => g.OtherLivestockData.farm.average_temperature.Value);
 
+    /// <summary>Under the quantification drawer (ShowErrors off) a valid save moves one tab and an invalid one stays with its messages.</summary>
+    private async Task SaveAndContinue<TView>(string commodity, Action<TView> fill, string message) where TView : class, IComponent
+    {
+        var drawer = await Open(await NewPdrp(), "project/" + commodity, null);
+        fill(drawer.FindComponent<TView>().Instance);
+        for (var i = 0; i < 2; i++)
+        {
+            await SaveAsync(drawer);
+            Assert.Equal(1, ((IRenderedComponent<IComponent>)drawer.FindComponent<TView>()).FindComponent<MudTabs>().Instance.ActivePanelIndex);
+        }
+        Assert.Contains(message, drawer.Markup);
+    }
+
+    [Fact]
+    public async Task BeefAndDairyQuantification_SaveAndContinue_MovesOneTabAtATime()
+    {
+        await SaveAndContinue<BeefView>("beef", v => FillFarm(v.BeefGhg.Fields, v.BeefData.farm, 9), "Production system is required.");
+        await SaveAndContinue<DairyView>("dairy", v => FillFarm(v.DairyGhg.Fields, v.DairyData.farm, 9), "Main breed is required.");
+    }
+
     /// <summary>
     /// Two project GHGs of the same crop: computing the second from its card saves its result in its own place
     /// (the entry is found by its id), leaving the first as it was.

@@ -29,6 +29,7 @@ public class LivestockGhgTests : BunitContext, IAsyncLifetime
 {
     private readonly ApiFixture api;
     private IRenderedComponent<MudSnackbarProvider> snackbar;
+    private IRenderedComponent<MudPopoverProvider> popovers;
 
     public LivestockGhgTests(ApiFixture api)
     {
@@ -40,7 +41,7 @@ public class LivestockGhgTests : BunitContext, IAsyncLifetime
 
     public Task InitializeAsync()
     {
-        Render<MudPopoverProvider>();
+        popovers = Render<MudPopoverProvider>();
         snackbar = Render<MudSnackbarProvider>();
         return Task.CompletedTask;
     }
@@ -55,6 +56,19 @@ public class LivestockGhgTests : BunitContext, IAsyncLifetime
         farm.soil_characteristics = "High Activity Clay Soils";
         farm.average_temperature.Value = 9;
         farm.average_temperature.Unit = "°C";
+    }
+
+    private static void Fill(Web.UI.Commons.Client.CFT.Models.Dairys.MilkProductionFormModel milk)
+    {
+        milk.variety = "Holstein-Friesian";
+        milk.reporting_year = 2024;
+        milk.date_time = "start";
+        milk.date_month = 1;
+        milk.product_dry.Value = 800000;
+        milk.product_dry.Unit = "kg";
+        milk.fat_content = 4.1;
+        milk.protein_content = 3.4;
+        milk.protein_measure = 1;
     }
 
     private static HerdSectionFormModel Herd(string phase, int animals) => new()
@@ -114,15 +128,7 @@ public class LivestockGhgTests : BunitContext, IAsyncLifetime
         await SaveAsync(cut);
         Assert.Equal(1, Tab(cut));
         Assert.Contains("Main breed is required.", Summary(cut));
-        data.milk_production.variety = "Holstein-Friesian";
-        data.milk_production.reporting_year = 2024;
-        data.milk_production.date_time = "start";
-        data.milk_production.date_month = 1;
-        data.milk_production.product_dry.Value = 800000;
-        data.milk_production.product_dry.Unit = "kg";
-        data.milk_production.fat_content = 4.1;
-        data.milk_production.protein_content = 3.4;
-        data.milk_production.protein_measure = 1;
+        Fill(data.milk_production);
         await NextAsync(cut, 1, 7);
 
         data.herd_sections.Add(Herd("Milk cows", 100));
@@ -171,6 +177,94 @@ public class LivestockGhgTests : BunitContext, IAsyncLifetime
         await cut.FindAll("button").Single(b => b.TextContent.Trim() == "Compute").ClickAsync(new());
         cut.WaitForAssertion(() => Assert.Equal("computed", ghg.Status), TimeSpan.FromSeconds(10));
         return double.Parse(ghg.DairyResult.summary.emissions_total[0], System.Globalization.CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>Opens the dairy drawer, as a host does, on a stored assessment of 100 milk cows (valid up to the feed) at a tab.</summary>
+    private async Task<(IRenderedComponent<IComponent> Cut, DairyView View, DairyGhg Ghg)> OpenDairyAsync(int tab, Action<Web.UI.Commons.Client.CFT.Models.Dairys.DairyDataFormModel> edit = null)
+    {
+        var form = new Web.UI.Commons.Client.CFT.Models.Dairys.DairyDataFormModel();
+        Fill(form.farm);
+        Fill(form.milk_production);
+        form.herd_sections.Add(Herd("Milk cows", 100));
+        form.grazing.Add(new Web.UI.Commons.Client.CFT.Models.Misc.GrazingFormModel { herd_section = "Milk cows", category = 2, quality = 1, days = 150, hours = 8 });
+        edit?.Invoke(form);
+        var ghg = new DairyGhg { Status = "pending", DairyData = form.ToDbEntity() };
+        var saved = ghg.DairyData;
+        var pdrp = await Pdrp();
+        var drawer = Render<DairyGhgDrawer>(p => p.Add(x => x.ProjectDesignReviewPlan, pdrp).Add(x => x.IsShow, true)
+            .Add(x => x.OnChange, ((DairyGhg Ghg, bool Valid) e) =>
+            {
+                if (!ReferenceEquals(e.Ghg.DairyData, saved)) e.Ghg.Status = e.Valid ? "pending" : "inProgress";
+                saved = e.Ghg.DairyData;
+            }));
+        await drawer.InvokeAsync(() => drawer.Instance.Prepare(ghg, "Back", "baseline", "dairy-1"));
+        await drawer.FindAll(".mud-tab")[tab].ClickAsync(new());
+        return (drawer, drawer.FindComponent<DairyView>().Instance, ghg);
+    }
+
+    private static Task ClickAsync(IRenderedComponent<IComponent> cut, string text) => cut.FindAll("button").First(b => b.TextContent.Trim() == text).ClickAsync(new());
+
+    private static void Fill(FertiliserFormModel f)
+    {
+        f.type = "Urea";
+        f.production = "Europe";
+        f.application_date = "2024-04-15";
+        f.application_rate.Value = 40;
+        f.application_rate.Unit = "kg / ha";
+    }
+
+    [Fact]
+    public async Task DairyFertilisers_StoredOrAdded_AskForNoApplicationMethod()
+    {
+        var (cut, view, ghg) = await OpenDairyAsync(3, d => { d.fertilisers.Add(new FertiliserFormModel()); Fill(d.fertilisers[0]); });
+        await ClickAsync(cut, "Add fertiliser application");
+        Fill(view.DairyData.fertilisers[1]);
+        await SaveAsync(cut);
+        Assert.True(Tab(cut) == 4, Summary(cut));
+        Assert.Equal(2, ghg.DairyData.fertilisers.Count);
+    }
+
+    [Fact]
+    public async Task DairyFeed_RowsAddedOnTheTab_SaveByEitherMethod()
+    {
+        var (cut, view, ghg) = await OpenDairyAsync(4);
+        async Task AddRowAndSave(Func<List<Web.UI.Commons.Client.CFT.Models.Dairys.FeedComponentFormModel>> rows)
+        {
+            await ClickAsync(cut, "Add Feed");
+            var row = rows().Single();
+            (row.item, row.region, row.percentage, row.dry_matter.Value, row.dry_matter.Unit) = ("Grass silage", "Europe", 100, 12, "kg");
+            await SaveAsync(cut);
+            Assert.True(Tab(cut) == 5, Summary(cut));
+        }
+
+        await AddRowAndSave(() => view.DairyData.feed_components);
+        Assert.Equal("Grass silage", ghg.DairyData.feed_components.Single().item);
+
+        await cut.FindAll(".mud-tab")[4].ClickAsync(new());
+        await cut.Find("[zaldetor-id=is_dry_matter_check]").ClickAsync(new());
+        await AddRowAndSave(() => cut.FindComponents<CFT.GHG.Dairy.FeedView>().First(f => f.Instance.Title == "Milk cows").Instance.FeedComponents);
+        Assert.Equal("Milk cows", ghg.DairyData.feed_components.Single().herd_section);
+    }
+
+    [Fact]
+    public async Task DairyManure_ChosenByCategory_CountsThatCategorysHeads()
+    {
+        var (cut, view, ghg) = await OpenDairyAsync(5);
+        await ClickAsync(cut, "Add manure management");
+        cut.FindComponents<MudSelect<string>>().First(s => s.Instance.Placeholder == "Choose animal category").Find("div.mud-select-input").Click();
+        popovers.WaitForElements(".mud-popover-open .mud-list-item").First(i => i.TextContent.Trim() == "Milk cows (lactating dairy cows)").Click();
+        (view.DairyData.manure[0].type, view.DairyData.manure[0].allocation) = ("Liquid slurry with natural crust cover", 50);
+        await SaveAsync(cut);
+        Assert.True(Tab(cut) == 6, Summary(cut));
+        double Manure() => double.Parse(ghg.DairyResult.total_emissions.Single(e => e.name == "manure_management").total_CO2e, System.Globalization.CultureInfo.InvariantCulture);
+
+        await ComputeAsync(cut, ghg);
+        var hundred = Manure();
+        view.DairyData.herd_sections[0].animals = 150;
+        await SaveAsync(cut);
+        await ComputeAsync(cut, ghg);
+        Assert.True(hundred > 0);
+        Assert.Equal(hundred * 1.5, Manure(), 1);
     }
 
     private const string BeefResultFile = """[{"summary":{"emissions_total":["52000"]},"total_emissions":[{"name":"enteric_fermentation","CO2":"0","N2O":"0","CH4":"1500","total_CO2e":"42000"},{"name":"manure_management","CO2":"0","N2O":"20","CH4":"168","total_CO2e":"10000"}]}]""";

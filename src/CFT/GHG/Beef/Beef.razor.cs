@@ -151,34 +151,24 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Beef
             builder.AddAttribute(786, "class", "pa-6 d-flex justify-space-between");
             if (IsEditable)
             {
-                // The label and the continue flag are fixed at render time and captured by the
-                // click lambda below.
+                // The label is fixed at render time.
                 string saveText = "Save";
-                bool saveAndContinue = false;
                 // Save & Continue applies only while creating and not on the last tab (index 7,
                 // TRANSPORT). Editing an existing record, or being on the last tab, gives a plain
                 // Save.
                 if (FormAction == FormAction.Create && tabIndex != 7)
                 {
                     saveText = "Save & Continue";
-                    saveAndContinue = true;
                 }
 
                 builder.OpenComponent<LoadingButton>(787);
                 builder.AddAttribute(788, "ButtonType", ButtonType.Button);
                 builder.AddAttribute(789, "Variant", Variant.Filled);
                 builder.AddAttribute(790, "Color", Color.Primary);
-                // After OnSave completes, the view moves forward only if ShowErrors is still
-                // false. For example, creating on tab 2 with no errors lands on tab 3. A failed
+                // OnSave moves forward one tab when the tab saves without errors, whatever ShowErrors
+                // is. For example, creating on tab 2 with no errors lands on tab 3. A failed
                 // validation keeps the user on tab 2 with the summary showing.
-                builder.AddAttribute(791, "OnClickFunc", new Func<Task>(async () =>
-                {
-                    await OnSave();
-                    if (saveAndContinue && !ShowErrors)
-                    {
-                        tabIndex++;
-                    }
-                }));
+                builder.AddAttribute(791, "OnClickFunc", new Func<Task>(OnSave));
                 builder.AddAttribute(792, "Text", saveText);
                 builder.AddAttribute(793, "LoadingText", "Saving");
                 builder.CloseComponent();

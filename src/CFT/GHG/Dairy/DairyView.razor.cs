@@ -421,13 +421,16 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Dairy
         private async Task OnSave()
         {
             DairyData.herd_sections = HerdSections;
-            DairyData.feed_components = new List<FeedComponentFormModel>();
-            DairyData.feed_components.AddRange(milkFeedComponents);
-            DairyData.feed_components.AddRange(dairyFeedComponents);
-            DairyData.feed_components.AddRange(meatFeedComponents);
-            DairyData.feed_components.AddRange(heifersFeedComponents);
-            DairyData.feed_components.AddRange(dryFeedComponents);
-            DairyData.feed_components.AddRange(nursingFeedComponents);
+            if (IsDryMatter)
+            {
+                DairyData.feed_components = new List<FeedComponentFormModel>();
+                DairyData.feed_components.AddRange(milkFeedComponents);
+                DairyData.feed_components.AddRange(dairyFeedComponents);
+                DairyData.feed_components.AddRange(meatFeedComponents);
+                DairyData.feed_components.AddRange(heifersFeedComponents);
+                DairyData.feed_components.AddRange(dryFeedComponents);
+                DairyData.feed_components.AddRange(nursingFeedComponents);
+            }
             var errors = GetValidationSummary(tabIndex);
 
             if (errors.Count > 0)
@@ -475,7 +478,7 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Dairy
         }
         public void OnAddFertiliser()
         {
-            DairyData.fertilisers.Add(new FertiliserFormModel());
+            DairyData.fertilisers.Add(new FertiliserFormModel() { RequiresMethodValidation = false });
         }
         public void OnRemovedFertiliser(FertiliserFormModel fertiliser)
         {
@@ -634,24 +637,15 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Dairy
             if (IsEditable)
             {
                 var buttonText = "Save";
-                var saveAndContinue = false;
                 if (tabIndex != 7)
                 {
                     buttonText = "Save & Continue";
-                    saveAndContinue = true;
                 }
                 builder.OpenComponent<LoadingButton>(18);
                 builder.AddAttribute(19, "ButtonType", ButtonType.Button);
                 builder.AddAttribute(20, "Variant", Variant.Filled);
                 builder.AddAttribute(21, "Color", Color.Primary);
-                builder.AddAttribute(22, "OnClickFunc", new Func<Task>(async () =>
-                {
-                    await OnSave();
-                    if (saveAndContinue && !ShowErrors)
-                    {
-                        tabIndex++;
-                    }
-                }));
+                builder.AddAttribute(22, "OnClickFunc", new Func<Task>(OnSave));
                 builder.AddAttribute(23, "Text", buttonText);
                 builder.AddAttribute(24, "LoadingText", "Saving");
                 builder.CloseComponent();

@@ -80,7 +80,7 @@ public class FeedView : ComponentBase
 
     private void OnAddFeedComponents()
     {
-        FeedComponents.Add(new());
+        FeedComponents.Add(new() { herd_section = Title });
     }
 
     public void OnRemoveFeedComponents(FeedComponentFormModel feedComponent)

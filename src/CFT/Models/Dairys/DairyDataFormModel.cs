@@ -39,7 +39,7 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.Models.Dairys
             milk_production = new MilkProductionFormModel(cropData.milk_production);
             herd_sections = cropData.herd_sections.ConvertAll(p => new HerdSectionFormModel(p));
             grazing = cropData.grazing.ConvertAll(p => new GrazingFormModel(p));
-            fertilisers = cropData.fertilisers.ConvertAll(p => new FertiliserFormModel(p));
+            fertilisers = cropData.fertilisers.ConvertAll(p => new FertiliserFormModel(p) { RequiresMethodValidation = false });
             feed_components = cropData.feed_components.ConvertAll(p => new FeedComponentFormModel(p));
             feed_additives = cropData.feed_additives.ConvertAll(p => new FeedAdditiveFormModel(p));
             manure = cropData.manure.ConvertAll(p => new ManureFormModel(p));
