@@ -166,6 +166,22 @@ public class GhgQuantificationTests : BunitContext, IAsyncLifetime
         (v, t) => FillFarm(v.LivestockGhg.Fields, v.LivestockData.farm, t), v => v.LivestockData.farm.average_temperature.Value,
         p => p.BaselineGhgQuantification.OtherLivestock.Year1, p => p.ProjectGhgQuantification.OtherLivestock.Ghg, g => g.Id, g => g.OtherLivestockData.farm.average_temperature.Value);
 
+    /// <summary>A baseline GHG created in its drawer and computed in the same drawer is stored with its result, and its card shows.</summary>
+    [Fact]
+    public async Task BaselineCrop_CreatedThenComputedInOneDrawer_IsStoredWithItsResultAndItsCardShows()
+    {
+        var pdrp = await NewPdrp();
+        var drawer = await Open(pdrp, "baseline/crop", null);
+        var view = drawer.FindComponent<CropView>().Instance;
+        Fill(view.CropData.farm, view.CropData.crop, 40);
+        await SaveAsync(drawer);
+        await Eventually(() => Load(pdrp.Id), p => p.BaselineGhgQuantification.Crop.Year1.Count > 0);
+        await drawer.FindAll("button").Single(b => b.TextContent.Trim() == "Compute").ClickAsync(new());
+        pdrp = await Eventually(() => Load(pdrp.Id), p => p.BaselineGhgQuantification.Crop.Year1[0].CropResult.total_emissions.Count > 0);
+        Assert.NotEmpty(Assert.Single(pdrp.BaselineGhgQuantification.Crop.Year1).CropResult.total_emissions);
+        Assert.Contains("Crop GHG Quantification 1", drawer.Markup);
+    }
+
     /// <summary>
     /// Two project GHGs of the same crop: computing the second from its card saves its result in its own place
     /// (the entry is found by its id), leaving the first as it was.

@@ -233,6 +233,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Beef
                             default:
                                 break;
                         }
+                        TabChanged(ActivePanelIndex);
                     }
                 }
                 else
@@ -255,10 +256,11 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Beef
         private async Task OnActiveBeefGhgChange(BeefGhg beefghg)
         {
             beefghg.Status = "pending";
-            var index = beefGhg.FindIndex(d => d.Id == beefghg.Id);
+            var ghgs = baselineBeefQuantification.UseAverage ? beefGhg : new[] { baselineBeefQuantification.Year1, baselineBeefQuantification.Year2, baselineBeefQuantification.Year3 }.FirstOrDefault(y => y.Exists(d => d.Id == beefghg.Id)) ?? beefGhg;
+            var index = ghgs.FindIndex(d => d.Id == beefghg.Id);
             if (index != -1)
             {
-                beefGhg[index] = beefghg;
+                ghgs[index] = beefghg;
                 await OnSaveGhg();
 
                 StateHasChanged();

@@ -437,6 +437,7 @@ public class BaselineCropView : BaseDrawerComponent
                             baselineCropQuantification.Year3.Add(ghg);
                             break;
                     }
+                    TabChanged(ActivePanelIndex);
                 }
             }
             else
@@ -478,10 +479,11 @@ public class BaselineCropView : BaseDrawerComponent
     {
         cropghg.Status = "pending";
 
-        var index = cropGhg.FindIndex((CropGhg d) => d.Id == cropghg.Id);
+        var ghgs = baselineCropQuantification.UseAverage ? cropGhg : new[] { baselineCropQuantification.Year1, baselineCropQuantification.Year2, baselineCropQuantification.Year3 }.FirstOrDefault(y => y.Exists(d => d.Id == cropghg.Id)) ?? cropGhg;
+        var index = ghgs.FindIndex((CropGhg d) => d.Id == cropghg.Id);
         if (index != -1)
         {
-            cropGhg[index] = cropghg;
+            ghgs[index] = cropghg;
             await OnSaveGhg();
             StateHasChanged();
         }

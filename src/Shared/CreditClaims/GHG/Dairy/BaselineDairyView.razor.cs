@@ -637,6 +637,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Dairy
                             default:
                                 break;
                         }
+                        TabChanged(ActivePanelIndex);
                     }
                 }
                 else
@@ -657,10 +658,11 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Dairy
         private async Task OnActiveDairyGhgChange(DairyGhg dairyghg)
         {
             dairyghg.Status = "pending";
-            var index = dairyGhg.FindIndex(d => d.Id == dairyghg.Id);
+            var ghgs = baselineDairyQuantification.UseAverage ? dairyGhg : new[] { baselineDairyQuantification.Year1, baselineDairyQuantification.Year2, baselineDairyQuantification.Year3 }.FirstOrDefault(y => y.Exists(d => d.Id == dairyghg.Id)) ?? dairyGhg;
+            var index = ghgs.FindIndex(d => d.Id == dairyghg.Id);
             if (index != -1)
             {
-                dairyGhg[index] = dairyghg;
+                ghgs[index] = dairyghg;
                 await OnSaveGhg();
                 StateHasChanged();
             }

@@ -541,6 +541,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Livestock
                                 baselineLivestockQuantification.Year3.Add(otherLivestockGhg);
                                 break;
                         }
+                        TabChanged(ActivePanelIndex);
                     }
 
 
@@ -570,17 +571,19 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Livestock
         List<OtherLivestockGhg> livestockGhgYear3 { get; set; } = new List<OtherLivestockGhg>();
 
         /// <summary>
-        /// Marks the record pending, replaces it by id in livestockGhg and saves; a record not
-        /// found there has its status changed but is neither saved nor rerendered here.
+        /// Marks the record pending, replaces it by id in its year's full list (in average mode in
+        /// livestockGhg) and saves; a record found in none has its status changed but is neither
+        /// saved nor rerendered here.
         /// </summary>
         async Task OnActiveLivestockGhgChange(OtherLivestockGhg livestockghg)
         {
             livestockghg.Status = "pending";
 
-            var index = livestockGhg.FindIndex(j => j.Id == livestockghg.Id);
+            var ghgs = baselineLivestockQuantification.UseAverage ? livestockGhg : new[] { baselineLivestockQuantification.Year1, baselineLivestockQuantification.Year2, baselineLivestockQuantification.Year3 }.FirstOrDefault(y => y.Exists(j => j.Id == livestockghg.Id)) ?? livestockGhg;
+            var index = ghgs.FindIndex(j => j.Id == livestockghg.Id);
             if (index != -1)
             {
-                livestockGhg[index] = livestockghg;
+                ghgs[index] = livestockghg;
                 await OnSaveGhg();
                 StateHasChanged();
             }

@@ -473,6 +473,7 @@ public class BaselinePotatoView : BaseDrawerComponent
                         default:
                             break;
                     }
+                    TabChanged(ActivePanelIndex);
                 }
             }
             else
@@ -492,10 +493,11 @@ public class BaselinePotatoView : BaseDrawerComponent
 
     private async Task OnActivePotatoGhgChange(PotatoGhg potatoghg)
     {
-        var index = potatoGhg.FindIndex(d => d.Id == potatoghg.Id);
+        var ghgs = baselinePotatoQuantification.UseAverage ? potatoGhg : new[] { baselinePotatoQuantification.Year1, baselinePotatoQuantification.Year2, baselinePotatoQuantification.Year3 }.FirstOrDefault(y => y.Exists(d => d.Id == potatoghg.Id)) ?? potatoGhg;
+        var index = ghgs.FindIndex(d => d.Id == potatoghg.Id);
         if (index != -1)
         {
-            potatoGhg[index] = potatoghg;
+            ghgs[index] = potatoghg;
             await OnSaveGhg();
             StateHasChanged();
         }

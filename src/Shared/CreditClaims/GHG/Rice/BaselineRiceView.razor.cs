@@ -255,6 +255,7 @@ public class BaselineRiceView : BaseDrawerComponent
                                 break;
                             }
                     }
+                    TabChanged(ActivePanelIndex);
                 }
             }
             else
@@ -277,11 +278,12 @@ public class BaselineRiceView : BaseDrawerComponent
     private async Task OnActiveRiceGhgChange(RiceGhg riceghg)
     {
         riceghg.Status = "pending";
-        var indexGhg = riceGhg.FindIndex(d => d.Id == riceghg.Id);
+        var ghgs = baselineRiceQuantification.UseAverage ? riceGhg : new[] { baselineRiceQuantification.Year1, baselineRiceQuantification.Year2, baselineRiceQuantification.Year3 }.FirstOrDefault(y => y.Exists(d => d.Id == riceghg.Id)) ?? riceGhg;
+        var indexGhg = ghgs.FindIndex(d => d.Id == riceghg.Id);
 
         if (indexGhg != -1)
         {
-            riceGhg[indexGhg] = riceghg;
+            ghgs[indexGhg] = riceghg;
             await OnSaveGhg();
             StateHasChanged();
         }
