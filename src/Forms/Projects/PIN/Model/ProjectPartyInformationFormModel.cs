@@ -120,8 +120,9 @@ public class ProjectPartyInformationFormModel
     public static List<PDRPChangedProperty> GetChangerHistory(string formName, ProjectPartyInformationFormModel newModel, ProjectPartyInformation oldModel)
     {
         var list = new List<PDRPChangedProperty>();
+        var phone = newModel.ToDbEntity().Phone.Trim();
         ChangeHistoryCommon.GetChangedProperty(list, newModel.Name, oldModel.Name, formName + ".Name");
-        ChangeHistoryCommon.GetChangedProperty(list, newModel.ToDbEntity().Phone.Trim(), oldModel.Phone, formName + ".Phone");
+        ChangeHistoryCommon.GetChangedProperty(list, phone, oldModel.Phone, formName + ".Phone");
         ChangeHistoryCommon.GetChangedProperty(list, newModel.Email, oldModel.Email, formName + ".Email");
         ChangeHistoryCommon.GetChangedPropertyForFile(list, newModel.GovernmentId, newModel.GovernmentIdPath, oldModel.GovernmentId, formName + ".GovernmentId");
         if (newModel.Entity)
@@ -129,7 +130,7 @@ public class ProjectPartyInformationFormModel
             ChangeHistoryCommon.GetChangedProperty(list, newModel.EntityName, oldModel.ProjectProponent.EntityName, $"{formName}.ProjectProponent.EntityName");
             ChangeHistoryCommon.GetChangedProperty(list, newModel.BusinessNumber, oldModel.ProjectProponent.BusinessNumber, $"{formName}.ProjectProponent.BusinessNumber");
             ChangeHistoryCommon.GetChangedProperty(list, newModel.Name, oldModel.ProjectProponent.Name, $"{formName}.ProjectProponent.Name");
-            ChangeHistoryCommon.GetChangedProperty(list, newModel.ToDbEntity().Phone.Trim(), oldModel.ProjectProponent.Phone, $"{formName}.ProjectProponent.Phone");
+            ChangeHistoryCommon.GetChangedProperty(list, phone, oldModel.ProjectProponent.Phone, $"{formName}.ProjectProponent.Phone");
             ChangeHistoryCommon.GetChangedProperty(list, newModel.Email, oldModel.ProjectProponent.Email, $"{formName}.ProjectProponent.Email");
             ChangeHistoryCommon.GetChangedPropertyForFile(list, newModel.GovernmentId, newModel.GovernmentIdPath, oldModel.ProjectProponent.GovernmentId, $"{formName}.ProjectProponent.GovernmentId");
             ChangeHistoryCommon.GetChangedProperty(list, newModel.AddressLine1, oldModel.ProjectProponent.Address.Line1, $"{formName}.ProjectProponent.Address.Line1");
