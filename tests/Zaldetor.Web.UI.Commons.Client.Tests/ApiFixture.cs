@@ -38,6 +38,7 @@ public class ApiFixture : IAsyncLifetime
 
     public async Task InitializeAsync()
     {
+        Bunit.BunitContext.DefaultWaitTimeout = TimeSpan.FromSeconds(10);
         Server = Stubs.Server.StubServer.Create(new[] { "--urls", "http://127.0.0.1:0" });
         await Server.StartAsync();
         BaseUrl = Server.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First() + "/";

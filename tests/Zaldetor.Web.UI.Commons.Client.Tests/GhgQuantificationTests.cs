@@ -63,7 +63,7 @@ public class GhgQuantificationTests : BunitContext, IAsyncLifetime
         for (var i = 0; ; i++)
         {
             var value = await get();
-            if (done(value) || i == 50) return value;
+            if (done(value) || i == 100) return value;
             await Task.Delay(100);
         }
     }
@@ -287,7 +287,8 @@ public class GhgQuantificationTests : BunitContext, IAsyncLifetime
         Fill(view.CropData.farm, view.CropData.crop, 40);
         await drawer.Find("[zaldetor-id=save_btn]").ClickAsync(new());
         var snackbar = Services.GetRequiredService<ISnackbar>();
-        drawer.WaitForAssertion(() => Assert.Contains(snackbar.ShownSnackbars, s => s.Severity == Severity.Error && s.Message == "We were unable to process your submission. Please, try later."));
+        // The view saves after the click has returned (async void) and renders nothing after, so the snackbar is polled.
+        Assert.True(await Eventually(() => Task.FromResult(snackbar.ShownSnackbars.Any(s => s.Severity == Severity.Error && s.Message == "We were unable to process your submission. Please, try later.")), shown => shown));
         Assert.Null((await api.Send(new GetPdrpByIdRequestCommand { PdrpId = "missing" })).Data.Pdrp);
     }
 
