@@ -8,7 +8,7 @@ namespace Stubs.Server;
 
 public static class CropGhg
 {
-    const double N2O = 265, CH4 = 28;
+    internal const double N2O = 265, CH4 = 28;
 
     internal static double Num(JToken t, string path) => t?.SelectToken(path) is JValue { Type: JTokenType.Integer or JTokenType.Float } v ? (double)v : 0;
 
@@ -26,6 +26,8 @@ public static class CropGhg
 
     internal static double In(JToken common, Dictionary<string, double> units) =>
         Num(common, "Value") * units.GetValueOrDefault(Str(common, "Unit"), 1);
+
+    internal static string S(double v) => (v == 0 ? 0 : v).ToString("0.###", CultureInfo.InvariantCulture);
 
     public static JObject Calculate(JToken d)
     {
@@ -71,7 +73,6 @@ public static class CropGhg
         var changes = Items(d, "land_management.carbon_changes").Count();
         rows.Add(("carbon_stock_changes", -20 * trees - 500 * changes * area, 0, 0));
 
-        string S(double v) => (v == 0 ? 0 : v).ToString("0.###", CultureInfo.InvariantCulture);
         var total = 0.0;
         var emissions = new JArray();
         foreach (var (name, co2, n2o, ch4) in rows)

@@ -2,7 +2,6 @@
 // Zaldetor.Model.CFT.Dairys models name them) and multiplies heads, feed, manure, fertiliser, energy and transport by
 // plain emission factors. Gases in kg; totals in kg CO2e (GWP100: N2O 265, CH4 28) and kg CO2e per kg of fat- and
 // protein-corrected milk (FPCM), as DairyResults and the change history read them.
-using System.Globalization;
 using Newtonsoft.Json.Linq;
 using static Stubs.Server.CropGhg;
 
@@ -10,8 +9,6 @@ namespace Stubs.Server;
 
 public static class DairyGhg
 {
-    const double N2O = 265, CH4 = 28;
-
     // Enteric methane, kg CH4 per head and year, by animal category.
     static readonly Dictionary<string, double> Enteric = new()
     {
@@ -57,7 +54,6 @@ public static class DairyGhg
         var milk = In(d["milk_production"]?["product_dry"], Kg) * (Str(d, "milk_production.product_dry.Unit") == "litre" ? 1.03 : 1);
         var fpcm = milk * (0.1226 * Num(d, "milk_production.fat_content") + 0.0776 * Num(d, "milk_production.protein_content") + 0.2534);
 
-        string S(double v) => (v == 0 ? 0 : v).ToString("0.###", CultureInfo.InvariantCulture);
         var total = 0.0;
         var emissions = new JArray();
         foreach (var (name, co2, n2o, ch4) in rows)
