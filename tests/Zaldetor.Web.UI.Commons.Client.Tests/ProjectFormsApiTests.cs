@@ -67,7 +67,7 @@ public class ProjectFormsApiTests
     }
 
     [Fact]
-    public async Task PiafForms_AreCreatedAsAnApplication()
+    public async Task PiafForms_AreCreatedAsAnApplicationWithItsAreaFile()
     {
         var application = new ProjectOwnerInterestFormModel
         {
@@ -77,8 +77,10 @@ public class ProjectFormsApiTests
             ProjectLocation = { AddressLine1 = "12 Range Road", City = "Regina", Country = "Canada" }
         };
 
-        var created = (await api.Send(new CreatePIAFRequestCommand { ProjectInterestApp = application.ToDbEntity() })).Data;
+        var boundaries = new byte[] { 80, 75, 5, 6 };
+        var created = (await api.Send(new CreatePIAFRequestCommand { ProjectInterestApp = application.ToDbEntity(), ProjectAreaFile = new CreditClaimReviewTests.BrowserFile("boundaries.zip", boundaries) })).Data;
         Assert.True(created.IsSuccess, created.ErrorCode);
+        Assert.Equal(boundaries, (await api.Send(new GetInterestFileRequestCommand { Path = $"piaf/{created.Message}/boundaries.zip" })).Data.Content);
 
         var loaded = new ProjectOwnerInterestFormModel((await api.Send(new GetPIAFRequestCommand { ApplicationId = created.Message })).Data.ProjectInterestApp);
         Assert.Equal(("Canada +1", "3065550100", "East field", "Regina"),
