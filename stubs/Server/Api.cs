@@ -497,7 +497,12 @@ public static class Api
             if (r.Obj("ProjectInterestApp") is not { } app) return Fail("Invalid", "ProjectInterestApp is required");
             if (Str(app, "Status") == null) app["Status"] = "Draft";
             var saved = db.Put("piafs", app);
-            SaveIn($"piaf/{saved["Id"]}", r.Obj("ProjectAreaFile"));
+            if (SaveIn($"piaf/{saved["Id"]}", r.Obj("ProjectAreaFile")) is { } path)
+            {
+                var area = saved["ProjectArea"] as JObject ?? (JObject)(saved["ProjectArea"] = new JObject());
+                area["Boundaries"] = path;
+                area["BoundariesUploadedAt"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            }
             return Ok("ProjectInterestApp", saved, "Message", saved["Id"]);
         });
         On("POST", "api/piaf/submit", r =>

@@ -163,11 +163,11 @@ public class PinFormsTests : IAsyncLifetime
         {
             Description = "A mixed grain farm moving its fields to no-till and cover crops over three seasons.", Commodities = "Wheat", Purpose = "Build soil carbon"
         };
-        filled.Ghg[1].IsSelected = true;
-        filled.Ghg[1].Input = "Less nitrogen";
+        // The form has a box only for "Other": tillage and grazing ticked with no text are valid, an empty "Other" is not.
+        filled.Ghg[0].IsSelected = filled.Ghg[6].IsSelected = true;
         ctx.CheckForm<Piaf.ProjectDescriptionForm, Piaf.Model.ProjectDescriptionFormModel, ProjectDescription>(filled.ToDbEntity(),
             e => new Piaf.Model.ProjectDescriptionFormModel(e), m => m.ToDbEntity(), new Piaf.Model.ProjectDescriptionFormModel.ProjectDescriptionFluentValidator(),
-            nameof(Piaf.ProjectDescriptionForm.ProjectDescriptionInput), "Build soil carbon", m => m.Purpose = "", "Project purpose/objective is required.");
+            nameof(Piaf.ProjectDescriptionForm.ProjectDescriptionInput), "Build soil carbon", m => m.Ghg[^1].IsSelected = true, "Input is required.");
     }
 
     [Fact]

@@ -80,11 +80,20 @@ public class ProjectFormsApiTests
         var boundaries = new byte[] { 80, 75, 5, 6 };
         var created = (await api.Send(new CreatePIAFRequestCommand { ProjectInterestApp = application.ToDbEntity(), ProjectAreaFile = new CreditClaimReviewTests.BrowserFile("boundaries.zip", boundaries) })).Data;
         Assert.True(created.IsSuccess, created.ErrorCode);
-        Assert.Equal(boundaries, (await api.Send(new GetInterestFileRequestCommand { Path = $"piaf/{created.Message}/boundaries.zip" })).Data.Content);
 
         var loaded = new ProjectOwnerInterestFormModel((await api.Send(new GetPIAFRequestCommand { ApplicationId = created.Message })).Data.ProjectInterestApp);
         Assert.Equal(("Canada +1", "3065550100", "East field", "Regina"),
             (loaded.ProjectOwner.CountryCode, loaded.ProjectOwner.Phone, loaded.ProjectArea.Fields[0].FieldName, loaded.ProjectLocation.City));
+
+        // The stored application records its area file, which its area form's review mode downloads.
+        await using var ctx = new BunitContext();
+        ctx.Services.AddMudServices();
+        ctx.JSInterop.Mode = JSRuntimeMode.Loose;
+        byte[] downloaded = null;
+        var review = ctx.Render<Forms.Projects.PIAF.ProjectAreaForm>(p => p.Add(f => f.ProjectAreaFormModelInput, loaded.ProjectArea).Add(f => f.IsEditable, false)
+            .Add(f => f.OnDownloadProjectBoundaries, async () => downloaded = (await api.Send(new GetInterestFileRequestCommand { Path = loaded.ProjectArea.BoundariesFilePath })).Data.Content));
+        await review.FindAll("button").Single(b => b.TextContent.Contains("DOWNLOAD PROJECT AREA BOUNDARIES")).ClickAsync(new());
+        Assert.Equal(boundaries, downloaded);
     }
 
     [Theory]

@@ -144,7 +144,7 @@ public class ProjectDescriptionFormModel
     {
         public SelectModelValidator()
         {
-            When(x => x.IsSelected, () =>
+            When(x => x.IsSelected && x.Content == "Other", () =>
             {
                 RuleFor(x => x.Input)
                     .NotEmpty().WithMessage($"Input is required.")
