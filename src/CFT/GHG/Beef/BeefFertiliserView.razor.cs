@@ -317,6 +317,7 @@ public class BeefFertiliserView : CommonDialogComponent
             item.AddAttribute(8, "TextChanged", EventCallback.Factory.Create<string>(this, v => Fertiliser.production = v));
             item.AddAttribute(9, "ChildContent", (RenderFragment)(options =>
                 AddOptions(options, FertiliserSelect.FertiliserApplicationsProduction, o => o.Content)));
+            item.AddAttribute(10, "ReadOnly", !IsEditable);
             item.CloseComponent();
         });
 
