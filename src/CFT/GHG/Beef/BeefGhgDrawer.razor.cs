@@ -130,7 +130,7 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Beef
         /// </summary>
         private async Task OnSubmit()
         {
-            CheckValidation();
+            await CheckValidation();
             await this.OnChange.InvokeAsync((this.BeefGhg, this.IsValid));
         }
 
@@ -161,11 +161,12 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Beef
                 }
             }
             this.Open = true;
+            this.IsValid = true;
             if (beefGhg != null)
             {
                 this.BeefGhg = beefGhg;
                 this.BeefData = new BeefDataFormModel(this.BeefGhg.BeefData);
-                CheckValidation();
+                await CheckValidation();
 
                 ChangeUrl(this.baseURI + "/" + ghgId + "/beef/edit");
             }
@@ -182,7 +183,7 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Beef
 
         private BeefDataFormModel.BeefDataValidator beefDataValidator = new BeefDataFormModel.BeefDataValidator();
         public bool IsValid = true;
-        private async void CheckValidation()
+        private async Task CheckValidation()
         {
             if (BeefGhg.Status != "computed")
             {
