@@ -83,8 +83,8 @@ public partial class BeefView
 
                     if (BeefGhg.Fields.Count > 0)
                     {
-                        errors = farmFormValidator.Validate(BeefData.farm).Errors.Select(x => new ValidationSummaryFormModel { PropertyName = x.PropertyName, ErrorMessage = x.ErrorMessage }).ToList();
-                        errors.AddRange(errors);
+                        var farmErrors = farmFormValidator.Validate(BeefData.farm).Errors.Select(x => new ValidationSummaryFormModel { PropertyName = x.PropertyName, ErrorMessage = x.ErrorMessage }).ToList();
+                        errors.AddRange(farmErrors);
                         BeefData.GeneralValidationSummary = errors.DistinctBy(c => c.ErrorMessage).ToList();
                     }
                     break;
@@ -116,6 +116,10 @@ public partial class BeefView
                     if (errors.Count > 0)
                     {
                         BeefData.FeedValidationSummary = errors.DistinctBy(c => c.ErrorMessage).ToList();
+                    }
+                    else
+                    {
+                        BeefData.FeedValidationSummary = new List<ValidationSummaryFormModel>();
                     }
                     break;
                 }
@@ -206,7 +210,7 @@ public partial class BeefView
                     }
 
                     Int32 number_of_days = item.number_of_days;
-                    if (number_of_days <= 0)
+                    if (number_of_days <= 0 || number_of_days > 366)
                     {
                         errors.Add(new ValidationSummaryFormModel { ErrorMessage = "Number of days must be greater than 0 and less than or equal to 366." });
                     }
@@ -320,7 +324,7 @@ public partial class BeefView
                 }
 
                 var total = totalCalculatedN + item.custom_ingredients.p2o5_percentage + item.custom_ingredients.k2o_percentage;
-                if (total > 90)
+                if (total > 100)
                 {
                     IsShowNPKError = true;
                     NPKError = "Total ingredients add up to over 100%.";
