@@ -49,6 +49,11 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Beef
             {
                 percentage = Convert.ToInt32(FeedComponents.percentage);
             }
+            if (FeedComponents.item == "Compose your own feed")
+            {
+                ComposeOwnFeed = true;
+                OnBaseFeedComponentValueChanged(FeedComponents.item_customised);
+            }
         }
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
@@ -520,6 +525,7 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Beef
         private void UpdateFeedRegion(string ComponentContent)
         {
             string[] countriesToSelect = new string[]{};
+            this.feedRegion = FeedSelect.FeedRegion;
             if(FeedSelect.FeedComponentList.Contains(ComponentContent))
             {
                 countriesToSelect = new string[] { "Global (world)" };
