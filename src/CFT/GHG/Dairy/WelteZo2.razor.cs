@@ -143,6 +143,7 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Dairy
             }
 
             Open = true;
+            IsValid = true;
             if (dairyGhg is not null)
             {
                 DairyGhg = dairyGhg;
