@@ -139,6 +139,7 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Livestock
                 }
             }
             Open = true;
+            IsValid = true;
             if (livestockGhg is not null)
             {
                 LivestockGhg = livestockGhg;
