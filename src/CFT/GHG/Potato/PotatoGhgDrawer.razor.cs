@@ -72,6 +72,7 @@ public partial class PotatoGhgDrawer : CFTBaseComponent
             }
         }
         Open = true;
+        IsValid = true;
         if (potatoGhg != null)
         {
             PotatoGhg = potatoGhg;
