@@ -58,14 +58,22 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Results
             foreach (var file in e.GetMultipleFiles())
             {
                 // Each file may be at most 512000 bytes.
-                var stream = file.OpenReadStream(512000);
+                using var stream = file.OpenReadStream(512000);
                 using var ms = new MemoryStream();
-                await stream.CopyToAsync(ms);
+                try
+                {
+                    await stream.CopyToAsync(ms);
+                }
+                catch
+                {
+                    Toaster.Add("The uploaded file could not be read.", Severity.Error);
+                    return;
+                }
                 stream.Close();
                 byte[] data = ms.ToArray();
                 ms.Close();
-                // Bytes are decoded as ASCII and newlines removed before parsing.
-                string json = System.Text.Encoding.ASCII.GetString(data).Replace("\n", string.Empty);
+                // Bytes are decoded as UTF-8 and newlines removed before parsing.
+                string json = System.Text.Encoding.UTF8.GetString(data).Replace("\n", string.Empty);
                 try
                 {
                     // A file counts as results only if its text contains "total_emissions"; any
