@@ -11,6 +11,7 @@ using Zaldetor.Web.UI.Commons.Client.CFT.Result;
 using System.Collections.Generic;
 using System.Text.Json;
 using System.Linq;
+using System.Globalization;
 using System.Threading.Tasks;
 
 namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Results
@@ -42,8 +43,8 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Results
                 {
                     CropGhg.CropData.waste_water = new WasteWater();
                 }
-                double totalEmissionInTonne = double.Parse(CropGhg.CropResult.summary.emissions_total[0]!);
-                CropGhg.CropResult.summary.emissions_total[0] = totalEmissionInTonne.ToString();
+                double totalEmissionInTonne = double.Parse(CropGhg.CropResult.summary.emissions_total[0]!, CultureInfo.InvariantCulture);
+                CropGhg.CropResult.summary.emissions_total[0] = totalEmissionInTonne.ToString(CultureInfo.InvariantCulture);
                 await OnCompute.InvokeAsync();
             }
             else
@@ -144,7 +145,7 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Results
                         __builder3.AddAttribute(33, "Typo", Typo.subtitle1);
                         __builder3.AddAttribute(34, "ChildContent", (RenderFragment)(__builder4 =>
                         {
-                            __builder4.AddContent(35, WeightUnits.KgToTonne(double.Parse(CropGhg.CropResult.summary.emissions_total.FirstOrDefault() ?? "0"), 2));
+                            __builder4.AddContent(35, WeightUnits.KgToTonne(double.Parse(CropGhg.CropResult.summary.emissions_total.FirstOrDefault() ?? "0", CultureInfo.InvariantCulture), 2));
                         }
                         ));
                         __builder3.CloseComponent();
@@ -247,7 +248,7 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Results
                                 __builder4.AddAttribute(87, "DataLabel", "CO2");
                                 __builder4.AddAttribute(88, "ChildContent", (RenderFragment)(__builder5 =>
                                 {
-                                    __builder5.AddContent(89, WeightUnits.KgToTonne(double.Parse(context.CO2), 2));
+                                    __builder5.AddContent(89, WeightUnits.KgToTonne(double.Parse(context.CO2, CultureInfo.InvariantCulture), 2));
                                 }
                                 ));
                                 __builder4.CloseComponent();
@@ -256,7 +257,7 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Results
                                 __builder4.AddAttribute(92, "DataLabel", "N20");
                                 __builder4.AddAttribute(93, "ChildContent", (RenderFragment)(__builder5 =>
                                 {
-                                    __builder5.AddContent(94, WeightUnits.KgToTonne(double.Parse(context.N2O), 2));
+                                    __builder5.AddContent(94, WeightUnits.KgToTonne(double.Parse(context.N2O, CultureInfo.InvariantCulture), 2));
                                 }
                                 ));
                                 __builder4.CloseComponent();
@@ -265,7 +266,7 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Results
                                 __builder4.AddAttribute(97, "DataLabel", "CH4");
                                 __builder4.AddAttribute(98, "ChildContent", (RenderFragment)(__builder5 =>
                                 {
-                                    __builder5.AddContent(99, WeightUnits.KgToTonne(double.Parse(context.CH4), 2));
+                                    __builder5.AddContent(99, WeightUnits.KgToTonne(double.Parse(context.CH4, CultureInfo.InvariantCulture), 2));
                                 }
                                 ));
                                 __builder4.CloseComponent();
