@@ -18,6 +18,7 @@ using Microsoft.AspNetCore.Components.Web;
 using MediatR;
 using MudBlazor;
 using Newtonsoft.Json;
+using System.Globalization;
 
 namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Results;
 
@@ -98,9 +99,9 @@ public class LivestockResults : ComponentBase
                     __builder3.AddAttribute(34, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder4) => {
                         // An empty emissions_total list makes FirstOrDefault return null, and the
                         // "0" fallback then shows the conversion of zero. The string is parsed
-                        // with the current culture's number format and passed with 2 to
+                        // with the invariant number format and passed with 2 to
                         // WeightUnits.KgToTonne.
-                        __builder4.AddContent(35, WeightUnits.KgToTonne(double.Parse(OtherLivestockGhg.OtherLivestockResult.summary.emissions_total.FirstOrDefault() ?? "0"), 2));
+                        __builder4.AddContent(35, WeightUnits.KgToTonne(double.Parse(OtherLivestockGhg.OtherLivestockResult.summary.emissions_total.FirstOrDefault() ?? "0", CultureInfo.InvariantCulture), 2));
                     }
                     ));
                     __builder3.CloseComponent();
@@ -186,7 +187,7 @@ public class LivestockResults : ComponentBase
                             // Each gas column goes through the same parse and KgToTonne call with
                             // 2 as the total above, so the table and the total line share one unit
                             // and one precision.
-                            __builder5.AddContent(79, WeightUnits.KgToTonne(double.Parse(context.CO2), 2));
+                            __builder5.AddContent(79, WeightUnits.KgToTonne(double.Parse(context.CO2, CultureInfo.InvariantCulture), 2));
                         }
                         ));
                         __builder4.CloseComponent();
@@ -194,7 +195,7 @@ public class LivestockResults : ComponentBase
                         __builder4.OpenComponent<global::MudBlazor.MudTd>(81);
                         __builder4.AddAttribute(82, "DataLabel", "N20");
                         __builder4.AddAttribute(83, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
-                            __builder5.AddContent(84, WeightUnits.KgToTonne(double.Parse(context.N2O), 2));
+                            __builder5.AddContent(84, WeightUnits.KgToTonne(double.Parse(context.N2O, CultureInfo.InvariantCulture), 2));
                         }
                         ));
                         __builder4.CloseComponent();
@@ -202,7 +203,7 @@ public class LivestockResults : ComponentBase
                         __builder4.OpenComponent<global::MudBlazor.MudTd>(86);
                         __builder4.AddAttribute(87, "DataLabel", "CH4");
                         __builder4.AddAttribute(88, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
-                            __builder5.AddContent(89, WeightUnits.KgToTonne(double.Parse(context.CH4), 2));
+                            __builder5.AddContent(89, WeightUnits.KgToTonne(double.Parse(context.CH4, CultureInfo.InvariantCulture), 2));
                         }
                         ));
                         __builder4.CloseComponent();
@@ -210,7 +211,7 @@ public class LivestockResults : ComponentBase
                         __builder4.OpenComponent<global::MudBlazor.MudTd>(91);
                         __builder4.AddAttribute(92, "DataLabel", "Total");
                         __builder4.AddAttribute(93, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder5) => {
-                            __builder5.AddContent(94, WeightUnits.KgToTonne(double.Parse(context.total_CO2e), 2));
+                            __builder5.AddContent(94, WeightUnits.KgToTonne(double.Parse(context.total_CO2e, CultureInfo.InvariantCulture), 2));
                         }
                         ));
                         __builder4.CloseComponent();
@@ -278,6 +279,7 @@ public class LivestockResults : ComponentBase
         // This stays false unless a data file is read and matches; a missing or mismatching data
         // file leaves it false.
         bool isOtherLivestockData = false;
+        bool hasResultFile = false;
         // A fresh result that is replaced when the file containing "total_emissions" is read.
         OtherLivestockResult resultOtherLivestockFile = new OtherLivestockResult();
         // Any count other than two shows this error and leaves OtherLivestockGhg unchanged.
@@ -290,16 +292,26 @@ public class LivestockResults : ComponentBase
             foreach (var file in e.GetMultipleFiles())
             {
                 // The 512000-byte cap (500 KiB) makes the stream fail when a larger file is read.
-                Stream stream = file.OpenReadStream(512000L);
+                Stream? stream = null;
                 using (var ms = new MemoryStream())
                 {
-                    // The browser file stream supports only asynchronous reads, so the file is
-                    // copied with CopyToAsync before its bytes are taken.
-                    await stream.CopyToAsync(ms);
+                    try
+                    {
+                        stream = file.OpenReadStream(512000L);
+                        // The browser file stream supports only asynchronous reads, so the file is
+                        // copied with CopyToAsync before its bytes are taken.
+                        await stream.CopyToAsync(ms);
+                    }
+                    catch
+                    {
+                        stream?.Close();
+                        Toaster.Add("The uploaded file could not be read.", Severity.Error);
+                        return;
+                    }
                     stream.Close();
                     byte[] content = ms.ToArray();
                     ms.Close();
-                    string file_text = System.Text.Encoding.ASCII.GetString(content);
+                    string file_text = System.Text.Encoding.UTF8.GetString(content);
                     // Only line feeds are removed. Any carriage returns stay in the text, and the
                     // JSON parser treats them as whitespace.
                     file_text = file_text.Replace("\n", string.Empty);
@@ -315,6 +327,7 @@ public class LivestockResults : ComponentBase
                             // makes [0] throw, which the catch turns into the mismatch message.
                             var upload_data_result = JsonConvert.DeserializeObject<List<OtherLivestockResult>>(file_text) ?? new List<OtherLivestockResult>();
                             resultOtherLivestockFile = upload_data_result[0];
+                            hasResultFile = true;
                         }
                         else
                         {
@@ -336,7 +349,7 @@ public class LivestockResults : ComponentBase
             }
             // The result is written before the status, and both before OnCompute, so the parent
             // and the next render see a complete "computed" state.
-            if (isOtherLivestockData)
+            if (isOtherLivestockData && hasResultFile)
             {
                 OtherLivestockGhg.OtherLivestockResult = resultOtherLivestockFile;
                 OtherLivestockGhg.Status = "computed";
