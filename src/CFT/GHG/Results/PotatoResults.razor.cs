@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using Zaldetor.CosmosDB.Extensions;
 using Zaldetor.Model.CFT.Misc;
@@ -74,7 +75,7 @@ public class PotatoResults : ComponentBase
                     item.OpenComponent<MudText>(32);
                     item.AddAttribute(33, "Typo", Typo.subtitle1);
                     item.AddAttribute(34, "ChildContent", (RenderFragment)(text => text.AddContent(35,
-                        WeightUnits.KgToTonne(double.Parse(this.PotatoGhg.PotatoResult.summary.emissions_total.FirstOrDefault() ?? "0"), 2))));
+                        WeightUnits.KgToTonne(double.Parse(this.PotatoGhg.PotatoResult.summary.emissions_total.FirstOrDefault() ?? "0", CultureInfo.InvariantCulture), 2))));
                     item.CloseComponent();
                     item.CloseElement();
                 }));
@@ -159,9 +160,9 @@ public class PotatoResults : ComponentBase
         }));
         row.CloseComponent();
 
-        AddDataCell(row, 86, "CO2", WeightUnits.KgToTonne(double.Parse(emission.CO2), 2));
-        AddDataCell(row, 91, "N20", WeightUnits.KgToTonne(double.Parse(emission.N2O), 2));
-        AddDataCell(row, 96, "CH4", WeightUnits.KgToTonne(double.Parse(emission.CH4), 2));
+        AddDataCell(row, 86, "CO2", WeightUnits.KgToTonne(double.Parse(emission.CO2, CultureInfo.InvariantCulture), 2));
+        AddDataCell(row, 91, "N20", WeightUnits.KgToTonne(double.Parse(emission.N2O, CultureInfo.InvariantCulture), 2));
+        AddDataCell(row, 96, "CH4", WeightUnits.KgToTonne(double.Parse(emission.CH4, CultureInfo.InvariantCulture), 2));
         AddDataCell(row, 101, "Total", WeightUnits.KgToTonne(emission.total_CO2e, 2));
         AddDataCell(row, 106, "Per Area", WeightUnits.KgToTonne(emission.total_CO2e_per_area, 2));
         AddDataCell(row, 111, "Per Product", WeightUnits.KgToTonne(emission.total_CO2e_per_product, 2));
