@@ -72,6 +72,7 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Rice
             }
 
             Open = true;
+            IsValid = true;
             if (riceGhg != null)
             {
                 RiceGhg = riceGhg;
