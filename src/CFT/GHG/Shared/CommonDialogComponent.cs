@@ -35,7 +35,7 @@ Note that if you have more than one breed you will need to select the most repre
 			@"Enter data on fertiliser application rate per unit of area.
 Note1: You can enter inputs by 'fertiliser weight' or by 'units' of the active ingredient, such as units of N (nitrogen).
 
-Note2: If there are multiple applications of a unique product in a single month you can aggregate to a single """"Fertiliser application"""". But please create a new """"Fertilizer Application"""" for each month that a product is applied and use the midpoint of the month as the date of application.
+Note2: If there are multiple applications of a unique product in a single month you can aggregate to a single ""Fertiliser application"". But please create a new ""Fertilizer Application"" for each month that a product is applied and use the midpoint of the month as the date of application.
 
 Results will be more accurate if each unique application of a product is recorded separately.";
 		public const string GrasslandArea =
