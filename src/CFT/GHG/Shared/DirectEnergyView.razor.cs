@@ -74,6 +74,12 @@ public class DirectEnergyView : CommonDialogComponent
     /// switch's fallback, and only OnSourceValueChanged replaces it.
     /// </summary>
     private List<SelectModel> EnergyUsageUnit = EnergySelect.DirectEnergyUsageUnit2;
+
+    protected override void OnParametersSet()
+    {
+        base.OnParametersSet();
+        OnSourceValueChanged(DirectEnergy.source);
+    }
     /// <summary>
     /// Handler for the Remove button. It passes the whole model, so the parent can find and drop
     /// that entry.
