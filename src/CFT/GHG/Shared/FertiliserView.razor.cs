@@ -116,8 +116,10 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Shared
                     case 31:
                     case 32:
                     case 33:
+                    case 34:
                     case 35:
                     case 52:
+                    case 53:
                     case 54:
                     case 55:
                     case 56:
