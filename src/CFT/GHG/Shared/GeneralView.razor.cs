@@ -340,7 +340,8 @@ public partial class GeneralView
         }
         catch
         {
-            //empty
+            // notify the user that the soil characteristics could not be retrieved
+            Toaster.Add("Unable to retrieve the soil characteristics for the selected field.", Severity.Error);
         }
 
         return _soilCharacteristics;
