@@ -1334,11 +1334,12 @@ using Zaldetor.Web.UI.Commons.Client.CFT.Models.Misc;
                     __builder2.OpenComponent<MudBlazor.MudButton>(333);
                     __builder2.AddAttribute(334, "Variant", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<MudBlazor.Variant>(MudBlazor.Variant.Filled)));
                     __builder2.AddAttribute(335, "Color", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<MudBlazor.Color>(MudBlazor.Color.Error)));
-                    // Cancel flips eventDialogVisible and does nothing else.
+                    // Cancel flips eventDialogVisible and rechecks whether the event still matches
+                    // IrrigationCommon.
                     __builder2.AddAttribute(336, "OnClick", (object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Microsoft.AspNetCore.Components.Web.MouseEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, 
 #nullable restore
 #line 328 "ui\Commons.Client\CFT\GHG\Shared\IrrigationView.razor"
-                                                                                                                         _ => eventDialogVisible = !eventDialogVisible
+                                                                                                                         _ => { eventDialogVisible = !eventDialogVisible; CheckIfSourcePumpDefault(); }
 
 #line default
 #line hidden
@@ -1434,10 +1435,18 @@ using Zaldetor.Web.UI.Commons.Client.CFT.Models.Misc;
             // water_added and allocation are not copied and keep whatever a new
             // IrrigationFormModel gives them.
             Irrigation.method = IrrigationCommon.method;
-            Irrigation.pumping_depth = IrrigationCommon.pumping_depth;
+            Irrigation.pumping_depth = new CommonFormModel
+            {
+                Value = IrrigationCommon.pumping_depth.Value,
+                Unit = IrrigationCommon.pumping_depth.Unit
+            };
             Irrigation.power_source = IrrigationCommon.power_source;
             Irrigation.water_source = IrrigationCommon.water_source;
-            Irrigation.horizontal_distance = IrrigationCommon.horizontal_distance;
+            Irrigation.horizontal_distance = new CommonFormModel
+            {
+                Value = IrrigationCommon.horizontal_distance.Value,
+                Unit = IrrigationCommon.horizontal_distance.Unit
+            };
         }
         // Recomputing here means a parent that passes an event with its own settings shows "false"
         // in the select from the first render.
@@ -1478,9 +1487,10 @@ using Zaldetor.Web.UI.Commons.Client.CFT.Models.Misc;
         has_source_pump = e;
         if (!has_source_pump)
         {
-            // Flips eventDialogVisible, opening the dialog from its hidden state. IsDisableChange
-            // is not run on this path.
+            // Flips eventDialogVisible, opening the dialog from its hidden state, then validates so
+            // the dialog's Change button matches the current values.
             eventDialogVisible = !eventDialogVisible;
+            await IsDisableChange();
         }
         else
         {
