@@ -358,7 +358,7 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Shared
                     __builder3.AddAttribute(206, "Typo", (object)(global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::MudBlazor.Typo>(global::MudBlazor.Typo.subtitle1)));
                     __builder3.AddAttribute(207, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder4) =>
                     {
-                        __builder4.AddContent(208, "CIPC dose");
+                        __builder4.AddContent(208, "CIPC applications");
                     }
                     ));
                     __builder3.CloseComponent();
@@ -386,7 +386,7 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Shared
                     __builder3.AddAttribute(225, "Typo", (object)(global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::MudBlazor.Typo>(global::MudBlazor.Typo.subtitle1)));
                     __builder3.AddAttribute(226, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder4) =>
                     {
-                        __builder4.AddContent(227, "CIPC applications");
+                        __builder4.AddContent(227, "CIPC dose");
                     }
                     ));
                     __builder3.CloseComponent();
