@@ -20,6 +20,7 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Shared
             if (IrrigationNotApplicable)
             {
                 Irrigations = new List<IrrigationFormModel>();
+                irrigationEvents = 0;
                 await IrrigationsChanged.InvokeAsync(Irrigations);
             }
         }
@@ -68,7 +69,7 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Shared
                     int count = i + 1;
                     Irrigations.Add(new IrrigationFormModel
                     {
-                        method = count,
+                        method = Convert.ToInt32(Irrigation?.method ?? 0),
                         pumping_depth = new CommonFormModel { Value = Convert.ToDouble(Irrigation?.pumping_depth.Value ?? 0), Unit = Convert.ToString(Irrigation?.pumping_depth.Unit ?? string.Empty) },
                         horizontal_distance = new CommonFormModel { Value = Convert.ToDouble(Irrigation?.horizontal_distance.Value ?? 0), Unit = Convert.ToString(Irrigation?.horizontal_distance.Unit ?? string.Empty) },
                         power_source = Convert.ToInt32(Irrigation?.power_source ?? 0),
@@ -263,7 +264,7 @@ If it is difficult to determine the energy used by the single product you are ev
                         __builder3.AddAttribute(101, "Placeholder", "Choose method");
                         __builder3.AddAttribute(102, "AnchorOrigin", global::MudBlazor.Origin.BottomCenter);
                         __builder3.AddAttribute(103, "Value", Irrigation.method);
-                        __builder3.AddAttribute(104, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<int>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => Irrigation.method = __value, Irrigation.method)));
+                        __builder3.AddAttribute(104, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<int>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => { Irrigation.method = __value; foreach (var e in Irrigations) e.method = __value; }, Irrigation.method)));
                         __builder3.AddAttribute(105, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder4) => {
                             foreach (var item in IrrigationSelect.IrrigationMethod)
                             {
