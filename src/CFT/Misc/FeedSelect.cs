@@ -96,7 +96,7 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.Misc
             new SelectModel() { Code = "32", Content = "Sunflower cake/meal" },
             new SelectModel() { Code = "33", Content = "Cottonseed cake/meal" },
             new SelectModel() { Code = "34", Content = "Palm kernel cake/meal" },
-            new SelectModel() { Code = "35", Content = " Other oil cake/meal" }
+            new SelectModel() { Code = "35", Content = "Other oil cake/meal" }
         };
 
         public static List<SelectModel> Pulses = new List<SelectModel>()
@@ -296,7 +296,7 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.Misc
             "Beans",
             "Other pulses",
             "Sweet potato",
-            "Vegetables residues\r\n",
+            "Vegetables residues",
             "Citrus pulp",
             "Mineral mix"
         };
