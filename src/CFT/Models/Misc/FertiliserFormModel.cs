@@ -1,5 +1,6 @@
 using Zaldetor.Model.CFT.Misc;
 using FluentValidation;
+using System.Globalization;
 
 namespace Zaldetor.Web.UI.Commons.Client.CFT.Models.Misc
 {
@@ -114,9 +115,9 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.Models.Misc
             }
             private bool DoublePrecision(double value)
             {
-                string str = value.ToString();
+                string str = value.ToString(CultureInfo.InvariantCulture);
                 int precisionCountBeforePoint = (str.IndexOf('.') == -1) ? (str.Length) : str.IndexOf('.');
-                int precisionCount = str.Length;
+                int precisionCount = (str.IndexOf('.') == -1) ? str.Length : str.Length - 1;
 
                 return !((precisionCountBeforePoint > 10) || (precisionCount > 18));
             }
