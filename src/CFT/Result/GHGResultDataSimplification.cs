@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace Zaldetor.Web.UI.Commons.Client.CFT.Result
@@ -667,7 +668,7 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.Result
 
             foreach (var herd in internaldata)
             {
-                var match = externaldata.Where(h => h.mode == herd.mode && h.weight.Value.ToDouble() == herd.weight.Value).FirstOrDefault();
+                var match = externaldata.Where(h => h.mode == herd.mode && h.weight.Value.ToDouble() == herd.weight?.Value).FirstOrDefault();
                 if (match == null)
                 {
                     diffs.Add($"transport[{index}] null");
@@ -700,7 +701,7 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.Result
         #endregion
 
         public static Double ToDouble(this String input) {
-            return Convert.ToDouble(input);
+            return Convert.ToDouble(input, CultureInfo.InvariantCulture);
  
         }
     }
