@@ -20,7 +20,10 @@ public class CreateBuyerInterestApplicationRequestCommandHandler : IRequestHandl
     public async Task<DataCommandClientResponse<ApiResponseDto>> Handle(CreateBuyerInterestApplicationRequestCommand req, CancellationToken cancellationToken)
     {
         await using var ms = new MemoryStream();
-        await req.AuthorizationDocument.OpenReadStream(req.AuthorizationDocument.Size, cancellationToken).CopyToAsync(ms, cancellationToken);
+        await using (var authStream = req.AuthorizationDocument.OpenReadStream(req.AuthorizationDocument.Size, cancellationToken))
+        {
+            await authStream.CopyToAsync(ms, cancellationToken);
+        }
         ms.Close();
 
         var bytes = ms.ToArray();
@@ -38,7 +41,10 @@ public class CreateBuyerInterestApplicationRequestCommandHandler : IRequestHandl
         if (req.Certified != null)
         {
             await using var msCertified = new MemoryStream();
-            await req.Certified.OpenReadStream(req.Certified.Size, cancellationToken).CopyToAsync(msCertified, cancellationToken);
+            await using (var certifiedStream = req.Certified.OpenReadStream(req.Certified.Size, cancellationToken))
+            {
+                await certifiedStream.CopyToAsync(msCertified, cancellationToken);
+            }
             msCertified.Close();
 
             bytes = msCertified.ToArray();
