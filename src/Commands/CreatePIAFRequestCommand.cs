@@ -33,7 +33,8 @@ namespace Zaldetor.Web.UI.Commons.Client.Commands
             if (req.ProjectAreaFile != null)
             {
                 await using var ms = new MemoryStream();
-                await req.ProjectAreaFile.OpenReadStream(req.ProjectAreaFile.Size).CopyToAsync(ms);
+                await using var fileStream = req.ProjectAreaFile.OpenReadStream(req.ProjectAreaFile.Size);
+                await fileStream.CopyToAsync(ms);
                 ms.Close();
 
                 var fileBytes = ms.ToArray();
