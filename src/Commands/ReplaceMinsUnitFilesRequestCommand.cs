@@ -27,7 +27,8 @@ namespace Zaldetor.Web.UI.Commons.Client.Commands
         public async Task<DataCommandClientResponse<FilePathApiResponseDto>> Handle(ReplaceMinsUnitFilesRequestCommand req, CancellationToken cancellationToken)
         {
             await using var ms = new MemoryStream();
-            await req.File.OpenReadStream(req.File.Size).CopyToAsync(ms);
+            await using var fileStream = req.File.OpenReadStream(req.File.Size);
+            await fileStream.CopyToAsync(ms);
             ms.Close();
             var data = ms.ToArray();
 
