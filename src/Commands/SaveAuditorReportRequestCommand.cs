@@ -32,7 +32,9 @@ public class SaveAuditorReportRequestCommandHandler : IRequestHandler<SaveAudito
         FileStreamDto? technicalReviewDto = null;
         if(req.ValidationReportFile is not null) {
             await using (MemoryStream msValidation = new()) {
-                await req.ValidationReportFile.OpenReadStream(req.ValidationReportFile.Size).CopyToAsync(msValidation);
+                await using (var rsValidation = req.ValidationReportFile.OpenReadStream(req.ValidationReportFile.Size)) {
+                    await rsValidation.CopyToAsync(msValidation);
+                }
                 msValidation.Close();
                 var data = msValidation.ToArray();
 
@@ -47,7 +49,9 @@ public class SaveAuditorReportRequestCommandHandler : IRequestHandler<SaveAudito
 
         if(req.TechnicalReviewFile is not null) {
             await using (MemoryStream msValidation = new()) {
-                await req.TechnicalReviewFile.OpenReadStream(req.TechnicalReviewFile.Size).CopyToAsync(msValidation);
+                await using (var rsTechnical = req.TechnicalReviewFile.OpenReadStream(req.TechnicalReviewFile.Size)) {
+                    await rsTechnical.CopyToAsync(msValidation);
+                }
                 msValidation.Close();
                 var data = msValidation.ToArray();
 
