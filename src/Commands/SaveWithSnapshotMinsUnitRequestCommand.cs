@@ -29,7 +29,10 @@ namespace Zaldetor.Web.UI.Commons.Client.Commands
         public async Task<DataCommandClientResponse<FileSnapshotApiResponseDto>> Handle(SaveWithSnapshotMinsUnitRequestCommand req, CancellationToken cancellationToken)
         {
             await using var ms = new MemoryStream();
-            await req.File.OpenReadStream(req.File.Size).CopyToAsync(ms);
+            await using (var fileStream = req.File.OpenReadStream(req.File.Size))
+            {
+                await fileStream.CopyToAsync(ms);
+            }
             ms.Close();
             var data = ms.ToArray();
 
