@@ -19,7 +19,10 @@ public class SaveWithSnapshotRequestCommandHandler : IRequestHandler<SaveWithSna
     public async Task<DataCommandClientResponse<FileSnapshotApiResponseDto>> Handle(SaveWithSnapshotRequestCommand req, CancellationToken cancellationToken)
     {
         await using var ms = new MemoryStream();
-        await req.File.OpenReadStream(req.File.Size).CopyToAsync(ms);
+        await using (var fileStream = req.File.OpenReadStream(req.File.Size))
+        {
+            await fileStream.CopyToAsync(ms);
+        }
         ms.Close();
 
         var bytes = ms.ToArray();
