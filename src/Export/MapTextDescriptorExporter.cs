@@ -2,6 +2,7 @@ using Zaldetor.Model.Measurements;
 using Zaldetor.Web.UI.Shared;
 using GoogleMapsComponents.Maps;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 
 namespace Zaldetor.Web.UI.Commons.Client.Export
@@ -24,7 +25,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Export
 
                 foreach (LatLngLiteral latLngLiteral in polygon)
                 {
-                    sb.AppendLine($"{latLngLiteral.Lat},{latLngLiteral.Lng}");
+                    sb.AppendLine($"{latLngLiteral.Lat.ToString(CultureInfo.InvariantCulture)},{latLngLiteral.Lng.ToString(CultureInfo.InvariantCulture)}");
                 }
             }
 
@@ -40,7 +41,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Export
                     var polygon = PolygonUtils.ToGoogleCoordinates(cell.Boundaries);
                     foreach (LatLngLiteral latLngLiteral in polygon)
                     {
-                        sb.AppendLine($"{latLngLiteral.Lat},{latLngLiteral.Lng}");
+                        sb.AppendLine($"{latLngLiteral.Lat.ToString(CultureInfo.InvariantCulture)},{latLngLiteral.Lng.ToString(CultureInfo.InvariantCulture)}");
                     }
                 }
             }
