@@ -9,7 +9,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Extensions
 		public static async Task<byte[]> GetBytesAsync(IBrowserFile file)
 		{
 			var maxAllowedSize = file.Size;
-			var openReadStream = file.OpenReadStream(maxAllowedSize);
+			using var openReadStream = file.OpenReadStream(maxAllowedSize);
 
 			using var ms = new MemoryStream();
 			await openReadStream.CopyToAsync(ms);
