@@ -14,7 +14,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Extensions
                     return false;
                 if (string.IsNullOrEmpty(email))
                     return false;
-                const string regex = @"^[\w-\.]+@([\w-]+\.)+[\w-]{2,4}$";
+                const string regex = @"^[\w-\.]+@([\w-]+\.)+[\w-]{2,}$";
                 return Regex.Match(email, regex).Success;
             }).WithMessage("Must be a valid email address.");
         }
