@@ -10,25 +10,28 @@ namespace Zaldetor.Web.UI.Commons.Client.FileDownload
     {
         protected IJSRuntime JSRuntime { get; set; }
 
+        private readonly Task initTask;
+
         public DownloadFileHelper(IJSRuntime jSRuntime)
         {
             JSRuntime = jSRuntime;
 
-            Task.Run(async () =>
+            initTask = Task.Run(async () =>
             {
                 await JSRuntime.InvokeVoidAsync("eval", BlazorDownloadFileScript.InitializeBlazorDownloadFile());
             });
         }
 
-        public ValueTask DownloadTextFile(string name, string username, string password)
+        public async ValueTask DownloadTextFile(string name, string username, string password)
         {
+            await initTask;
 
             var lines = $"Name: {name}\nUsername: {username}\nPassword: {password}";
             const string textFileName = "Credentials.txt";
             const string contentType = "application/octet-stream";
 
             var base64string = ToBase64Encode(lines, Encoding.UTF8);
-            return JSRuntime.InvokeVoidAsync(
+            await JSRuntime.InvokeVoidAsync(
                 "_blazorDowloadFileBase64String",
                 textFileName,
                 base64string,
@@ -46,7 +49,17 @@ namespace Zaldetor.Web.UI.Commons.Client.FileDownload
 
         public void DownloadJsonFile(string name, string data)
         {
-            System.IO.File.WriteAllText(@"D:\" + name, data);
+            _ = DownloadJsonFileAsync(name, data);
+        }
+
+        private async Task DownloadJsonFileAsync(string name, string data)
+        {
+            await initTask;
+            await JSRuntime.InvokeVoidAsync(
+                "_blazorDowloadFileBase64String",
+                Path.GetFileName(name),
+                ToBase64Encode(data, Encoding.UTF8),
+                "application/json");
         }
 
         public string ToBase64Encode(string plainText, Encoding encoding)
@@ -54,13 +67,14 @@ namespace Zaldetor.Web.UI.Commons.Client.FileDownload
             return System.Convert.ToBase64String(encoding.GetBytes(plainText));
         }
 
-        public ValueTask DownloadPDFFile(string name, byte[] data)
+        public async ValueTask DownloadPDFFile(string name, byte[] data)
         {
             string targetContentName = name;
             string contentType = "application/pdf";
-            JSRuntime.InvokeVoidAsync(
+            await initTask;
+            await JSRuntime.InvokeVoidAsync(
                 "_blazorDownloadFileBuffersPush", data);
-            return JSRuntime.InvokeVoidAsync(
+            await JSRuntime.InvokeVoidAsync(
                        "_blazorDowloadFileByteArrayPartitioned",
                        targetContentName,
                        contentType);
