@@ -13,7 +13,6 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.ChangeHistory
             ChangeHistoryCommon.GetChangedProperty(modelList, newCrop.type, oldCrop.type, parameterName + ".crop.type");
             ChangeHistoryCommon.GetChangedPropertyForInt(modelList, newCrop.harvesting_year, oldCrop.harvesting_year, parameterName + ".crop.harvesting_year");
             ChangeHistoryCommon.GetChangedProperty(modelList, newCrop.feed_type, oldCrop.feed_type, parameterName + ".crop.feed_type");
-            ChangeHistoryCommon.GetChangedPropertyForInt(modelList, newCrop.harvesting_year, oldCrop.harvesting_year, parameterName + ".crop.harvesting_year");
             GHGCropChangeHistoryCommon.GetChangedPropertySoil(modelList, newCrop.soil, oldCrop.soil, parameterName + ".crop");
             ChangeHistoryCommon.GetChangedPropertyForDouble(modelList, newCrop.field_size.Value, oldCrop.field_size.Value, parameterName + ".crop.field_size.Value");
             ChangeHistoryCommon.GetChangedPropertyForInt(modelList, newCrop.field_size.Unit, oldCrop.field_size.Unit, parameterName + ".crop.field_size.Unit");
