@@ -16,7 +16,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.ChangeHistory
                 foreach (var newValue in newModel)
                 {
 
-                    var oldValue = index < oldModel.Count ? oldModel[(int)index] : new PotatoGhg();
+                    var oldValue = index < (oldModel?.Count ?? 0) ? oldModel[(int)index] : new PotatoGhg();
                     GetChangedPropertyPotato(list, $"{formName}.potatoGhg[{index}]", newValue, oldValue);
                     index++;
                 }
