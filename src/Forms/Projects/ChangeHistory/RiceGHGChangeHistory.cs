@@ -57,7 +57,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.ChangeHistory
 
         public static void GetChangedPropertyRice(List<PDRPChangedProperty> model, string formName, RiceGhg newModel, RiceGhg oldModel)
         {
-            ChangeHistoryCommon.GetChangedPropertyForBool(model, newModel.IrrigationNotApplicable, oldModel.IrrigationNotApplicable, formName + ".riceGhg.irrigationNotApplicable");
+            ChangeHistoryCommon.GetChangedPropertyForBool(model, newModel.IrrigationNotApplicable, oldModel.IrrigationNotApplicable, formName + ".irrigationNotApplicable");
             GetChangedPropertyRiceData(model, newModel.RiceData, oldModel.RiceData, $"{formName}.riceData");
             GetChangedPropertyRiceResult(model, newModel.RiceResult, oldModel.RiceResult, $"{formName}.riceResult");
             GHGChangeHistoryCommon.GetChangedPropertyGhgField(model, newModel.Fields, oldModel.Fields, formName ?? "");
