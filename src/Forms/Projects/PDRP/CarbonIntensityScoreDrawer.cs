@@ -238,6 +238,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PDRP
                                 {
                                     await OnClickGenerateCIS();
                                     isOpenPopover = !isOpenPopover;
+                                    StateHasChanged();
                                 }));
                                 confirmContent.AddAttribute(128, "Variant", Variant.Filled);
                                 confirmContent.AddAttribute(129, "Color", Color.Success);
@@ -321,6 +322,8 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PDRP
             this.products = products;
             this.cisFormModel = new CarbonIntensityScoreItemFormModel();
             this.pdrp = pdrp;
+            totalArea = null;
+            totalProduct = null;
             isLoading = false;
             StateHasChanged();
         }
