@@ -170,10 +170,12 @@ public class PdrpFormsTests : IAsyncLifetime
 
         var added = new LeakageFormModel(stored);
         added.Entries.Add(new LeakageEntryFormModel(LeakageEntry("Lime applied")));
-        var addition = Assert.Single(LeakageFormModel.GetChangerHistory("leakage", added, stored));
+        var additions = LeakageFormModel.GetChangerHistory("leakage", added, stored);
+        Assert.Equal(7, additions.Count);
+        var addition = additions.Single(c => c.ParameterName.EndsWith(".Parameters"));
         Assert.Equal(("leakage.Entries[1].Parameters", null, "Lime applied", "added"), (addition.ParameterName, addition.OldValue, addition.NewValue, addition.Action));
 
-        var deletion = Assert.Single(LeakageFormModel.GetChangerHistory("leakage", new LeakageFormModel(), stored));
+        var deletion = LeakageFormModel.GetChangerHistory("leakage", new LeakageFormModel(), stored).Single(c => c.ParameterName.EndsWith(".Parameters"));
         Assert.Equal(("leakage.Entries[0].Parameters", "Nitrogen applied", null, "deleted"), (deletion.ParameterName, deletion.OldValue, deletion.NewValue, deletion.Action));
     }
 

@@ -82,6 +82,20 @@ public class LeakageFormModel
         int i,
         List<PDRPChangedProperty> model)
     {
+        ChangeHistoryCommon.GetChangedProperty(model, newValue.Name, oldValue.Name,
+            $"{formName}.Entries[{i}].Name");
+        ChangeHistoryCommon.GetChangedProperty(model, newValue.DataUnit, oldValue.DataUnit,
+            $"{formName}.Entries[{i}].DataUnit");
+        ChangeHistoryCommon.GetChangedProperty(model, newValue.DataSource, oldValue.DataSource,
+            $"{formName}.Entries[{i}].DataSource");
+        ChangeHistoryCommon.GetChangedProperty(model, newValue.QaQcProcedures, oldValue.QaQcProcedures,
+            $"{formName}.Entries[{i}].QaQcProcedures");
+        ChangeHistoryCommon.GetChangedProperty(model, newValue.PurposeOfData, oldValue.PurposeOfData,
+            $"{formName}.Entries[{i}].PurposeOfData");
+        ChangeHistoryCommon.GetChangedProperty(model, newValue.MonitoringFrequency, oldValue.MonitoringFrequency,
+            $"{formName}.Entries[{i}].MonitoringFrequency");
+        ChangeHistoryCommon.GetChangedProperty(model, newValue.Comments, oldValue.Comments,
+            $"{formName}.Entries[{i}].Comments");
         ChangeHistoryCommon.GetChangedProperty(model, newValue.Parameters, oldValue.Parameters,
             $"{formName}.Entries[{i}].Parameters");
     }
