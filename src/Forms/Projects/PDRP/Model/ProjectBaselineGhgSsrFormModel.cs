@@ -571,6 +571,8 @@ public class ProjectBaselineGhgSsrFormModel
             {
                 var dbJ = indexJ < dbI.Questions.Count ? dbI.Questions[indexJ] : new ProjectBaselineGhgSsrQuestion();
                 ChangeHistoryCommon.GetChangedProperty(model, ssj.Description, dbJ.Description, $"{formName}.{riskName}[{indexI}].Questions[{indexJ}].Description");
+                ChangeHistoryCommon.GetChangedProperty(model, ssj.Included.ToString(), dbJ.Included.ToString(), $"{formName}.{riskName}[{indexI}].Questions[{indexJ}].Included");
+                ChangeHistoryCommon.GetChangedProperty(model, ssj.Justification, dbJ.Justification, $"{formName}.{riskName}[{indexI}].Questions[{indexJ}].Justification");
                 indexJ++;
             }
 
