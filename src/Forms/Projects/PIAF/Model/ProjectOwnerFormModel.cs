@@ -49,7 +49,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIAF.Model
                     UpdatedAt = UpdatedAt,
                     ProjectProponent = new ProjectProponent()
                     {
-                        Name = Name,
+                        Name = Name.TrimString(),
                         Phone = $"{CountryCode} {Phone.Replace(" ", string.Empty)}",
                         Email = Email,
                         Address = address
