@@ -61,13 +61,16 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIAF
             if (ProjectAreaFormModelInput.DisplayUnit == "hectare")
             {
                 isHectar = true;
+                isAcre = false;
             } else if (ProjectAreaFormModelInput.DisplayUnit == "acre")
             {
                 isAcre = true;
+                isHectar = false;
             }
             else
             {
                 isAcre = true;
+                isHectar = false;
                 ProjectAreaFormModelInput.DisplayUnit = "acre";
             }
         }
