@@ -111,17 +111,17 @@ public class ProjectDescriptionFormModel
         {
             RuleFor(x => x.Description)
                 .NotEmpty().WithMessage("Project description is required.")
-                .Matches(@"^[a-zA-Z \d\n\r\s\p{P}]+").WithMessage("Project description can only contain Latin characters, numbers, punctuation, and spaces.")
+                .Matches(@"^[a-zA-Z \d\n\r\s\p{P}]+$").WithMessage("Project description can only contain Latin characters, numbers, punctuation, and spaces.")
                 .Length(50, 1000).WithMessage("Project description must contain at least 50 characters and a maximum of 1000 characters.");
 
             RuleFor(x => x.Commodities)
                 .NotEmpty().WithMessage("Project commodities is required.")
-                .Matches(@"^[a-zA-Z \d\n\r\s\p{P}]+").WithMessage("Project commodities can only contain Latin characters, numbers, punctuation, and spaces.")
+                .Matches(@"^[a-zA-Z \d\n\r\s\p{P}]+$").WithMessage("Project commodities can only contain Latin characters, numbers, punctuation, and spaces.")
                 .Length(3, 1000).WithMessage("Project commodities must contain at least 3 characters and a maximum of 1000 characters. ");
 
             RuleFor(x => x.Purpose)
                 .NotEmpty().WithMessage("Project purpose/objective is required.")
-                .Matches(@"^[a-zA-Z \d\n\r\s\p{P}]+").WithMessage("Project purpose/objective can only contain Latin characters, numbers, punctuation, and spaces.")
+                .Matches(@"^[a-zA-Z \d\n\r\s\p{P}]+$").WithMessage("Project purpose/objective can only contain Latin characters, numbers, punctuation, and spaces.")
                 .Length(5, 1500).WithMessage("Project purpose/objective must contain at least 5 characters and a maximum of 1500 characters.");
 
             RuleForEach(x => x.Ghg)
