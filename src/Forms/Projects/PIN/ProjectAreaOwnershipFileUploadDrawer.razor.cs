@@ -22,6 +22,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
         public ProjectAreaFormModel ProjectAreaFormModelInput { get; set; } = new ProjectAreaFormModel();
 
         private string baseURI = string.Empty;
+        private IBrowserFile? selectedOwnershipDocument;
         private const string path = "/fileupload/ownershipdocuments";
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
@@ -231,6 +232,8 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
                     return;
                 }
 
+                selectedOwnershipDocument = files[0];
+
                 foreach (var field in ownershipFileUpload)
                 {
                     if (field.IsSelected)
@@ -239,6 +242,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
             }
             else
             {
+                selectedOwnershipDocument = null;
                 foreach (var field in ownershipFileUpload)
                 {
                     if (field.IsSelected)
@@ -268,6 +272,8 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
         private void SetField(bool value, ProjectAreaBulkFileUpload ownershipFileUpload)
         {
             ownershipFileUpload.IsSelected = value;
+            if (selectedOwnershipDocument != null)
+                ProjectAreaFormModelInput.Fields.Where(w => w.Id == ownershipFileUpload.Id).ToList().ForEach(w => w.OwnershipDocumentsFile = value ? selectedOwnershipDocument : null);
         }
     }
 }
