@@ -208,7 +208,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
                     // typed text straight back into the same model object the parent holds.
                     item.OpenComponent<MudTextField<string>>(21);
                     item.AddAttribute(22, "zaldetor-id", "name_input");
-                    item.AddAttribute(23, "Required", IsEditable);
+                    item.AddAttribute(23, "Required", IsEditable && IsRequired);
                     item.AddAttribute(24, "Placeholder", "Enter farm/ranch name");
                     item.AddAttribute(25, "Variant", Variant.Text);
                     // The For expression ties this input to the Name property so form validation
@@ -778,14 +778,31 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
                     fieldsCount = 0;
                 // List.Remove takes out the first matching item and returns false without change
                 // if the model is not in the list.
+                var removedIndex = ProjectAreaFormModelInput.Fields.IndexOf(model);
                 ProjectAreaFormModelInput.Fields.Remove(model);
+                if (removedIndex >= 0) {
+                    ShiftDown(isPanelExpanded, removedIndex, fieldsCount + 1);
+                    ShiftDown(isFormChanged, removedIndex, fieldsCount + 1);
+                    ShiftDown(popoverKeys, removedIndex, fieldsCount + 1);
+                    // Rendered child forms stay in place by position, so only the last one goes.
+                    isEditFormRef.Remove(fieldsCount);
+                }
                 // The parent is notified after the removal with the whole model; per-position
-                // state for later panels stays keyed by position, so it now lines up with the
-                // shifted fields.
+                // state for later panels has been moved down one position to follow the shifted
+                // fields.
                 await OnDeleteProjectAreaField.InvokeAsync(ProjectAreaFormModelInput);
             } else {
                 Toaster.Add("At least one field should be present for the project.", Severity.Error);
             }
+        }
+
+        private static void ShiftDown<T>(Dictionary<int, T> state, int removed, int count)
+        {
+            for (var i = removed; i < count - 1; i++) {
+                if (state.ContainsKey(i + 1))
+                    state[i] = state[i + 1];
+            }
+            state.Remove(count - 1);
         }
 
         /// <summary>
