@@ -125,7 +125,7 @@ public class ProjectAreaPartEditorForm : ComponentBase
         builder.AddAttribute(8, "ChildContent", (RenderFragment)(textBuilder =>
         {
             textBuilder.OpenElement(0, "b");
-            textBuilder.AddContent(1, string.Format("{0:.##}", AreaComputationExtensions.ToAcres(area)));
+            textBuilder.AddContent(1, string.Format("{0:0.##}", AreaComputationExtensions.ToAcres(area)));
             textBuilder.AddContent(2, " acre");
             textBuilder.CloseElement();
         }));
@@ -148,16 +148,15 @@ public class ProjectAreaPartEditorForm : ComponentBase
         var centerCoordinate = ShapeFileReader.GetCentralGeoCoordinate(ProjectComputedAreaPart.Coordinates);
         mapCenterLatLng.Add(centerCoordinate);
         await map.InteropObject.SetCenter(new LatLngLiteral(centerCoordinate.Lat, centerCoordinate.Lng));
+        foreach (var oldExcludedPolygon in excludedPartPolygons)
+        {
+            await oldExcludedPolygon.SetMap(null);
+        }
+        excludedPartPolygons.Clear();
         foreach (var excludedArea in ProjectComputedAreaPart.ExcludedParts)
         {
             var excludedPolygon = await CreatePolygon(excludedArea.Coordinates, true);
-            var excludPolygon = excludedPartPolygons.Where(p => p.GetMap() is not null && p.GetMap().Id == excludedPolygon.GetMap().Id).FirstOrDefault();
-            if (excludPolygon is not null)
-            {
-                await excludPolygon.SetMap(null);
-                excludedPartPolygons.Remove(excludPolygon);
-                excludedPartPolygons.Add(excludedPolygon);
-            }
+            excludedPartPolygons.Add(excludedPolygon);
         }
         var polygon = await CreatePolygon(ProjectComputedAreaPart.Coordinates, false);
         if (partPolygons.Count() > 0)
@@ -172,11 +171,17 @@ public class ProjectAreaPartEditorForm : ComponentBase
         partPolygons.Add(polygon);
     }
 
-    private async void UploadExcludedBoundariesFiles(InputFileChangeEventArgs e)
+    private async Task UploadExcludedBoundariesFiles(InputFileChangeEventArgs e)
     {
-        foreach (var singleFile in e.GetMultipleFiles())
+        double addedArea = 0;
+        IReadOnlyList<IBrowserFile> files;
+        try { files = e.GetMultipleFiles(); }
+        catch (InvalidOperationException) { return; }
+        foreach (var singleFile in files)
         {
-            var coordinates = await ReadCoordinates(singleFile);
+            List<BoundariesFormModel> coordinates;
+            try { coordinates = await ReadCoordinates(singleFile); }
+            catch (IOException) { continue; }
             if (coordinates.Count > 0)
             {
                 var tmp = new ProjectComputedAreaPartFormModel();
@@ -189,6 +194,7 @@ public class ProjectAreaPartEditorForm : ComponentBase
                 tmp.OriginFileName = Path.GetFileName(singleFile.Name);
                 tmp.ComputedArea = latLngLiterals.SquareMeters();
                 excludedArea += tmp.ComputedArea;
+                addedArea += tmp.ComputedArea;
                 remainigArea = ProjectComputedAreaPart.ComputedArea - excludedArea;
 
                 ProjectComputedAreaPart.ExcludedParts.Add(tmp);
@@ -199,7 +205,7 @@ public class ProjectAreaPartEditorForm : ComponentBase
             }
         }
 
-        ComputedArea -= excludedArea;
+        ComputedArea -= addedArea;
         await OnUploadExcludedBoundaries();
     }
     private async void OnDeleteProjectAreaPartClick()
@@ -211,7 +217,7 @@ public class ProjectAreaPartEditorForm : ComponentBase
     {
         List<BoundariesFormModel> coordinatesList = new();
         var ContentType = Path.GetExtension(file.Name);
-        Stream fs = file.OpenReadStream(maxAllowedSize: 512000);
+        using Stream fs = file.OpenReadStream(maxAllowedSize: 512000);
         using var ms = new MemoryStream();
         await fs.CopyToAsync(ms);
         var bytes = ms.ToArray();
