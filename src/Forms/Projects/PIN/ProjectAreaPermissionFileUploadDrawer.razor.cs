@@ -18,6 +18,7 @@ public class ProjectAreaPermissionFileUploadDrawer : FileUploadBaseComponent
 
     public ProjectAreaFormModel ProjectAreaFormModelInput { get; set; } = new();
     private List<ProjectAreaBulkFileUpload> permissionFileUpload = new();
+    private IBrowserFile? permissionDocumentFile;
 
     public void Prepare(ProjectAreaFormModel projectAreaForm, string uri)
     {
@@ -244,6 +245,8 @@ public class ProjectAreaPermissionFileUploadDrawer : FileUploadBaseComponent
                 return;
             }
 
+            permissionDocumentFile = files[0];
+
             foreach (var field in permissionFileUpload)
             {
                 if (field.IsSelected)
@@ -257,6 +260,7 @@ public class ProjectAreaPermissionFileUploadDrawer : FileUploadBaseComponent
         }
         else
         {
+            permissionDocumentFile = null;
             foreach (var field in permissionFileUpload)
             {
                 if (field.IsSelected)
@@ -293,5 +297,12 @@ public class ProjectAreaPermissionFileUploadDrawer : FileUploadBaseComponent
     private void SetField(bool value, ProjectAreaBulkFileUpload permissionFileUpload)
     {
         permissionFileUpload.IsSelected = value;
+        ProjectAreaFormModelInput.Fields.Where(w => w.Id == permissionFileUpload.Id).ToList().ForEach(w =>
+        {
+            if (value && permissionDocumentFile != null)
+                w.PermissionDocumentsFile = permissionDocumentFile;
+            else if (!value && w.PermissionDocumentsFile == permissionDocumentFile)
+                w.PermissionDocumentsFile = null;
+        });
     }
 }
