@@ -79,7 +79,7 @@ public class ProjectComputedAreaEditorForm : ComponentBase
                     itemBuilder.AddAttribute(25, "ChildContent", (RenderFragment)(textBuilder =>
                     {
                         textBuilder.OpenElement(26, "b");
-                        textBuilder.AddContent(27, string.Format("{0:.##}", ProjectAreaInput.ComputedArea / 4046.86));
+                        textBuilder.AddContent(27, string.Format("{0:0.##}", ProjectAreaInput.ComputedArea / 4046.86));
                         textBuilder.AddContent(28, " acre");
                         textBuilder.CloseElement();
                     }));
@@ -197,6 +197,12 @@ public class ProjectComputedAreaEditorForm : ComponentBase
     private async Task InitMap()
     {
         mapCenterLatLng = new();
+        foreach (var polygon in partPolygons.Concat(excludedPartPolygons))
+        {
+            await polygon.SetMap(null);
+        }
+        partPolygons.Clear();
+        excludedPartPolygons.Clear();
         LatLngLiteral centerltlng = new();
         foreach (var boundary in ProjectAreaInput.Parts)
         {
@@ -225,9 +231,14 @@ public class ProjectComputedAreaEditorForm : ComponentBase
 
     private async void UploadBoundariesFiles(InputFileChangeEventArgs e)
     {
-        foreach (IBrowserFile file in e.GetMultipleFiles(10))
+        IReadOnlyList<IBrowserFile> files;
+        try { files = e.GetMultipleFiles(10); }
+        catch (InvalidOperationException) { return; }
+        foreach (IBrowserFile file in files)
         {
-            var coords = await ReadCoordinates(file);
+            List<BoundariesFormModel> coords;
+            try { coords = await ReadCoordinates(file); }
+            catch (IOException) { continue; }
             if (coords.Count > 0)
             {
                 ProjectComputedAreaPartFormModel boundary = new();
@@ -317,7 +328,7 @@ public class ProjectComputedAreaEditorForm : ComponentBase
     {
         List<BoundariesFormModel> coordinatesList = new();
         string ContentType = Path.GetExtension(file.Name);
-        var stream = file.OpenReadStream(512000);
+        using var stream = file.OpenReadStream(512000);
 
         using var ms = new MemoryStream();
         await stream.CopyToAsync(ms);
