@@ -476,7 +476,26 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
                 isRemoveButtonClicked = true;
             }
 
+            int removedIndex = ProjectPartiesListInput.Parties.IndexOf(partyFromModel);
+
             ProjectPartiesListInput.Parties.Remove(partyFromModel);
+
+            if (removedIndex >= 0)
+            {
+                ShiftIndexState(isPanelExpanded, removedIndex);
+                ShiftIndexState(popoverKeys, removedIndex);
+            }
+        }
+
+        private static void ShiftIndexState(Dictionary<int, bool> state, int removedIndex)
+        {
+            int i = removedIndex;
+            while (state.ContainsKey(i + 1))
+            {
+                state[i] = state[i + 1];
+                i++;
+            }
+            state.Remove(i);
         }
 
         public void AddAddressForParty()
