@@ -133,7 +133,7 @@ public partial class ProjectPartyInformationForm : ComponentBase
             await OnDownloadGovernmentalId.InvokeAsync();
     }
 
-    public void GetAuditor()
+    public async Task GetAuditor()
     {
         if (String.IsNullOrEmpty(auditorName))
             return;
@@ -154,7 +154,7 @@ public partial class ProjectPartyInformationForm : ComponentBase
             ProjectPartyInformationInput.Country = filteredAuditors.Address.Country;
             ProjectPartyInformationInput.PostalCode = filteredAuditors.Address.PostalCode;
             
-            OnAuditorSelected.InvokeAsync(new DropdownOptionViewModel()
+            await OnAuditorSelected.InvokeAsync(new DropdownOptionViewModel()
             {
                 Key = filteredAuditors.Id,
                 Text = filteredAuditors.Name
@@ -175,9 +175,9 @@ public partial class ProjectPartyInformationForm : ComponentBase
             return autidorsNames;
         var autidorsNameFiltered = autidorsNames.Where(x => x.Contains(value, StringComparison.InvariantCultureIgnoreCase));
         
-        auditorName = autidorsNameFiltered.FirstOrDefault() ?? string.Empty;
+        auditorName = autidorsNameFiltered.FirstOrDefault(x => x.Equals(value, StringComparison.InvariantCultureIgnoreCase)) ?? string.Empty;
         if (!String.IsNullOrEmpty(auditorName)){
-            GetAuditor();
+            await GetAuditor();
         }
         return autidorsNameFiltered;
     }
