@@ -126,7 +126,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
 
         private List<Zaldetor.Model.Users.Auditor> auditors = new List<Zaldetor.Model.Users.Auditor>();
         private string auditorName = string.Empty;
-        public void GetAuditor()
+        public async Task GetAuditor()
         {
             if (string.IsNullOrEmpty(auditorName))
             {
@@ -147,7 +147,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
                 ProjectPartyInformationInput.State = auditor.Address.State;
                 ProjectPartyInformationInput.Country = auditor.Address.Country;
                 ProjectPartyInformationInput.PostalCode = auditor.Address.PostalCode;
-                OnAuditorSelected.InvokeAsync(new DropdownOptionViewModel { Key = (auditor as User).Id, Text = (auditor as User).Name });
+                await OnAuditorSelected.InvokeAsync(new DropdownOptionViewModel { Key = (auditor as User).Id, Text = (auditor as User).Name });
             }
         }
 
@@ -169,10 +169,10 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
             }
 
             var data = values.Where(x => x.Contains(value, StringComparison.InvariantCultureIgnoreCase));
-            auditorName = data.FirstOrDefault() ?? string.Empty;
+            auditorName = values.FirstOrDefault(x => string.Equals(x, value, StringComparison.InvariantCultureIgnoreCase)) ?? string.Empty;
             if (!string.IsNullOrEmpty(auditorName))
             {
-                GetAuditor();
+                await GetAuditor();
             }
             return data;
         }
