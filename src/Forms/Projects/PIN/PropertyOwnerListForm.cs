@@ -370,6 +370,17 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
                 isRemoveButtonClicked = true;
             }
 
+            int removedIndex = PropertyOwnerListInput.Parties.IndexOf(partyFromModel);
+            if (removedIndex >= 0)
+            {
+                int lastIndex = PropertyOwnerListInput.Parties.Count - 1;
+                for (int i = removedIndex; i < lastIndex; i++)
+                {
+                    isPanelExpanded[i] = isPanelExpanded.TryGetValue(i + 1, out bool expanded) && expanded;
+                }
+                isPanelExpanded.Remove(lastIndex);
+            }
+
             PropertyOwnerListInput.Parties.Remove(partyFromModel);
 
             isOpenPopover = false;
