@@ -21,7 +21,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Geometry
             {
                 Icon = new Icon
                 {
-                    Url = svgText.Replace("stringToChange", content)
+                    Url = svgText.Replace("stringToChange", Uri.EscapeDataString(System.Security.SecurityElement.Escape(content)))
                 },
                 Draggable = false,
                 Clickable = false,
