@@ -112,24 +112,31 @@ namespace Zaldetor.Web.UI.Commons.Client.Helper
             List<object?> list1 = collection1.Cast<Object?>().ToList();
             List<object?> list2 = collection2.Cast<Object?>().ToList();
             int iterations = 1;
-            for (int i = 0; i < list1.Count(); i++)
+            for (int i = 0; i < Math.Max(list1.Count(), list2.Count()); i++)
             {
-                Type itemInObject = list1[i].GetType();
+                object? item1 = i < list1.Count() ? list1[i] : null;
+                object? item2 = i < list2.Count() ? list2[i] : null;
+                if (item1 == null && item2 == null)
+                {
+                    iterations++;
+                    continue;
+                }
+                Type itemInObject = (item1 ?? item2)!.GetType();
                 PropertyInfo[] itemInObjectProperties1 = itemInObject.GetProperties(BindingFlags.Public | BindingFlags.Instance);
                 PropertyInfo[] itemInObjectProperties2 = itemInObject.GetProperties(BindingFlags.Public | BindingFlags.Instance);
                 for (int j = 0; j < itemInObjectProperties1.Length; j++)
                 {
                     try
                     {
-                        if (iterations <= list2.Count() && list1.Count() >= list2.Count())
+                        if (item1 != null && item2 != null)
                         {
                             ModelPropertyDifferences v = new ModelPropertyDifferences();
                             v = new ModelPropertyDifferences
                             {
 
                                 PropertyName = itemInObjectProperties1[j].Name,
-                                ValA = itemInObjectProperties1[j].GetValue(list1[i]),
-                                ValB = itemInObjectProperties2[j].GetValue(list2[i]),
+                                ValA = itemInObjectProperties1[j].GetValue(item1),
+                                ValB = itemInObjectProperties2[j].GetValue(item2),
                             };
 
                             if (v.ValA == null && v.ValB == null)
@@ -140,13 +147,13 @@ namespace Zaldetor.Web.UI.Commons.Client.Helper
 
 
                         }
-                        else if (list1.Count() < list2.Count())
+                        else if (item1 == null)
                         {
                             ModelPropertyDifferences v = new ModelPropertyDifferences
                             {
                                 PropertyName = itemInObjectProperties1[j].Name,
                                 ValA = null,
-                                ValB = itemInObjectProperties2[j].GetValue(list2[i]),
+                                ValB = itemInObjectProperties2[j].GetValue(item2),
                             };
                             differencesList.AddRange(CompareProperty(v, itemInObjectProperties2[j].PropertyType));
                         }
@@ -155,7 +162,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Helper
                             ModelPropertyDifferences v = new ModelPropertyDifferences
                             {
                                 PropertyName = itemInObjectProperties1[j].Name,
-                                ValA = itemInObjectProperties1[j].GetValue(list1[i]),
+                                ValA = itemInObjectProperties1[j].GetValue(item1),
                                 ValB = null,
                             };
                             differencesList.AddRange(CompareProperty(v, itemInObjectProperties1[j].PropertyType));
@@ -194,6 +201,14 @@ namespace Zaldetor.Web.UI.Commons.Client.Helper
                 }
                 else if (propertyType.IsGenericType && propertyType.GetGenericTypeDefinition() == typeof(List<>))
                 {
+                    if (IsPrimitive(propertyType.GetGenericArguments()[0]))
+                    {
+                        if (v.ValA is IEnumerable itemsA && v.ValB is IEnumerable itemsB && !itemsA.Cast<object?>().SequenceEqual(itemsB.Cast<object?>()))
+                        {
+                            results.Add(v);
+                        }
+                        return results;
+                    }
                     var listDifferences = DetailedCompareList(v.ValA, v.ValB);
                     if (listDifferences.Count() > 0)
                     {
@@ -210,9 +225,10 @@ namespace Zaldetor.Web.UI.Commons.Client.Helper
 
         private static bool IsPrimitive(Type t)
         {
-            Type[] types = new Type[] { typeof(string), typeof(bool), typeof(long), typeof(float), typeof(double), typeof(decimal), typeof(byte), typeof(char), typeof(sbyte), typeof(ushort), typeof(short), typeof(uint), typeof(int), typeof(ulong), typeof(DateTime) };
+            Type[] types = new Type[] { typeof(string), typeof(bool), typeof(long), typeof(float), typeof(double), typeof(decimal), typeof(byte), typeof(char), typeof(sbyte), typeof(ushort), typeof(short), typeof(uint), typeof(int), typeof(ulong), typeof(DateTime), typeof(Guid) };
 
-            return types.Contains(t);
+            t = Nullable.GetUnderlyingType(t) ?? t;
+            return t.IsEnum || types.Contains(t);
         }
     }
 }
