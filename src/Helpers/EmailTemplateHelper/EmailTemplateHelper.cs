@@ -10,7 +10,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Helpers.EmailTemplateHelper
                 "<html>" +
                 "<head>" +
                 "</head>" +
-                "<body style='background-color: #e9ecef; font-family: Cambria, Cochin, Georgia, Times, 'Times New Roman', serif;'>" +
+                "<body style=\"background-color: #e9ecef; font-family: Cambria, Cochin, Georgia, Times, 'Times New Roman', serif;\">" +
                 "<p>Dear " + WebUtility.HtmlEncode(name) + ",</p>" +
                 "<p>Thank you for your application to join the ZALDETOR Registry.</p>" +
                 "<p>We are pleased to inform you that your application is accepted. " +
@@ -35,7 +35,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Helpers.EmailTemplateHelper
                 "<html>" +
                 "<head>" +
                 "</head>" +
-                "<body style='background-color: #e9ecef; font-family: Cambria, Cochin, Georgia, Times, 'Times New Roman', serif;'>" +
+                "<body style=\"background-color: #e9ecef; font-family: Cambria, Cochin, Georgia, Times, 'Times New Roman', serif;\">" +
                 "<p>Dear " + WebUtility.HtmlEncode(name) + ",</p>" +
                 "<p>Thank you for your application to join the ZALDETOR Registry.</p>" +
                 "<p>Unfortunately, your application did not meet our assessment criteria and has been rejected.</p>" +
@@ -56,7 +56,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Helpers.EmailTemplateHelper
                 "<html>" +
                 "<head>" +
                 "</head>" +
-                "<body style='background-color: #e9ecef; font-family: Cambria, Cochin, Georgia, Times, 'Times New Roman', serif;'>" +
+                "<body style=\"background-color: #e9ecef; font-family: Cambria, Cochin, Georgia, Times, 'Times New Roman', serif;\">" +
                 "<p>Dear " + WebUtility.HtmlEncode(name) + ",</p>" +
                 "<p>Your application account was created. Your credentials are:</p>" +
                 "<p>Username: " + WebUtility.HtmlEncode(username) + "</p>" +
@@ -77,7 +77,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Helpers.EmailTemplateHelper
                 "<html>" +
                 "<head>" +
                 "</head>" +
-                "<body style='background-color: #e9ecef; font-family: Cambria, Cochin, Georgia, Times, 'Times New Roman', serif;'>" +
+                "<body style=\"background-color: #e9ecef; font-family: Cambria, Cochin, Georgia, Times, 'Times New Roman', serif;\">" +
                 "<p>Dear " + WebUtility.HtmlEncode(name) + ",</p>" +
                 "<p>A new project was assigned to you.</p>" +
                 "<br>" +
@@ -93,7 +93,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Helpers.EmailTemplateHelper
                 "<html>" +
                 "<head>" +
                 "</head>" +
-                "<body style='background-color: #e9ecef; font-family: Cambria, Cochin, Georgia, Times, 'Times New Roman', serif;'>" +
+                "<body style=\"background-color: #e9ecef; font-family: Cambria, Cochin, Georgia, Times, 'Times New Roman', serif;\">" +
                 "<p>Dear " + WebUtility.HtmlEncode(name) + ",</p>" +
                 "<p>Thank you for your application to be part of the ZALDETOR Program.</a></p>" +
                 "<p>We are pleased to inform you that your project application is preapproved.</a></p>" +
@@ -117,7 +117,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Helpers.EmailTemplateHelper
                 "<html>" +
                 "<head>" +
                 "</head>" +
-                "<body style='background-color: #e9ecef; font-family: Cambria, Cochin, Georgia, Times, 'Times New Roman', serif;'>" +
+                "<body style=\"background-color: #e9ecef; font-family: Cambria, Cochin, Georgia, Times, 'Times New Roman', serif;\">" +
                 "<p>Dear " + WebUtility.HtmlEncode(name) + ",</p>" +
                 "<p>Thank you for your application to join the ZALDETOR Program.</p>" +
                 "<p>Unfortunately, your application did not meet our assessment criteria and your application was rejected.</p>" +
@@ -137,7 +137,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Helpers.EmailTemplateHelper
                 "<html>" +
                 "<head>" +
                 "</head>" +
-                "<body style='background-color: #e9ecef; font-family: Cambria, Cochin, Georgia, Times, 'Times New Roman', serif;'>" +
+                "<body style=\"background-color: #e9ecef; font-family: Cambria, Cochin, Georgia, Times, 'Times New Roman', serif;\">" +
                 "<p>Dear Administrator,</p>" +
                 "<p>A new Buyer Interest Application was submitted. Please, check the details in the administrator panel.</p>" +
                 "<br>" +
@@ -153,7 +153,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Helpers.EmailTemplateHelper
                 "<html>" +
                 "<head>" +
                 "</head>" +
-                "<body style='background-color: #e9ecef; font-family: Cambria, Cochin, Georgia, Times, 'Times New Roman', serif;'>" +
+                "<body style=\"background-color: #e9ecef; font-family: Cambria, Cochin, Georgia, Times, 'Times New Roman', serif;\">" +
                 "<p>Dear Administrator,</p>" +
                 "<p>A new Project Interest Application was submitted. Please, check the details in the administrator panel.</p>" +
                 "<br>" +
@@ -169,7 +169,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Helpers.EmailTemplateHelper
                 "<html>" +
                 "<head>" +
                 "</head>" +
-                "<body style='background-color: #e9ecef; font-family: Cambria, Cochin, Georgia, Times, 'Times New Roman', serif;'>" +
+                "<body style=\"background-color: #e9ecef; font-family: Cambria, Cochin, Georgia, Times, 'Times New Roman', serif;\">" +
                 "<p>Dear " + WebUtility.HtmlEncode(name) + ",</p>" +
                 "<p>You account has been updated to:</p>" +
                 "<p>Name: " + WebUtility.HtmlEncode(name) + "</p>" +
@@ -188,7 +188,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Helpers.EmailTemplateHelper
                 "<html>" +
                 "<head>" +
                 "</head>" +
-                "<body style='background-color: #e9ecef; font-family: Cambria, Cochin, Georgia, Times, 'Times New Roman', serif;'>" +
+                "<body style=\"background-color: #e9ecef; font-family: Cambria, Cochin, Georgia, Times, 'Times New Roman', serif;\">" +
                 "<p>Dear " + WebUtility.HtmlEncode(buyerEmailModel.CompanyName) + ",</p>" +
                 "<p>You account has been updated to:</p>" +
                 "<p>" + WebUtility.HtmlEncode(buyerEmailModel.CompanyName) + "</p>" +
