@@ -13,7 +13,10 @@ namespace Zaldetor.Web.UI.Commons.Client.Helpers
             MemoryStream ms = new MemoryStream();
             try
             {
-                await file.OpenReadStream(file.Size).CopyToAsync(ms);
+                await using (Stream stream = file.OpenReadStream(file.Size))
+                {
+                    await stream.CopyToAsync(ms);
+                }
                 ms.Close();
 
                 return ms.ToArray();
