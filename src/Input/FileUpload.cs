@@ -64,6 +64,11 @@ public class FileUpload : ComponentBase
         IsVisible = IsFileUploadVisible;
     }
 
+    protected override void OnParametersSet()
+    {
+        IsVisible = IsFileUploadVisible;
+    }
+
     private async Task Closed(string file)
     {
         await customFileUpload.Closed(file);
