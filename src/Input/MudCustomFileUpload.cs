@@ -140,13 +140,14 @@ public class MudCustomFileUpload : ComponentBase
     private async Task OnInputFileChanged(InputFileChangeEventArgs e)
     {
         ClearDragClass();
-        files = e.GetMultipleFiles(25).ToList();
-        foreach (var file in files)
+        var newFiles = e.GetMultipleFiles(25).ToList();
+        files.AddRange(newFiles);
+        foreach (var file in newFiles)
         {
             FileNames.Add(file.Name);
         }
 
-        await OnFilesChanged.InvokeAsync(files);
+        await OnFilesChanged.InvokeAsync(newFiles);
     }
 
     public async Task Closed(string file)
@@ -169,6 +170,7 @@ public class MudCustomFileUpload : ComponentBase
         {
             FileNames.Remove(file.Name);
         }
+        this.files.RemoveAll(f => files.Contains(f));
     }
 
     public void Clear()
@@ -178,6 +180,7 @@ public class MudCustomFileUpload : ComponentBase
         {
             FileNames.Remove(file);
         }
+        files.Clear();
     }
 
     /// <summary>
