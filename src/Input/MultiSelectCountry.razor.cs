@@ -61,7 +61,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Input
             builder.CloseComponent();
         }
 
-        private void OnSelectedValuesChanged(IEnumerable<string> values)
+        private async Task OnSelectedValuesChanged(IEnumerable<string> values)
         {
             if(values.Count() == 0 || values.Count() > 200)
             {
@@ -71,7 +71,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Input
             {
                 CountryName = string.Join(", ", values.Select(x => x))?? "";
             }
-            GetCountryCode.InvokeAsync(values);
+            await GetCountryCode.InvokeAsync(values);
          
         }
     }
