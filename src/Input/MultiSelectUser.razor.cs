@@ -50,7 +50,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Input
             builder.CloseComponent();
         }
 
-        private void OnSelectedValuesChanged(IEnumerable<string> values)
+        private async Task OnSelectedValuesChanged(IEnumerable<string> values)
         {
             List<DropdownOptionViewModel> UserDetails = new  List<DropdownOptionViewModel>();
             if (values.Count() == 0 || values.Count() == UserList.Count())
@@ -65,9 +65,9 @@ namespace Zaldetor.Web.UI.Commons.Client.Input
                     UserDetails.AddRange(UserList.Where(x => x.Key == user));
                 }
                 
-                UserName = string.Join(", ", values.Select(x => x))?? "";
+                UserName = string.Join(", ", UserDetails.Select(x => x.Text))?? "";
             }
-            OnUserSelect.InvokeAsync(UserDetails);
+            await OnUserSelect.InvokeAsync(UserDetails);
         }
     }
 }
