@@ -11,6 +11,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Input
     using System;
     using System.Collections.Generic;
     using System.Linq;
+    using System.Threading.Tasks;
     using Zaldetor.CosmosDB.Extensions;
     using Zaldetor.Web.UI.Commons.Client.Shared.Misc;
     using Microsoft.AspNetCore.Components;
@@ -186,7 +187,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Input
             }
         }
 
-        private async void OnClick(TimelineModel timelineModel)
+        private async Task OnClick(TimelineModel timelineModel)
         {
             if (IsClickable)
             {
@@ -234,7 +235,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Input
                 __builder.AddAttribute(3, "zaldetor-id", data.Content.ConvertToLowerSnakeCase(true));
                 // The lambda captures this iteration's data, so each row calls OnClick with its
                 // own step.
-                __builder.AddAttribute(4, "onclick", new Action(() => OnClick(data)));
+                __builder.AddAttribute(4, "onclick", new Func<Task>(() => OnClick(data)));
                 __builder.AddAttribute(5, "class", DivCss(data) + " align-center pr-0 timline-hover cursor-pointer mud-timeline-item mud-timeline-item-end");
                 // Pending steps get their own marker markup below and never use the dot built
                 // here.
