@@ -196,6 +196,7 @@ public class CISViewDrawer : ComponentBase
                             {
                                 await ValidateCIS();
                                 isOpenPopover = !isOpenPopover;
+                                StateHasChanged();
                             }));
                             confirmContent.AddAttribute(78, "Variant", (object)Variant.Filled);
                             confirmContent.AddAttribute(79, "Color", (object)Color.Success);
@@ -276,6 +277,7 @@ public class CISViewDrawer : ComponentBase
     {
         // This is the same object passed to Prepare, so whoever else holds it sees the change
         // immediately.
+        var previousValidator = CarbonIntensityScore.Validator;
         CarbonIntensityScore.Validated = true;
         CarbonIntensityScore.Validator = UserProfile.Id;
 
@@ -291,6 +293,7 @@ public class CISViewDrawer : ComponentBase
             // Rolling Validated back keeps the display in line with the failed update, so the
             // Validate button appears again on the next render.
             CarbonIntensityScore.Validated = false;
+            CarbonIntensityScore.Validator = previousValidator;
             Toaster.Add("Failed to validate CIS. Please try again later.", MudBlazor.Severity.Error);
         }
 
