@@ -28,8 +28,8 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.Calibration;
 
 /// <summary>
 /// Loading state lives in isLoading, which gates the whole drawer, plus one isLoading...Maintanance
-/// flag per section. All of them start true, and PrepareAsync only ever sets them to false, so
-/// skeletons show until that call runs.
+/// flag per section. All of them start true, and PrepareAsync sets the per-section flags back to
+/// true on each call, so skeletons show until that call's records arrive.
 /// </summary>
 public class CalibrationHistoryView : ComponentBase
 {
@@ -209,6 +209,12 @@ public class CalibrationHistoryView : ComponentBase
     public async Task PrepareAsync(MinsUnit minsUnit)
     {
         this.minsUnit = minsUnit;
+        isLoadingMinsUnitMaintanance = true;
+        isLoadingDetectorsMaintanance = true;
+        isLoadingAreasMaintanance = true;
+        isLoadingFormulasMaintanance = true;
+        isLoadingGPSMaintanance = true;
+        isLoadingNeutronDetectorMaintanance = true;
         // Clearing isLoading before the request lets the unit details and the per-item detector,
         // area and formula panels render at once from the unit itself. Each records area keeps its
         // own skeleton until its flag below is cleared.
@@ -230,9 +236,10 @@ public class CalibrationHistoryView : ComponentBase
             });
 
             // On failure the method returns with every per-section flag still true, so those
-            // sections keep their skeletons and no message is shown.
+            // sections keep their skeletons and an error message is shown.
             if (!response.Data.IsSuccess)
             {
+                Toaster.Add("Failed to load calibration history. Please, try again later.", Severity.Error);
                 return;
             }
 
