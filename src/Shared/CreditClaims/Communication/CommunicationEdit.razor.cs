@@ -44,7 +44,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.Communication
         private User userProfile = new User();
         /// <summary>
         /// In-memory attachments waiting to be uploaded; nothing is stored until OnSubmit runs.
-        /// Prepare resets the list, as does an empty upload event or a failed file save.
+        /// Prepare resets the list, as does an empty upload event.
         /// </summary>
         private List<FileStreamDto> Files { get; set; } = new List<FileStreamDto>();
 
@@ -379,10 +379,11 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.Communication
                     // Validation runs before any bytes are read, so a batch that fails validation
                     // adds nothing to Files.
                     FileValidator.Validate(files, 25, AttachmentContentTypes, 10d);
+                    var batch = new List<FileStreamDto>();
                     foreach (var file in files)
                     {
                         var b = await file.GetFileBytes();
-                        Files.Add(new FileStreamDto
+                        batch.Add(new FileStreamDto
                         {
                             FileName = file.Name,
                             FileSize = file.Size,
@@ -390,6 +391,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.Communication
                             Data = b
                         });
                     }
+                    Files.AddRange(batch);
                 }
                 catch
                 {
@@ -452,10 +454,9 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.Communication
                     }
                     catch (Exception e)
                     {
-                        // After any upload failure the held files are dropped and the method
+                        // After any upload failure the held files are kept and the method
                         // returns early, so the drawer stays open, OnChange is not raised and no
                         // record is created.
-                        Files = new List<FileStreamDto>();
                         Console.WriteLine(e.Message);
                         Toaster.Add("Failed to save the report file.", Severity.Error);
                         return;
