@@ -57,7 +57,7 @@ public class CommunicationView : AuditorCommunicationBase
 
     /// <summary>
     /// Raised by ElevateToQuery after the drawer closes, with the query-typed communication,
-    /// whether or not the save succeeded.
+    /// only when the save succeeded.
     /// </summary>
     [Parameter]
     public EventCallback<AuditorCommunication> OpenQuery { get; set; }
@@ -329,7 +329,7 @@ public class CommunicationView : AuditorCommunicationBase
         builder.AddAttribute(1, "OnClickFunc", new Func<Task>(async () =>
         {
             await ElevateToQuery(classification);
-            isOpenPopoverElevate = !isOpenPopoverElevate;
+            isOpenPopoverElevate = false;
             StateHasChanged();
         }));
         builder.AddAttribute(2, "Variant", Variant.Outlined);
@@ -589,11 +589,13 @@ public class CommunicationView : AuditorCommunicationBase
     
     /// <summary>
     /// Marks the communication closed, clears both waiting flags and saves the whole object. The
-    /// shared instance is changed before the request, so on failure Status is put back to "open"
-    /// and an error toast is shown.
+    /// shared instance is changed before the request, so on failure Status is put back to "open",
+    /// the waiting flags are restored and an error toast is shown.
     /// </summary>
     private async Task CloseCommunication()
     {
+        var previousWaitingForAuditor = AuditorCommunication!.WaitingForAuditor;
+        var previousWaitingForProgramManager = AuditorCommunication.WaitingForProgramManager;
         AuditorCommunication!.Status = "closed";
         AuditorCommunication.WaitingForAuditor = false;
         AuditorCommunication.WaitingForProgramManager = false;
@@ -605,6 +607,8 @@ public class CommunicationView : AuditorCommunicationBase
         if (!response.Data!.IsSuccess)
         {
             AuditorCommunication.Status = "open";
+            AuditorCommunication.WaitingForAuditor = previousWaitingForAuditor;
+            AuditorCommunication.WaitingForProgramManager = previousWaitingForProgramManager;
             Toaster!.Add("Failed to edit auditor communication status. Please, try again later.", Severity.Error);
         }
         else
@@ -682,12 +686,14 @@ public class CommunicationView : AuditorCommunicationBase
             }
 
             // After the auditor writes, the turn passes to the program manager.
+            var previousWaitingForAuditor = AuditorCommunication!.WaitingForAuditor;
+            var previousWaitingForProgramManager = AuditorCommunication.WaitingForProgramManager;
             AuditorCommunication!.WaitingForAuditor = false;
             AuditorCommunication.WaitingForProgramManager = true;
             
             // FromId falls back to an empty string only when the auditor id is null. ToId, taken
             // from the claim's project program manager, also falls back when that id is empty.
-            AuditorCommunication.Messages.Add(new Message
+            var sentMessage = new Message
             {
                 Id = messageId,
                 FromId = AuditorCommunication!.Auditor!.Id ?? string.Empty,
@@ -695,7 +701,8 @@ public class CommunicationView : AuditorCommunicationBase
                 ToId = !string.IsNullOrEmpty(CreditClaim.Project.ProgramManager!.Id) ? CreditClaim.Project.ProgramManager.Id : string.Empty,
                 Text = formModel.Message!,
                 Attachements = files
-            });
+            };
+            AuditorCommunication.Messages.Add(sentMessage);
 
             // The whole communication, including the message just appended, is saved in a single
             // edit request.
@@ -703,7 +710,9 @@ public class CommunicationView : AuditorCommunicationBase
 
             if (!response.Data!.IsSuccess)
             {
-                AuditorCommunication.Status = "open";
+                AuditorCommunication.Messages.Remove(sentMessage);
+                AuditorCommunication.WaitingForAuditor = previousWaitingForAuditor;
+                AuditorCommunication.WaitingForProgramManager = previousWaitingForProgramManager;
                 Toaster!.Add("Failed to send message. Please, try again later.", Severity.Error);
             }
             else
@@ -726,17 +735,19 @@ public class CommunicationView : AuditorCommunicationBase
     /// <summary>
     /// Sets the classification, turns the communication into a query, appends a message recording
     /// the change and saves the whole object. For "CR", the text is "Communication elevated to
-    /// Query with Classification CR". Whatever the result, the drawer is closed and then OpenQuery
-    /// is raised with the communication.
+    /// Query with Classification CR". Whatever the result, the drawer is closed, and OpenQuery is
+    /// then raised with the communication only when the save succeeded.
     /// </summary>
     private async Task ElevateToQuery(string classification)
     {
+        var previousClassification = AuditorCommunication!.Classification;
+        var previousType = AuditorCommunication.Type;
         AuditorCommunication!.Classification = classification;
         AuditorCommunication.Type = "query";
         
         // The elevation message has no attachments. FromId and ToId come from the communication's
         // own Auditor and ProgramManager, with an empty string when the id is null or empty.
-        AuditorCommunication.Messages.Add(
+        var elevationMessage =
             new Message
             {
                 SentAt = DateTime.Now.ToUnixTimestamp(),
@@ -745,13 +756,17 @@ public class CommunicationView : AuditorCommunicationBase
                 Attachements = new List<string>(),
                 Id = Guid.NewGuid().ToString(),
                 Text = $"Communication elevated to Query with Classification {classification}"
-            });
+            };
+        AuditorCommunication.Messages.Add(elevationMessage);
         
         var response = await Mediatr!.Send(new EditAuditorCommunicationRequestCommand { Communication = this.AuditorCommunication });
 
         if (!response.Data!.IsSuccess)
         {
             AuditorCommunication.Status = "open";
+            AuditorCommunication.Classification = previousClassification;
+            AuditorCommunication.Type = previousType;
+            AuditorCommunication.Messages.Remove(elevationMessage);
             Toaster!.Add("Failed to elevate auditor communication. Please, try again later.", Severity.Error);
         }
         else
@@ -759,6 +774,9 @@ public class CommunicationView : AuditorCommunicationBase
             Toaster!.Add("Your changes were submitted.", Severity.Success);
         }
         await OnCloseDrawer(false);
-        await OpenQuery.InvokeAsync(AuditorCommunication);
+        if (response.Data!.IsSuccess)
+        {
+            await OpenQuery.InvokeAsync(AuditorCommunication);
+        }
     }
 }
