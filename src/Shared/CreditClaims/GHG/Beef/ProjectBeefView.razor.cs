@@ -300,7 +300,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Beef
         /// <summary>
         /// The drawer submits both new and edited calculations here.
         /// </summary>
-        private async void OnCreateBeef(BeefGhg ghg)
+        private async Task OnCreateBeef(BeefGhg ghg)
         {
             // A missing Id is filled with a new GUID string, and a missing Status becomes
             // "pending". Values that are already set are kept.
