@@ -662,7 +662,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims
         {
             // This check shows a toast but does not return, so execution continues to validation
             // whether or not a report file is held.
-            if (auditorReportFormModel.ValidationReportFile == null)
+            if (auditorReportFormModel.ValidationReportFile == null && string.IsNullOrEmpty(auditorReportFormModel.ValidationReportFilePath))
             {
                 Toaster.Add($"For the validation report file, please upload file that does not exceed 10MB.", Severity.Error);
             }
@@ -738,8 +738,12 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims
                     CreditClaim = response.Data.CreditClaim;
                     // Rebuilding from the returned report replaces the whole model, so file
                     // selections held only on the old instance, such as a chosen but not yet
-                    // uploaded certificate, are no longer referenced.
+                    // uploaded certificate, are carried over to the new one.
+                    var technicalReviewFile = auditorReportFormModel.TechnicalReviewFile;
+                    var validationCertificateFile = auditorReportFormModel.ValidationCertificateFile;
                     auditorReportFormModel = new(CreditClaim.AuditorReport);
+                    auditorReportFormModel.TechnicalReviewFile = technicalReviewFile;
+                    auditorReportFormModel.ValidationCertificateFile = validationCertificateFile;
 
                     // The file is always named ValidationReport.pdf regardless of version, and it
                     // is sent with the PDF content type and the 10 MB constant.
@@ -815,15 +819,20 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims
                 auditorReportFormModel.ValidationCertificateUploadedAt = DateTime.UtcNow.ToUnixTimestamp();
 
                 // The claim is refreshed from the model so the saved report carries the new path
-                // and timestamp. The save's response is not read, and the success toast follows
-                // regardless.
+                // and timestamp. The success toast follows only when that save succeeds.
                 CreditClaim.AuditorReport = auditorReportFormModel.ToDbEntity();
-                await Mediatr.Send(new SaveAuditorReportRequestCommand()
+                var saveResponse = await Mediatr.Send(new SaveAuditorReportRequestCommand()
                 {
                     CreditClaim = CreditClaim,
                     SendEmail = false
                 });
-                Toaster.Add($"The validation certificate has been successfully uploaded.", Severity.Success);
+                if (saveResponse.Data.IsSuccess)
+                {
+                    Toaster.Add($"The validation certificate has been successfully uploaded.", Severity.Success);
+                }
+                else {
+                    Toaster.Add($"Failed to save validation report. Please try again later.", Severity.Error);
+                }
             }
             else {
                 Toaster.Add($"Failed to upload file. Please try again later.", Severity.Error);
