@@ -90,9 +90,15 @@ public class LoadingButton : ComponentBase
         if(ButtonType is ButtonType.Button)
         {
             ToggleLoading();
-            await OnClick.InvokeAsync();
-            if (OnClickFunc is not null) await OnClickFunc();
-            ToggleLoading();
+            try
+            {
+                await OnClick.InvokeAsync();
+                if (OnClickFunc is not null) await OnClickFunc();
+            }
+            finally
+            {
+                ToggleLoading();
+            }
         }
     }
 
