@@ -118,9 +118,14 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.Misc
             {
                 ToggleLoading();
 
-                await OnClick();
-
-                ToggleLoading();
+                try
+                {
+                    await OnClick();
+                }
+                finally
+                {
+                    ToggleLoading();
+                }
             }
         }
 
@@ -138,7 +143,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.Misc
         {
             __builder.OpenComponent<MudButton>(0);
             __builder.AddAttribute(1, "StartIcon", OnShowIcon());
-            __builder.AddAttribute(2, "Disabled", IsLoading);
+            __builder.AddAttribute(2, "Disabled", IsLoading || IsDisabled);
             __builder.AddAttribute(3, "Color", Color);
             __builder.AddAttribute(4, "Class", Class);
             __builder.AddAttribute(5, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, OnButtonClick));
