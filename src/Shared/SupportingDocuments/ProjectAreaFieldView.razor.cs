@@ -133,7 +133,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.SupportingDocuments
                     {
                         updated.AddMarkupContent(63, "\r\n            Last Updated At:\r\n            ");
                         updated.OpenComponent<ToLocal>(64);
-                        updated.AddAttribute(65, "DateTime", ProjectAreaFieldFormInput.Boundaries.Select(x => x.SourceUpdatedAt).FirstOrDefault().ToLocalDateTime());
+                        updated.AddAttribute(65, "DateTime", ProjectAreaFieldFormInput.Boundaries.Where(x => x.Source != null).Select(x => x.SourceUpdatedAt).FirstOrDefault().ToLocalDateTime());
                         updated.CloseComponent();
                     }));
                     content.CloseComponent();
@@ -275,22 +275,22 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.SupportingDocuments
                     case double n when (n >= 0 && n <= 1200000):
                         map.Options.MaxZoom = 14;
                         break;
-                    case double n when (n >= 1200001 && n <= 2000000):
+                    case double n when (n > 1200000 && n <= 2000000):
                         map.Options.MaxZoom = 13;
                         break;
-                    case double n when (n >= 2000001 && n <= 3000000):
+                    case double n when (n > 2000000 && n <= 3000000):
                         map.Options.MaxZoom = 12;
                         break;
-                    case double n when (n >= 3000001 && n <= 4000000):
+                    case double n when (n > 3000000 && n <= 4000000):
                         map.Options.MaxZoom = 11;
                         break;
-                    case double n when (n >= 4000001 && n <= 5000000):
+                    case double n when (n > 4000000 && n <= 5000000):
                         map.Options.MaxZoom = 10;
                         break;
-                    case double n when (n >= 5000001 && n <= 6000000):
+                    case double n when (n > 5000000 && n <= 6000000):
                         map.Options.MaxZoom = 9;
                         break;
-                    case double n when (n >= 6000001 && n <= 7000000):
+                    case double n when (n > 6000000 && n <= 7000000):
                         map.Options.MaxZoom = 8;
                         break;
                     default:
@@ -313,7 +313,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.SupportingDocuments
             {
                 totalArea = totalArea.SqmToHectare();
             }
-            return totalArea.ToString("0.##") + " " + DisplayUnit + "s";
+            return totalArea.ToString("0.##") + " " + (DisplayUnit == "acre" ? "acre" : "hectare") + "s";
         }
 
         public string GetComputedArea()
@@ -327,7 +327,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.SupportingDocuments
             {
                 totalArea = totalArea.SqmToHectare();
             }
-            return totalArea.ToString("0.##") + " " + DisplayUnit + "s";
+            return totalArea.ToString("0.##") + " " + (DisplayUnit == "acre" ? "acre" : "hectare") + "s";
         }
 
         public string GetExcludedArea()
