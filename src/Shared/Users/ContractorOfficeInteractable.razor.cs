@@ -209,7 +209,7 @@ public class ContractorOfficeInteractable : ComponentBase
 
     private async void OpenMap()
     {
-        await BrowserService.OpenLinkAsync($"https://www.google.com/maps?q={ContractorOffice.Address.Latitude},{ContractorOffice.Address.Longitude}");
+        await BrowserService.OpenLinkAsync(System.FormattableString.Invariant($"https://www.google.com/maps?q={ContractorOffice.Address.Latitude},{ContractorOffice.Address.Longitude}"));
     }
 
     private async void CallPhone()
