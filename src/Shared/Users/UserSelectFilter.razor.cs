@@ -11,7 +11,7 @@ public class UserSelectFilter : ComponentBase
     protected override void OnInitialized()
     {
         UserName = "All";
-        User.Text = UserName;
+        User = new() { Text = UserName };
         OnUserSelect.InvokeAsync(User);
     }
 
@@ -63,11 +63,12 @@ public class UserSelectFilter : ComponentBase
 
         if (this.IsFilterSelected && this.UserName == "All")
         {
-            this.User.Text = "All";
+            this.User = new() { Text = "All" };
         }
         else
         {
-            this.User = this.UserList.Where(p => p.Text.Contains(this.UserName, StringComparison.OrdinalIgnoreCase)).FirstOrDefault() ?? new();
+            this.User = this.UserList.FirstOrDefault(p => string.Equals(p.Text, this.UserName, StringComparison.OrdinalIgnoreCase))
+                ?? this.UserList.Where(p => p.Text.Contains(this.UserName, StringComparison.OrdinalIgnoreCase)).FirstOrDefault() ?? new();
         }
 
         await this.OnUserSelect.InvokeAsync(this.User);
@@ -79,8 +80,9 @@ public class UserSelectFilter : ComponentBase
         if (this.IsFilterSelected)
         {
             usernames.AddRange(new List<string>() { "All" });
-            usernames.AddRange(this.UserList.Select(p => p.Text));
         }
+
+        usernames.AddRange(this.UserList.Select(p => p.Text));
 
         var distinctUsernames = usernames.Distinct().ToArray();
 
