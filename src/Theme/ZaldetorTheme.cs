@@ -24,7 +24,7 @@ public class ZaldetorTheme
 
     public static string Orange = "#E4834E";
 
-    public static string SemiOrange = "#AAE4834E";
+    public static string SemiOrange = "#E4834EAA";
 
     public static string Blue = "#0098D0";
 
@@ -92,7 +92,7 @@ public class ZaldetorTheme
             Button = new Button()
             {
                 LineHeight = 1.25,
-                LetterSpacing = "0.078",
+                LetterSpacing = "0.078em",
             },
         },
     };
