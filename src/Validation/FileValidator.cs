@@ -98,8 +98,8 @@ public class FileValidator
             // which then fails the check.
             var extension = Path.GetExtension(file.Name);
 
-            // The comparison is case-sensitive, so a file named map.PXP is rejected.
-            if (extension != ".pxp")
+            // The comparison ignores case, so a file named map.PXP is accepted.
+            if (!string.Equals(extension, ".pxp", StringComparison.OrdinalIgnoreCase))
             {
                 throw new InvalidFileTypeException();
             }
