@@ -1,3 +1,4 @@
+using System.Globalization;
 using Zaldetor.CosmosDB.Extensions;
 using Zaldetor.Model.CFT.Misc;
 using Zaldetor.Model.CFT.Rices;
@@ -80,7 +81,7 @@ public class RiceResults : ComponentBase
                     item.OpenComponent<MudText>(32);
                     item.AddAttribute(33, "Typo", Typo.subtitle1);
                     item.AddAttribute(34, "ChildContent", (RenderFragment)(text => text.AddContent(35,
-                        WeightUnits.KgToTonne(double.Parse(RiceGhg.RiceResult.summary.emissions_total.FirstOrDefault() ?? "0"), 2))));
+                        WeightUnits.KgToTonne(double.Parse(RiceGhg.RiceResult.summary.emissions_total.FirstOrDefault() ?? "0", CultureInfo.InvariantCulture), 2))));
                     item.CloseComponent();
                     item.CloseElement();
                 }));
@@ -165,9 +166,9 @@ public class RiceResults : ComponentBase
         }));
         row.CloseComponent();
 
-        AddValueCell(row, 86, "CO2", double.Parse(context.CO2));
-        AddValueCell(row, 91, "N20", double.Parse(context.N2O));
-        AddValueCell(row, 96, "CH4", double.Parse(context.CH4));
+        AddValueCell(row, 86, "CO2", double.Parse(context.CO2, CultureInfo.InvariantCulture));
+        AddValueCell(row, 91, "N20", double.Parse(context.N2O, CultureInfo.InvariantCulture));
+        AddValueCell(row, 96, "CH4", double.Parse(context.CH4, CultureInfo.InvariantCulture));
         AddValueCell(row, 101, "Total", context.total_CO2e);
         AddValueCell(row, 106, "Per Area", context.total_CO2e_per_area);
         AddValueCell(row, 111, "Per Product", context.total_CO2e_per_product);

@@ -1,3 +1,4 @@
+using System.Globalization;
 using Zaldetor.Model.CFT.Beefs;
 using Zaldetor.Model.Projects.PDRP;
 using Zaldetor.Model.Projects.PDRP.GHG;
@@ -106,13 +107,13 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Beef
 
             if (baselineBeefQuantification.UseAverage && baselineBeefQuantification.AverageGhg.Any())
             {
-                emission += baselineBeefQuantification.AverageGhg.Sum(x => x.BeefResult.total_emissions.Sum(a => Convert.ToDouble(a.total_CO2e)));
+                emission += baselineBeefQuantification.AverageGhg.Sum(x => x.BeefResult.total_emissions.Sum(a => Convert.ToDouble(a.total_CO2e, CultureInfo.InvariantCulture)));
             }
             else
             {
-                emission += baselineBeefQuantification.Year1.Sum(x => x.BeefResult.total_emissions.Sum(a => Convert.ToDouble(a.total_CO2e)));
-                emission += baselineBeefQuantification.Year2.Sum(x => x.BeefResult.total_emissions.Sum(a => Convert.ToDouble(a.total_CO2e)));
-                emission += baselineBeefQuantification.Year3.Sum(x => x.BeefResult.total_emissions.Sum(a => Convert.ToDouble(a.total_CO2e)));
+                emission += baselineBeefQuantification.Year1.Sum(x => x.BeefResult.total_emissions.Sum(a => Convert.ToDouble(a.total_CO2e, CultureInfo.InvariantCulture)));
+                emission += baselineBeefQuantification.Year2.Sum(x => x.BeefResult.total_emissions.Sum(a => Convert.ToDouble(a.total_CO2e, CultureInfo.InvariantCulture)));
+                emission += baselineBeefQuantification.Year3.Sum(x => x.BeefResult.total_emissions.Sum(a => Convert.ToDouble(a.total_CO2e, CultureInfo.InvariantCulture)));
             }
 
             return Math.Round(WeightUnits.KgToTonne(emission, 2), 2);

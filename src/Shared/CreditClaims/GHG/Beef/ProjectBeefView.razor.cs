@@ -7,6 +7,7 @@
  * copies that list back onto the plan and sends it as one section update through MediatR. The
  * outcome is reported in a toast.
  */
+using System.Globalization;
 using Zaldetor.Model.CFT.Beefs;
 using Zaldetor.Model.Projects.PDRP;
 using Zaldetor.Model.Projects.PDRP.GHG;
@@ -98,7 +99,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Beef
                         alert.AddAttribute(25, "Class", "mb-1");
                         alert.AddAttribute(26, "ChildContent", (RenderFragment)(value =>
                         {
-                            var total = projectBeefQuantification.Ghg.Sum(x => x.BeefResult.total_emissions.Sum(a => Convert.ToDouble(a.total_CO2e)));
+                            var total = projectBeefQuantification.Ghg.Sum(x => x.BeefResult.total_emissions.Sum(a => Convert.ToDouble(a.total_CO2e, CultureInfo.InvariantCulture)));
                             value.OpenElement(27, "b");
                             value.AddContent(28, WeightUnits.KgToTonne(Math.Round(total, 2), 2));
                             value.AddContent(29, " tCO");

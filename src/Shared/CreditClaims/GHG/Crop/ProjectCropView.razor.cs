@@ -7,6 +7,7 @@
  * OnSave, which writes the shared list back into the plan, sends it through MediatR as the crop
  * section and reports the outcome in a snackbar.
  */
+using System.Globalization;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -102,7 +103,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Crop
                         // to 2 places and converts it with KgToTonne at 2 places. For example,
                         // entries of 1200.456 and 799.5 sum to 1999.956, which is rounded to
                         // 1999.96 before conversion.
-                        var total = WeightUnits.KgToTonne(Math.Round(projectCropQuantification.Ghg.Sum(x => x.CropResult.total_emissions.Sum(a => Convert.ToDouble(a.total_CO2e))), 2), 2);
+                        var total = WeightUnits.KgToTonne(Math.Round(projectCropQuantification.Ghg.Sum(x => x.CropResult.total_emissions.Sum(a => Convert.ToDouble(a.total_CO2e, CultureInfo.InvariantCulture))), 2), 2);
                         // The annual figure comes from AverageAnnualEmissions on the
                         // quantification and goes through the same rounding and conversion.
                         var annualAverage = WeightUnits.KgToTonne(Math.Round(projectCropQuantification.AverageAnnualEmissions(), 2), 2);

@@ -7,6 +7,7 @@
  * OnCreateLivestock and OnActiveLivestockGhgChange, which send the whole livestock section through
  * MediatR.
  */
+using System.Globalization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using MudBlazor;
@@ -261,7 +262,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Livestock
         /// </summary>
         private double YearTotalCO2(List<OtherLivestockGhg> ghgs)
         {
-            return WeightUnits.KgToTonne(ghgs.Sum(x => x.OtherLivestockResult.total_emissions.Sum(a => Convert.ToDouble(a.CO2))), 2);
+            return WeightUnits.KgToTonne(ghgs.Sum(x => x.OtherLivestockResult.total_emissions.Sum(a => Convert.ToDouble(a.CO2, CultureInfo.InvariantCulture))), 2);
         }
 
         /// <summary>
@@ -282,13 +283,13 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Livestock
             if (baselineLivestockQuantification.UseAverage &&
                         baselineLivestockQuantification.AverageGhg.Any())
             {
-                baseline += baselineLivestockQuantification.AverageGhg.Sum(x => x.OtherLivestockResult.total_emissions.Sum(a => Convert.ToDouble(a.total_CO2e)));
+                baseline += baselineLivestockQuantification.AverageGhg.Sum(x => x.OtherLivestockResult.total_emissions.Sum(a => Convert.ToDouble(a.total_CO2e, CultureInfo.InvariantCulture)));
             }
             else
             {
-                baseline += baselineLivestockQuantification.Year1.Sum(x => x.OtherLivestockResult.total_emissions.Sum(a => Convert.ToDouble(a.total_CO2e)));
-                baseline += baselineLivestockQuantification.Year2.Sum(x => x.OtherLivestockResult.total_emissions.Sum(a => Convert.ToDouble(a.total_CO2e)));
-                baseline += baselineLivestockQuantification.Year3.Sum(x => x.OtherLivestockResult.total_emissions.Sum(a => Convert.ToDouble(a.total_CO2e)));
+                baseline += baselineLivestockQuantification.Year1.Sum(x => x.OtherLivestockResult.total_emissions.Sum(a => Convert.ToDouble(a.total_CO2e, CultureInfo.InvariantCulture)));
+                baseline += baselineLivestockQuantification.Year2.Sum(x => x.OtherLivestockResult.total_emissions.Sum(a => Convert.ToDouble(a.total_CO2e, CultureInfo.InvariantCulture)));
+                baseline += baselineLivestockQuantification.Year3.Sum(x => x.OtherLivestockResult.total_emissions.Sum(a => Convert.ToDouble(a.total_CO2e, CultureInfo.InvariantCulture)));
             }
             return WeightUnits.KgToTonne(baseline, 2);
         }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -235,7 +236,7 @@ public class BaselinePotatoView : BaseDrawerComponent
 
     private static double YearTotal(List<PotatoGhg> items)
     {
-        return Units.WeightUnits.KgToTonne(items.Sum(x => x.PotatoResult.total_emissions.Sum(a => Convert.ToDouble(a.CO2))), 2);
+        return Units.WeightUnits.KgToTonne(items.Sum(x => x.PotatoResult.total_emissions.Sum(a => Convert.ToDouble(a.CO2, CultureInfo.InvariantCulture))), 2);
     }
 
     #endregion

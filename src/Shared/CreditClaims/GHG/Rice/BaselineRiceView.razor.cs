@@ -1,3 +1,4 @@
+using System.Globalization;
 using Zaldetor.Model.CFT.Rices;
 using Zaldetor.Model.Projects.PDRP.GHG;
 using Zaldetor.Web.UI.Commons.Client.Commands;
@@ -461,7 +462,7 @@ public class BaselineRiceView : BaseDrawerComponent
             if (items.Any())
             {
                 var yearTotal = items.Sum(x =>
-                    x.RiceResult.total_emissions.Sum(a => Convert.ToDouble(a.CO2)));
+                    x.RiceResult.total_emissions.Sum(a => Convert.ToDouble(a.CO2, CultureInfo.InvariantCulture)));
 
                 paper.AddContent(0, TotalAlert("mud-alert-bg-color align-center mb-5 custom-alert custom-alert-message",
                     TotalRow($"{yearLabel} Total", WeightUnits.KgToTonne(yearTotal, 2))));

@@ -1,3 +1,4 @@
+using System.Globalization;
 using Zaldetor.Model.CFT.Dairys;
 
 namespace Zaldetor.Model.Projects.PDRP.GHG;
@@ -12,5 +13,5 @@ public class BaselineDairyQuantification
 
     public double AnnualEmissions() => UseAverage ? Emissions(AverageGhg) : (Emissions(Year1) + Emissions(Year2) + Emissions(Year3)) / 3;
 
-    private static double Emissions(List<DairyGhg> ghgs) => ghgs.Sum(g => g.DairyResult.total_emissions.Sum(e => Convert.ToDouble(e.total_CO2e)));
+    private static double Emissions(List<DairyGhg> ghgs) => ghgs.Sum(g => g.DairyResult.total_emissions.Sum(e => Convert.ToDouble(e.total_CO2e, CultureInfo.InvariantCulture)));
 }
