@@ -88,12 +88,12 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.Models.Misc
                     .NotEmpty().WithMessage("Temperature delta unit is required.");
 
                 RuleFor(x => x.cipc_application)
-                    .Must(x => x >= 1).WithMessage("CIPC dose must be greater than or equal to 1.")
-                    .LessThan(99999).WithMessage("CIPC dose must be less than or equal to 99999.");
-
-                RuleFor(x => x.cipc_dose)
                     .Must(x => x >= 1).WithMessage("CIPC applications must be greater than or equal to 1.")
                     .LessThan(99999).WithMessage("CIPC applications must be less than or equal to 99999.");
+
+                RuleFor(x => x.cipc_dose)
+                    .Must(x => x >= 1).WithMessage("CIPC dose must be greater than or equal to 1.")
+                    .LessThan(99999).WithMessage("CIPC dose must be less than or equal to 99999.");
 
                 RuleFor(x => x.notes)
                     .NotEmpty().WithMessage("Notes are required to describe the storage. If no notes to provide, enter “NA’.")
