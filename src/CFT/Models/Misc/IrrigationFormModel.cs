@@ -1,3 +1,4 @@
+using System.Globalization;
 using Zaldetor.Model.CFT.Misc;
 using FluentValidation;
 using System;
@@ -63,9 +64,9 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.Models.Misc
 
             private bool DoublePrecision(double value)
             {
-                string value_1 = value.ToString();
+                string value_1 = value.ToString(CultureInfo.InvariantCulture);
                 int dot = value_1.IndexOf('.') == -1 ? value_1.Length : value_1.IndexOf('.');
-                int total = value_1.Length;
+                int total = value_1.IndexOf('.') == -1 ? value_1.Length : value_1.Length - 1;
                 return !(dot > 10 || total > 18);
             }
 
@@ -108,9 +109,9 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.Models.Misc
 
             private bool DoublePrecision(double value)
             {
-                string value_1 = value.ToString();
+                string value_1 = value.ToString(CultureInfo.InvariantCulture);
                 int dot = value_1.IndexOf('.') == -1 ? value_1.Length : value_1.IndexOf('.');
-                int total = value_1.Length;
+                int total = value_1.IndexOf('.') == -1 ? value_1.Length : value_1.Length - 1;
                 return !(dot > 10 || total > 18);
             }
 
