@@ -19,7 +19,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.Measurements
 
 		private async void OpenMap()
 		{
-			await BrowserService.OpenLinkAsync($"https://www.google.com/maps?q={Measurement.Project.Address.Latitude},{Measurement.Project.Address.Longitude}");
+			await BrowserService.OpenLinkAsync(System.FormattableString.Invariant($"https://www.google.com/maps?q={Measurement.Project.Address.Latitude},{Measurement.Project.Address.Longitude}"));
 		}
 
 		private async void CallPhone(string name, string phone)
