@@ -34,7 +34,7 @@ public class AuditorCommunicationBase : BaseDrawerComponent
 
     /// <summary>
     /// Pending attachments held in memory with their bytes until an action stores them. Every
-    /// action resets the list afterwards, and so does any attachment-save failure.
+    /// action resets the list afterwards; an attachment-save failure keeps it for the retry.
     /// </summary>
     protected List<FileStreamDto> Files { get; set; } = new();
 
@@ -87,7 +87,7 @@ public class AuditorCommunicationBase : BaseDrawerComponent
     /// An empty list replaces Files with a new empty list, dropping all pending files. A non-empty
     /// list is validated as a batch and then each file's bytes are appended, so repeated uploads
     /// accumulate. If validation or reading throws, a toast shows and the upload control is
-    /// cleared, but files appended before a read failure stay in Files. Being async void, the
+    /// cleared, and no file of the failed batch is added to Files. Being async void, the
     /// caller cannot await the reads.
     /// </summary>
     protected async void UploadFiles(List<IBrowserFile> files)
@@ -118,10 +118,11 @@ public class AuditorCommunicationBase : BaseDrawerComponent
                     10
                 );
                 
+                var batch = new List<FileStreamDto>();
                 foreach (var file in files)
                 {
                     var data = await FileHelper.GetFileBytes(file);
-                    Files.Add(new FileStreamDto
+                    batch.Add(new FileStreamDto
                     {
                         FileName = file.Name,
                         FileSize = file.Size,
@@ -129,6 +130,7 @@ public class AuditorCommunicationBase : BaseDrawerComponent
                         Data = data
                     });
                 }
+                Files.AddRange(batch);
             }
             catch
             {
@@ -259,7 +261,6 @@ public class AuditorCommunicationBase : BaseDrawerComponent
                 }
                 catch (Exception ex)
                 {
-                    Files = new List<FileStreamDto>();
                     Console.WriteLine(ex.Message);
                     Toaster.Add("Failed to save the attach file.", Severity.Error);
                     return;
@@ -352,7 +353,6 @@ public class AuditorCommunicationBase : BaseDrawerComponent
                 }
                 catch (Exception ex)
                 {
-                    Files = new List<FileStreamDto>();
                     Console.WriteLine(ex.Message);
                     Toaster.Add("Failed to save the attach file.", Severity.Error);
                     return;
@@ -458,7 +458,6 @@ public class AuditorCommunicationBase : BaseDrawerComponent
                 }
                 catch (Exception ex)
                 {
-                    Files = new List<FileStreamDto>();
                     Console.WriteLine(ex.Message);
                     Toaster.Add("Failed to save the report file.", Severity.Error);
                     return;
@@ -623,7 +622,6 @@ public class AuditorCommunicationBase : BaseDrawerComponent
                 }
                 catch (Exception ex)
                 {
-                    Files = new List<FileStreamDto>();
                     Console.WriteLine(ex.Message);
                     Toaster.Add("Failed to save the attach file.", Severity.Error);
                     return;

@@ -672,11 +672,9 @@ public class CommunicationView : AuditorCommunicationBase
                 }
                 catch (Exception ex)
                 {
-                    // On an attachment failure, the pending list is cleared, the error is logged
+                    // On an attachment failure, the pending list is kept, the error is logged
                     // to the console and a toast is shown. The method then returns with the drawer
                     // still open and no message appended.
-                    Files = new List<Web.UI.Shared.Model.FileStreamDto>();
-                    
                     Console.WriteLine(ex.Message);
                     
                     Toaster!.Add("Failed to save the attach file.", Severity.Error);
