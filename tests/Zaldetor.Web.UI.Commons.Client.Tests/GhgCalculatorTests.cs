@@ -145,6 +145,13 @@ public class GhgCalculatorTests : BunitContext, IAsyncLifetime
         data.flooding.during_cultivation = "Continuously flooded";
         await SaveAsync(cut);
         Assert.True(await ComputeAsync(cut, () => changed.Ghg.RiceResult.summary, () => changed.Ghg.Status) > intermittent);
+
+        var computed = changed.Ghg;
+        data.flooding.during_cultivation = "";
+        await SaveAsync(cut);
+        Assert.False(changed.Valid);
+        await drawer.InvokeAsync(() => drawer.Instance.Prepare(new RiceGhg { Status = "computed", RiceResult = computed.RiceResult }, "Back", "baseline"));
+        drawer.WaitForAssertion(() => Assert.NotEmpty(drawer.FindComponents<Web.UI.Commons.Client.CFT.GHG.Results.RiceResults>()));
     }
 
     [Fact]
@@ -167,6 +174,8 @@ public class GhgCalculatorTests : BunitContext, IAsyncLifetime
         data.crop.seed_amount.Unit = "kg";
         await cut.Find("#is_storage_editable_check").ChangeAsync(new() { Value = true });
         Assert.Single(data.storage);
+        var markup = cut.Markup;
+        Assert.True(markup.IndexOf("CIPC applications") < markup.IndexOf("storage_cipc_application_input") && markup.IndexOf("storage_cipc_application_input") < markup.IndexOf("CIPC dose"));
         await SaveAsync(cut);
         Assert.Contains("Store energy source is required.", Messages(cut));
 

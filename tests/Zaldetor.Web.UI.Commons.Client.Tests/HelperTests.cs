@@ -37,6 +37,18 @@ public class HelperTests
         pdrp.BaselineGhgQuantification.Crop.UseAverage = true;
         pdrp.BaselineGhgQuantification.Crop.AverageGhg.Add(Crop(50));
         Assert.Equal(44 + 100, ResultsCalculator.CalculatePrediction(pdrp, baseline, project), 6);
+
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.GetCultureInfo("de-DE");
+        try
+        {
+            pdrp.BaselineGhgQuantification.Crop.AverageGhg[0] = Crop(50.5);
+            Assert.Equal(44 + 105, ResultsCalculator.CalculatePrediction(pdrp, baseline, project), 6);
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]

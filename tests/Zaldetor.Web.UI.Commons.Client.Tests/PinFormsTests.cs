@@ -29,7 +29,7 @@ public class PinFormsTests : IAsyncLifetime
 
     private static ProjectPartyInformation Party() => new ProjectPartyInformationFormModel
     {
-        Name = "Ana Field", CountryCode = "Canada +1", Phone = "3065550100", Email = "ana@farm.ca", GovernmentIdPath = "pin/ana-id.pdf",
+        Name = "Ana Field", CountryCode = "Canada +1", Phone = "3065550100", Email = "ana@farm.agency", GovernmentIdPath = "pin/ana-id.pdf",
         GovernmentIdUploadedAt = 1700000000, AddressLine1 = "12 Range Road", City = "Regina", State = "Saskatchewan", Country = "Canada", PostalCode = "S4P3Y2"
     }.ToDbEntity();
 
@@ -79,12 +79,12 @@ public class PinFormsTests : IAsyncLifetime
     [Fact]
     public void Proponent() => ctx.CheckForm<ProjectPartyProponentInformationForm, ProjectPartyInformationFormModel, ProjectPartyInformation>(
         Party(), e => new ProjectPartyInformationFormModel(e), m => m.ToDbEntity(), new ProjectPartyInformationFormModel.ProjectPartyInformationFluentValidator(),
-        nameof(ProjectPartyProponentInformationForm.ProjectPartyInformationInput), "ana@farm.ca", m => m.Name = "", "Full name is required.");
+        nameof(ProjectPartyProponentInformationForm.ProjectPartyInformationInput), "ana@farm.agency", m => m.Name = "", "Full name is required.");
 
     [Fact]
     public void Owner() => ctx.CheckForm<ProjectPartyInformationForm, ProjectPartyInformationFormModel, ProjectPartyInformation>(
         Party(), e => new ProjectPartyInformationFormModel(e), m => m.ToDbEntity(), new ProjectPartyInformationFormModel.ProjectPartyInformationFluentValidator(),
-        nameof(ProjectPartyInformationForm.ProjectPartyInformationInput), "ana@farm.ca", m => m.PostalCode = "", "ZIP/Postal Code is required.");
+        nameof(ProjectPartyInformationForm.ProjectPartyInformationInput), "ana@farm.agency", m => m.PostalCode = "", "ZIP/Postal Code is required.");
 
     [Fact]
     public void PropertyOwnerList() => ctx.CheckForm<PropertyOwnerListForm, PropertyOwnerListFormModel, PropertyOwnerList>(
@@ -95,7 +95,7 @@ public class PinFormsTests : IAsyncLifetime
     [Fact]
     public void PartiesListWithRoleInformation() => ctx.CheckForm<ProjectPartiesListForm, ProjectPartiesListFormModel, ProjectPartiesList>(
         new ProjectPartiesList { Parties = { new ProjectRoleInformationFormModel(Party()).ToDbEntity() }, UpdatedAt = 3 }, e => new ProjectPartiesListFormModel(e), m => m.ToDbEntity(),
-        new ProjectPartiesListFormModel.ProjectPartiesListFluentValidator(), nameof(ProjectPartiesListForm.ProjectPartiesListInput), "ana@farm.ca",
+        new ProjectPartiesListFormModel.ProjectPartiesListFluentValidator(), nameof(ProjectPartiesListForm.ProjectPartiesListInput), "ana@farm.agency",
         m => m.Parties[0].City = "", "City name is required.");
 
     [Fact]
@@ -153,7 +153,7 @@ public class PinFormsTests : IAsyncLifetime
     [Fact]
     public void PiafOwner() => ctx.CheckForm<Piaf.ProjectOwnerForm, Piaf.Model.ProjectOwnerFormModel, ProjectPartyInformation>(
         new Piaf.Model.ProjectOwnerFormModel(Party()).ToDbEntity(), e => new Piaf.Model.ProjectOwnerFormModel(e), m => m.ToDbEntity(),
-        new Piaf.Model.ProjectOwnerFormModel.ProjectOwnerFluentValidator(), nameof(Piaf.ProjectOwnerForm.ProjectOwnerInput), "ana@farm.ca",
+        new Piaf.Model.ProjectOwnerFormModel.ProjectOwnerFluentValidator(), nameof(Piaf.ProjectOwnerForm.ProjectOwnerInput), "ana@farm.agency",
         m => m.Name = "", "Full name is required.");
 
     [Fact]

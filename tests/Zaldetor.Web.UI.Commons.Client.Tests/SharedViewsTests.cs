@@ -102,6 +102,8 @@ public class SharedViewsTests : IAsyncDisposable
         Assert.Equal(new[] { "All", "Aude Auditor", "Arne Audit" }, await search("", CancellationToken.None));
         Assert.Equal(new[] { "Arne Audit" }, await search("arne", CancellationToken.None));
         Assert.Equal("Arne Audit", selected.Text);
+        await search("All", CancellationToken.None);
+        Assert.Equal(("All", "Arne Audit"), (selected.Text, users[1].Text));
     }
 
     [Fact]
