@@ -96,12 +96,12 @@ public class CreditClaimReviewTests : IAsyncDisposable
     [Fact]
     public async Task CommunicationClose_ThatTheServerRefuses_StaysOpen()
     {
-        var unsaved = new AuditorCommunication { Id = "never-stored", Type = "communication", Status = "open", Claim = { Id = "claim-t31b" } };
+        var unsaved = new AuditorCommunication { Id = "never-stored", Type = "communication", Status = "open", WaitingForProgramManager = true, Claim = { Id = "claim-t31b" } };
         var view = ctx.Render<CommunicationView>(p => p.Add(x => x.Open, true));
         await view.InvokeAsync(() => view.Instance.Prepare(unsaved, Claim("claim-t31b"), "Claim"));
         await view.Button("CLOSE COMMUNICATION").ClickAsync(new MouseEventArgs());
         await popovers.Button("Yes").ClickAsync(new MouseEventArgs());
-        Assert.Equal("open", unsaved.Status);
+        Assert.Equal(("open", true), (unsaved.Status, unsaved.WaitingForProgramManager));
         Assert.DoesNotContain("already closed", view.Markup);
     }
 
