@@ -145,19 +145,12 @@ public class AuditorCommunicationBase : BaseDrawerComponent
     }
 
     /// <summary>
-    /// Matches pending files by name and removes the first match for each name given. If two
-    /// pending files share a name, one removal leaves the other.
+    /// Receives the files the uploader still holds after a chip is removed, and drops every
+    /// pending file whose name is not among them.
     /// </summary>
     protected void FilesRemove(List<IBrowserFile> files)
     {
-        foreach (var file in files)
-        {
-            var data = Files.Where(f => f.FileName == file.Name).FirstOrDefault();
-            if (data != null)
-            {
-                Files.Remove(data);
-            }
-        }
+        Files.RemoveAll(f => !files.Any(x => x.Name == f.FileName));
     }
 
     /// <summary>

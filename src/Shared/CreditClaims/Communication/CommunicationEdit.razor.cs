@@ -349,20 +349,12 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.Communication
         }
 
         /// <summary>
-        /// Matches each removed browser file to a held DTO by file name and drops the first match.
-        /// If two held files share a name, one removal event drops only one of them; names with no
-        /// match are ignored.
+        /// Receives the files the uploader still holds after a chip is removed, and drops every
+        /// held DTO whose file name is not among them.
         /// </summary>
         private void FilesRemove(List<IBrowserFile> files)
         {
-            foreach (var file in files)
-            {
-                var fileDto = Files.Where(f => f.FileName == file.Name).FirstOrDefault();
-                if (fileDto != null)
-                {
-                    Files.Remove(fileDto);
-                }
-            }
+            Files.RemoveAll(f => !files.Any(x => x.Name == f.FileName));
         }
 
         /// <summary>
