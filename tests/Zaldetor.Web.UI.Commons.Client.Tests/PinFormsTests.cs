@@ -211,6 +211,19 @@ public class PinFormsTests : IAsyncLifetime
         Assert.Equal(new[] { "north.kml", "south.shp" }, input.Parts.Select(p => p.OriginFileName).OrderBy(n => n));
         Assert.All(input.Parts, p => Assert.InRange(p.ComputedArea, 12300, 12480));
         Assert.Equal(input.Parts.Sum(p => p.ComputedArea), input.ComputedArea, 6);
+
+        // Each excluded boundary comes off the area once, however many are uploaded one after another.
+        var part = input.Parts[0];
+        var area = part.ComputedArea;
+        var partEditor = ctx.Render<ProjectAreaPartEditorForm>(p => p.Add(x => x.ProjectComputedAreaPart, part).Add(x => x.ComputedArea, area)
+            .Add(x => x.UploadExcludedBoundariesChanged, a => area = a));
+        foreach (var name in new[] { "pond.kml", "yard.kml" })
+        {
+            partEditor.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText(kml, name));
+            partEditor.WaitForAssertion(() => Assert.Equal(name, part.ExcludedParts[^1].OriginFileName));
+            partEditor.Render(p => p.Add(x => x.ComputedArea, area));
+        }
+        Assert.Equal(part.ComputedArea - part.ExcludedParts.Sum(x => x.ComputedArea), area, 6);
     }
 
     [Fact]
