@@ -56,30 +56,30 @@ public class ResultsCalculator
     double crop = 0;
     foreach (CropGhg crop3 in pdrp.ProjectGhgQuantification!.Crop.Ghg)
       crop += double.Parse((crop3.CropResult!.summary as GhgResults)!.emissions_total[0], CultureInfo.InvariantCulture);
-    double crop2 = crop / (double)pdrp.ProjectTimeline.ProjectLength;
+    double crop2 = crop / pdrp.ProjectTimeline.ProjectLength;
     double potato = 0;
     foreach (PotatoGhg potato3 in pdrp.ProjectGhgQuantification!.Potato.Ghg)
       potato += double.Parse((potato3.PotatoResult!.summary as GhgResults)!.emissions_total[0], CultureInfo.InvariantCulture);
-    double potato2 = potato / (double)pdrp.ProjectTimeline.ProjectLength;
+    double potato2 = potato / pdrp.ProjectTimeline.ProjectLength;
     double riceSum = 0;
     foreach (RiceGhg rice in pdrp.ProjectGhgQuantification.Rice.Ghg)
       riceSum += double.Parse((rice.RiceResult!.summary as GhgResults)!.emissions_total[0], CultureInfo.InvariantCulture);
-    double rice2 = riceSum / (double)pdrp.ProjectTimeline.ProjectLength;
+    double rice2 = riceSum / pdrp.ProjectTimeline.ProjectLength;
     double dairySum = 0;
     foreach (DairyGhg dairy in pdrp.ProjectGhgQuantification!.Dairy.Ghg)
       dairySum += double.Parse((dairy.DairyResult!.summary as GhgResults)!.emissions_total[0], CultureInfo.InvariantCulture);
-    double dairy2 = dairySum / (double)pdrp.ProjectTimeline.ProjectLength;
+    double dairy2 = dairySum / pdrp.ProjectTimeline.ProjectLength;
     double beefSum = 0;
     foreach (BeefGhg beef in pdrp.ProjectGhgQuantification!.Beef.Ghg)
       beefSum += double.Parse((beef.BeefResult!.summary as GhgResults)!.emissions_total[0], CultureInfo.InvariantCulture);
 
-    double beef2 = beefSum / (double)pdrp.ProjectTimeline.ProjectLength;
+    double beef2 = beefSum / pdrp.ProjectTimeline.ProjectLength;
 
 
     double otherLivestockSum = 0;
     foreach (OtherLivestockGhg otherLivestock in pdrp.ProjectGhgQuantification!.OtherLivestock.Ghg)
       otherLivestockSum += double.Parse((otherLivestock.OtherLivestockResult!.summary as GhgResults)!.emissions_total[0], CultureInfo.InvariantCulture);
-    double otherLivestock2 = otherLivestockSum / (double)pdrp.ProjectTimeline.ProjectLength;
+    double otherLivestock2 = otherLivestockSum / pdrp.ProjectTimeline.ProjectLength;
     return crop2 + potato2 + rice2 + dairy2 + beef2 + otherLivestock2;
   }
 

@@ -502,14 +502,14 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Dairy
             var total = 0.00;
             if (baselineDairyQuantification.UseAverage && baselineDairyQuantification.AverageGhg.Any())
             {
-                total += (double)baselineDairyQuantification.AverageGhg.Sum(x => x.DairyResult.total_emissions.Sum(a => Convert.ToDouble(a.total_CO2e, CultureInfo.InvariantCulture)));
+                total += baselineDairyQuantification.AverageGhg.Sum(x => x.DairyResult.total_emissions.Sum(a => Convert.ToDouble(a.total_CO2e, CultureInfo.InvariantCulture)));
 
             }
             else
             {
-                total += (double)baselineDairyQuantification.Year1.Sum(x => x.DairyResult.total_emissions.Sum(a => Convert.ToDouble(a.total_CO2e, CultureInfo.InvariantCulture)));
-                total += (double)baselineDairyQuantification.Year2.Sum(x => x.DairyResult.total_emissions.Sum(a => Convert.ToDouble(a.total_CO2e, CultureInfo.InvariantCulture)));
-                total += (double)baselineDairyQuantification.Year3.Sum(x => x.DairyResult.total_emissions.Sum(a => Convert.ToDouble(a.total_CO2e, CultureInfo.InvariantCulture)));
+                total += baselineDairyQuantification.Year1.Sum(x => x.DairyResult.total_emissions.Sum(a => Convert.ToDouble(a.total_CO2e, CultureInfo.InvariantCulture)));
+                total += baselineDairyQuantification.Year2.Sum(x => x.DairyResult.total_emissions.Sum(a => Convert.ToDouble(a.total_CO2e, CultureInfo.InvariantCulture)));
+                total += baselineDairyQuantification.Year3.Sum(x => x.DairyResult.total_emissions.Sum(a => Convert.ToDouble(a.total_CO2e, CultureInfo.InvariantCulture)));
             }
             return Math.Round(WeightUnits.KgToTonne(total, 2), 2);
         }
