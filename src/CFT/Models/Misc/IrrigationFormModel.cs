@@ -64,9 +64,9 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.Models.Misc
 
             private bool DoublePrecision(double value)
             {
-                string value_1 = value.ToString(CultureInfo.InvariantCulture);
-                int dot = value_1.IndexOf('.') == -1 ? value_1.Length : value_1.IndexOf('.');
-                int total = value_1.IndexOf('.') == -1 ? value_1.Length : value_1.Length - 1;
+                string str = value.ToString(CultureInfo.InvariantCulture);
+                int dot = str.IndexOf('.') == -1 ? str.Length : str.IndexOf('.');
+                int total = str.IndexOf('.') == -1 ? str.Length : str.Length - 1;
                 return !(dot > 10 || total > 18);
             }
 
@@ -109,9 +109,9 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.Models.Misc
 
             private bool DoublePrecision(double value)
             {
-                string value_1 = value.ToString(CultureInfo.InvariantCulture);
-                int dot = value_1.IndexOf('.') == -1 ? value_1.Length : value_1.IndexOf('.');
-                int total = value_1.IndexOf('.') == -1 ? value_1.Length : value_1.Length - 1;
+                string str = value.ToString(CultureInfo.InvariantCulture);
+                int dot = str.IndexOf('.') == -1 ? str.Length : str.IndexOf('.');
+                int total = str.IndexOf('.') == -1 ? str.Length : str.Length - 1;
                 return !(dot > 10 || total > 18);
             }
 
