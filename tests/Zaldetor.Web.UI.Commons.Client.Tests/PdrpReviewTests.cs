@@ -4,6 +4,7 @@ using MudBlazor;
 using Xunit;
 using Zaldetor.Web.UI.Commons.Client.Commands;
 using Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims;
+using Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.Project;
 using Zaldetor.Web.UI.Commons.Client.Shared.Projects;
 
 namespace Zaldetor.Web.UI.Commons.Client.Tests;
@@ -70,6 +71,30 @@ public class PdrpReviewTests : IAsyncDisposable
         Assert.Contains("Prairie Wind Ranch V2.1 / GHG Calculations", page.Markup);
         // The GHG calculations drawer and, over it, the baseline crop drawer.
         page.WaitForAssertion(() => Assert.Equal(2, page.FindAll(".mud-drawer--open").Count));
+    }
+
+    [Fact]
+    public async Task PdrpReview_LeavesTheSkeletonForAPlanWithoutUnits_AnUnknownPlan_AndAPinDrawerPreparedTwice()
+    {
+        var pdrp = (await api.Send(new GetPdrpByIdRequestCommand { PdrpId = "pdrp-3" })).Data.Pdrp;
+        pdrp.Id = Guid.NewGuid().ToString();
+        pdrp.MeasurementMinsUnits = new();
+        await api.Send(new CreatePdrpRequestCommand { Pdrp = pdrp });
+        var page = ctx.Render<ProjectPDRPDetailsView>();
+        await page.InvokeAsync(() => page.Instance.PrepareAsync(pdrp.Id, "", "", "", ""));
+        Assert.Contains("1450 Ridge Road, Nevada, Iowa, 50201, United States", page.Markup);
+
+        await page.InvokeAsync(() => page.Instance.PrepareAsync("no-such-pdrp", "", "", "", ""));
+        page.Render();
+        Assert.Contains("1450 Ridge Road, Nevada, Iowa, 50201, United States", page.Markup);
+
+        var pin = ctx.Render<ProjectDetailsPINDrawer>(p => p.Add(x => x.Open, true));
+        foreach (var _ in new[] { 1, 2 })
+        {
+            await pin.InvokeAsync(() => pin.Instance.PrepareAsync("pdrp-3"));
+            Assert.Contains("Prairie Wind Ranch", pin.Markup);
+            Assert.Empty(pin.FindComponents<MudSkeleton>());
+        }
     }
 
     [Fact]

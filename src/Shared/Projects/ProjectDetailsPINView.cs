@@ -65,6 +65,7 @@ public class ProjectDetailsPINView : BaseProjectDetailsComponent
     /// </summary>
     public async Task PrepareAsync(string id)
     {
+        IsLoading = true;
         ID = id;
         var pdrpResponse = await Mediator.Send(new GetPdrpByIdRequestCommand { PdrpId = id });
         // On failure the plan and project keep their earlier values, and the loading toggle below
@@ -77,8 +78,7 @@ public class ProjectDetailsPINView : BaseProjectDetailsComponent
                 project = projectResponse.Data.Project;
         }
 
-        // Unlike Prepare, IsLoading is not forced to true first, so this toggle acts on whatever
-        // state the flag already holds.
+        // As in Prepare, IsLoading was set to true first, so this toggle always clears it.
         ToggleLoading();
     }
 

@@ -784,9 +784,12 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.Projects
                     PdrpId = PdrpId
                 });
 
-                // A failed plan lookup ends the method here, before any other request is sent.
+                // A failed plan lookup ends the method here, before any other request is sent,
+                // and leaves the loading state so the page renders its defaults.
                 if(!response.Data.IsSuccess)
                 {
+                    isLoading = false;
+                    StateHasChanged();
                     return;
                 }
 
@@ -805,6 +808,8 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.Projects
                 // data-quality values keep their earlier contents.
                 if (!project.Data.IsSuccess) 
                 {
+                    isLoading = false;
+                    StateHasChanged();
                     return;
                 }
 
@@ -824,7 +829,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.Projects
                 }
                 // Only the unit of the first measurement-unit entry is fetched; the calibration
                 // button shows that single unit.
-                if (projectDesignReviewPlan.MeasurementMinsUnits is not null)
+                if (projectDesignReviewPlan.MeasurementMinsUnits?.Count > 0)
                 {
                     var minsUnitResponse = await Mediatr.Send(new GetMinsUnitRequetCommand
                     {
