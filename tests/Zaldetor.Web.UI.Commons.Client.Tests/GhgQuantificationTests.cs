@@ -310,4 +310,18 @@ public class GhgQuantificationTests : BunitContext, IAsyncLifetime
         pdrp = await Eventually(() => Load(pdrp.Id), p => p.BaselineGhgQuantification.Beef.Year1[0].BeefResult.total_emissions.Count > 0);
         Assert.Equal("52000", Assert.Single(pdrp.BaselineGhgQuantification.Beef.Year1).BeefResult.summary.emissions_total[0]);
     }
+
+    // Baseline views: potato, crop, beef
+
+    private static PotatoGhg Potato(double kg) => new() { Id = Guid.NewGuid().ToString(), PotatoResult = { total_emissions = { new() { CO2 = $"{kg}", total_CO2e = kg } } } };
+
+    /// <summary>A year of six records is paged five to a page; the year's total still sums all six.</summary>
+    [Fact]
+    public async Task BaselineYearTotal_SumsEveryRecordOfTheYear_NotOnlyTheShownPage()
+    {
+        async Task<string> Year1Total(string commodity, Action<ProjectDesignReviewPlan> setup) =>
+            (await Open(await NewPdrp(setup), "baseline/" + commodity, null)).FindAll(".custom-alert-message").Single(a => a.TextContent.Contains("Year 1 Total")).TextContent;
+
+        Assert.Contains("6 tCO2-e", await Year1Total("potato", p => p.BaselineGhgQuantification.Potato.Year1 = Enumerable.Range(0, 6).Select(_ => Potato(1000)).ToList()));
+    }
 }

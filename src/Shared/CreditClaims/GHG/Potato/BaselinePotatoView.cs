@@ -153,7 +153,7 @@ public class BaselinePotatoView : BaseDrawerComponent
                 if (items.Any())
                 {
                     AddAlert(paper, 0, "mud-alert-bg-color align-center mb-5 custom-alert custom-alert-message", alert =>
-                        AddEmissionRow(alert, 0, $"{yearLabel} Total", YearTotal(items)));
+                        AddEmissionRow(alert, 0, $"{yearLabel} Total", YearTotal(yearLabel switch { "Year 1" => baselinePotatoQuantification.Year1, "Year 2" => baselinePotatoQuantification.Year2, _ => baselinePotatoQuantification.Year3 })));
                     AddQuantifications(paper, 1, items, yearLabel, yearLabel);
                 }
                 else
