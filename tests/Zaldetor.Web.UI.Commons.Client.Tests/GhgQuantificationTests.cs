@@ -315,6 +315,8 @@ public class GhgQuantificationTests : BunitContext, IAsyncLifetime
 
     private static PotatoGhg Potato(double kg) => new() { Id = Guid.NewGuid().ToString(), PotatoResult = { total_emissions = { new() { CO2 = $"{kg}", total_CO2e = kg } } } };
 
+    private static BeefGhg Beef(double kg) => new() { Id = Guid.NewGuid().ToString(), BeefResult = { total_emissions = { new() { CO2 = $"{kg}", total_CO2e = $"{kg}" } } } };
+
     /// <summary>A year of six records is paged five to a page; the year's total still sums all six.</summary>
     [Fact]
     public async Task BaselineYearTotal_SumsEveryRecordOfTheYear_NotOnlyTheShownPage()
@@ -323,5 +325,7 @@ public class GhgQuantificationTests : BunitContext, IAsyncLifetime
             (await Open(await NewPdrp(setup), "baseline/" + commodity, null)).FindAll(".custom-alert-message").Single(a => a.TextContent.Contains("Year 1 Total")).TextContent;
 
         Assert.Contains("6 tCO2-e", await Year1Total("potato", p => p.BaselineGhgQuantification.Potato.Year1 = Enumerable.Range(0, 6).Select(_ => Potato(1000)).ToList()));
+        Assert.Contains("6 tCO2-e", await Year1Total("crop", p => p.BaselineGhgQuantification.Crop.Year1 = Enumerable.Range(0, 6).Select(_ => Crop(1000, 2020)).ToList()));
+        Assert.Contains("6 tCO2-e", await Year1Total("beef", p => p.BaselineGhgQuantification.Beef.Year1 = Enumerable.Range(0, 6).Select(_ => Beef(1000)).ToList()));
     }
 }

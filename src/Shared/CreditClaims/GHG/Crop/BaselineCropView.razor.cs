@@ -203,7 +203,7 @@ public class BaselineCropView : BaseDrawerComponent
                     paper.AddAttribute(11, "Icon", SVGConstant.GrowingArea);
                     paper.AddAttribute(12, "ChildContent", (RenderFragment)(alert =>
                     {
-                        var total = crops.Sum(x => x.CropResult.total_emissions.Sum(a => a.total_CO2e));
+                        var total = (yearText switch { "Year 1" => baselineCropQuantification.Year1, "Year 2" => baselineCropQuantification.Year2, _ => baselineCropQuantification.Year3 }).Sum(x => x.CropResult.total_emissions.Sum(a => a.total_CO2e));
                         BuildTotalRow(alert, $"{yearText} Total", WeightUnits.KgToTonne(Math.Round(total, 2), 2));
                     }));
                     paper.CloseComponent();
