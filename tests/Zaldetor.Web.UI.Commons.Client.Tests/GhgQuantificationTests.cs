@@ -22,6 +22,9 @@ using Zaldetor.Web.UI.Commons.Client.CFT.Models.Misc;
 using Zaldetor.Web.UI.Commons.Client.Commands;
 using Zaldetor.Web.UI.Commons.Client.Extensions;
 using Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG;
+using Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Beef;
+using Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Crop;
+using Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Potato;
 
 namespace Zaldetor.Web.UI.Commons.Client.Tests;
 
@@ -327,5 +330,30 @@ public class GhgQuantificationTests : BunitContext, IAsyncLifetime
         Assert.Contains("6 tCO2-e", await Year1Total("potato", p => p.BaselineGhgQuantification.Potato.Year1 = Enumerable.Range(0, 6).Select(_ => Potato(1000)).ToList()));
         Assert.Contains("6 tCO2-e", await Year1Total("crop", p => p.BaselineGhgQuantification.Crop.Year1 = Enumerable.Range(0, 6).Select(_ => Crop(1000, 2020)).ToList()));
         Assert.Contains("6 tCO2-e", await Year1Total("beef", p => p.BaselineGhgQuantification.Beef.Year1 = Enumerable.Range(0, 6).Select(_ => Beef(1000)).ToList()));
+    }
+
+    /// <summary>Opens a baseline saved on the 3-year average, switches the average off in its view, and returns the cards then shown.</summary>
+    private async Task<IReadOnlyList<IRenderedComponent<TCard>>> CardsWithAverageOff<TView, TCard>(string commodity, Action<ProjectDesignReviewPlan> setup, Action<TView> off)
+        where TView : IComponent where TCard : IComponent
+    {
+        var drawer = await Open(await NewPdrp(setup), "baseline/" + commodity, null);
+        await drawer.InvokeAsync(() => off(drawer.FindComponent<TView>().Instance));
+        return drawer.FindComponents<TCard>();
+    }
+
+    [Fact]
+    public async Task BaselineAverageSwitchedOff_Year1TabShowsYear1sRecord_NotTheAverageOnes()
+    {
+        var potato = Potato(3000);
+        Assert.Equal(potato.Id, Assert.Single(await CardsWithAverageOff<BaselinePotatoView, PotatoQuantification>("potato", p =>
+            p.BaselineGhgQuantification.Potato = new() { UseAverage = true, AverageGhg = { Potato(1000), Potato(1000) }, Year1 = { potato } }, v => v.ShowPotatoQuantification(false))).Instance.PotatoGhg.Id);
+
+        var crop = Crop(3000, 2020);
+        Assert.Equal(crop.Id, Assert.Single(await CardsWithAverageOff<BaselineCropView, CropQuantification>("crop", p =>
+            p.BaselineGhgQuantification.Crop = new() { UseAverage = true, AverageGhg = { Crop(1000, 2020), Crop(1000, 2020) }, Year1 = { crop } }, v => v.ShowCropQuantification(false))).Instance.CropGhg.Id);
+
+        var beef = Beef(3000);
+        Assert.Equal(beef.Id, Assert.Single(await CardsWithAverageOff<BaselineBeefView, BeefQuantification>("beef", p =>
+            p.BaselineGhgQuantification.Beef = new() { UseAverage = true, AverageGhg = { Beef(1000), Beef(1000) }, Year1 = { beef } }, v => v.ShowBeefQuantification(false))).Instance.BeefGhg.Id);
     }
 }

@@ -197,6 +197,10 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Beef
             {
                 beefGhg = baselineBeefQuantification.AverageGhg;
             }
+            else
+            {
+                TabChanged(ActivePanelIndex);
+            }
 
             StateHasChanged();
         }

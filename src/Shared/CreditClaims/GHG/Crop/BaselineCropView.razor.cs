@@ -402,6 +402,10 @@ public class BaselineCropView : BaseDrawerComponent
         {
             cropGhg = baselineCropQuantification.AverageGhg;
         }
+        else
+        {
+            TabChanged(ActivePanelIndex);
+        }
 
         StateHasChanged();
     }

@@ -435,6 +435,10 @@ public class BaselinePotatoView : BaseDrawerComponent
         {
             potatoGhg = baselinePotatoQuantification.AverageGhg;
         }
+        else
+        {
+            TabChanged(ActivePanelIndex);
+        }
         StateHasChanged();
     }
 
