@@ -356,4 +356,32 @@ public class GhgQuantificationTests : BunitContext, IAsyncLifetime
         Assert.Equal(beef.Id, Assert.Single(await CardsWithAverageOff<BaselineBeefView, BeefQuantification>("beef", p =>
             p.BaselineGhgQuantification.Beef = new() { UseAverage = true, AverageGhg = { Beef(1000), Beef(1000) }, Year1 = { beef } }, v => v.ShowBeefQuantification(false))).Instance.BeefGhg.Id);
     }
+
+    // Baseline views: rice, dairy, livestock
+
+    private static void FillRice(RiceView v, double hectares)
+    {
+        Fill(v.RiceData.farm, v.RiceData.crop, hectares);
+        v.RiceData.flooding.before_cultivation = "Not flooded pre-season (for < 180 days)";
+        v.RiceData.flooding.during_cultivation = "Intermittently flooded";
+        v.RiceData.flooding.time_under_cultivation.Value = 120;
+        v.RiceData.flooding.time_under_cultivation.Unit = "day";
+    }
+
+    /// <summary>A GHG created in a baseline section's drawer while its Year 2 tab is shown is stored in Year 2 alone.</summary>
+    private async Task CreatedOnYear2Tab<TBaseline, TView, TGhg>(string commodity, Action<TView> fill, Func<ProjectDesignReviewPlan, List<TGhg>[]> years)
+        where TBaseline : IComponent where TView : IComponent
+    {
+        var pdrp = await NewPdrp();
+        var drawer = await Open(pdrp, "baseline/" + commodity, null);
+        await drawer.FindComponent<TBaseline>().FindAll(".mud-tab").First(t => t.TextContent == "Year 2").ClickAsync(new());
+        fill(drawer.FindComponent<TView>().Instance);
+        await SaveAsync(drawer);
+        pdrp = await Eventually(() => Load(pdrp.Id), p => years(p).Any(y => y.Count > 0));
+        Assert.Equal(new[] { 0, 1, 0 }, years(pdrp).Select(y => y.Count));
+    }
+
+    [Fact]
+    public Task BaselineRice_AGhgCreatedOnTheYear2Tab_IsStoredInYear2() => CreatedOnYear2Tab<Shared.CreditClaims.GHG.Rice.BaselineRiceView, RiceView, RiceGhg>("rice",
+        v => FillRice(v, 40), p => new[] { p.BaselineGhgQuantification.Rice.Year1, p.BaselineGhgQuantification.Rice.Year2, p.BaselineGhgQuantification.Rice.Year3 });
 }

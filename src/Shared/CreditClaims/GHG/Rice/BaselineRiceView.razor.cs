@@ -152,6 +152,7 @@ public class BaselineRiceView : BaseDrawerComponent
     private void TabChanged(int index)
     {
         ActivePanelIndex = index;
+        year = $"Year {index + 1}";
 
         switch (index)
         {
