@@ -384,4 +384,8 @@ public class GhgQuantificationTests : BunitContext, IAsyncLifetime
     [Fact]
     public Task BaselineRice_AGhgCreatedOnTheYear2Tab_IsStoredInYear2() => CreatedOnYear2Tab<Shared.CreditClaims.GHG.Rice.BaselineRiceView, RiceView, RiceGhg>("rice",
         v => FillRice(v, 40), p => new[] { p.BaselineGhgQuantification.Rice.Year1, p.BaselineGhgQuantification.Rice.Year2, p.BaselineGhgQuantification.Rice.Year3 });
+
+    [Fact]
+    public Task BaselineLivestock_AGhgCreatedOnTheYear2Tab_IsStoredInYear2() => CreatedOnYear2Tab<Shared.CreditClaims.GHG.Livestock.BaselineLivestockView, LivestockView, OtherLivestockGhg>("livestock",
+        v => FillFarm(v.LivestockGhg.Fields, v.LivestockData.farm, 9), p => new[] { p.BaselineGhgQuantification.OtherLivestock.Year1, p.BaselineGhgQuantification.OtherLivestock.Year2, p.BaselineGhgQuantification.OtherLivestock.Year3 });
 }

@@ -362,6 +362,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Livestock
         private void TabChanged(int index)
         {
             ActivePanelIndex = index;
+            year = $"Year {index + 1}";
             switch (index)
             {
                 case 0:
@@ -446,7 +447,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Livestock
         /// </summary>
         private void OnYearChanged(IEnumerable<string> value)
         {
-            var year = value.FirstOrDefault();
+            year = value.FirstOrDefault();
             switch (year)
             {
                 case "Year 1":
