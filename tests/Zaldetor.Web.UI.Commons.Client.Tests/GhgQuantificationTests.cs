@@ -388,4 +388,8 @@ public class GhgQuantificationTests : BunitContext, IAsyncLifetime
     [Fact]
     public Task BaselineLivestock_AGhgCreatedOnTheYear2Tab_IsStoredInYear2() => CreatedOnYear2Tab<Shared.CreditClaims.GHG.Livestock.BaselineLivestockView, LivestockView, OtherLivestockGhg>("livestock",
         v => FillFarm(v.LivestockGhg.Fields, v.LivestockData.farm, 9), p => new[] { p.BaselineGhgQuantification.OtherLivestock.Year1, p.BaselineGhgQuantification.OtherLivestock.Year2, p.BaselineGhgQuantification.OtherLivestock.Year3 });
+
+    [Fact]
+    public Task BaselineDairy_AGhgCreatedOnTheYear2Tab_IsStoredInYear2() => CreatedOnYear2Tab<Shared.CreditClaims.GHG.Dairy.BaselineDairyView, DairyView, DairyGhg>("dairy",
+        v => FillFarm(v.DairyGhg.Fields, v.DairyData.farm, 9), p => new[] { p.BaselineGhgQuantification.Dairy.Year1, p.BaselineGhgQuantification.Dairy.Year2, p.BaselineGhgQuantification.Dairy.Year3 });
 }

@@ -517,6 +517,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Dairy
         private void TabChanged(int index)
         {
             ActivePanelIndex = index;
+            year = $"Year {index + 1}";
 
             switch (index)
             {
