@@ -392,4 +392,25 @@ public class GhgQuantificationTests : BunitContext, IAsyncLifetime
     [Fact]
     public Task BaselineDairy_AGhgCreatedOnTheYear2Tab_IsStoredInYear2() => CreatedOnYear2Tab<Shared.CreditClaims.GHG.Dairy.BaselineDairyView, DairyView, DairyGhg>("dairy",
         v => FillFarm(v.DairyGhg.Fields, v.DairyData.farm, 9), p => new[] { p.BaselineGhgQuantification.Dairy.Year1, p.BaselineGhgQuantification.Dairy.Year2, p.BaselineGhgQuantification.Dairy.Year3 });
+
+    /// <summary>Six baseline GHGs of 1 t CO2 each in Year 1 fill two pages; the Year 1 total shown with the first page is 6 t.</summary>
+    [Fact]
+    public async Task BaselineRiceDairyAndLivestock_AYearsTotal_SumsAllItsGhgsNotOnlyTheShownPage()
+    {
+        var pdrp = await NewPdrp(p =>
+        {
+            var b = p.BaselineGhgQuantification;
+            for (var i = 0; i < 6; i++)
+            {
+                b.Rice.Year1.Add(new() { RiceResult = { total_emissions = { new() { CO2 = "1000" } } } });
+                b.Dairy.Year1.Add(new() { DairyResult = { total_emissions = { new() { CO2 = "1000" } } } });
+                b.OtherLivestock.Year1.Add(new() { OtherLivestockResult = { total_emissions = { new() { CO2 = "1000" } } } });
+            }
+        });
+        foreach (var (commodity, label) in new[] { ("rice", "Year 1 Total"), ("dairy", "Year 1 Total"), ("livestock", "Total Year 1") })
+        {
+            var total = (await Open(pdrp, "baseline/" + commodity, null)).FindAll(".spread-content").Single(d => d.TextContent.Contains(label));
+            Assert.Equal("6 tCO2-e", total.QuerySelectorAll("b")[1].TextContent);
+        }
+    }
 }

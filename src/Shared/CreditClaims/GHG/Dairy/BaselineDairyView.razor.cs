@@ -229,7 +229,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Dairy
                                             __builder8.AddAttribute(108, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder9) =>
                                             {
                                                 __builder9.OpenElement(109, "b");
-                                                __builder9.AddContent(110, Zaldetor.Web.UI.Commons.Client.Units.WeightUnits.KgToTonne(Math.Round(dairyGhg.Sum(x => x.DairyResult.total_emissions.Sum(a => Convert.ToDouble(a.CO2, CultureInfo.InvariantCulture))), 2), 2));
+                                                __builder9.AddContent(110, Zaldetor.Web.UI.Commons.Client.Units.WeightUnits.KgToTonne(Math.Round(baselineDairyQuantification.Year1.Sum(x => x.DairyResult.total_emissions.Sum(a => Convert.ToDouble(a.CO2, CultureInfo.InvariantCulture))), 2), 2));
                                                 __builder9.AddContent(111, " tCO");
                                                 __builder9.AddMarkupContent(112, "<sub>2</sub>-e");
                                                 __builder9.CloseElement();
@@ -306,7 +306,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Dairy
                                             __builder8.AddAttribute(149, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder9) =>
                                             {
                                                 __builder9.OpenElement(150, "b");
-                                                __builder9.AddContent(151, Zaldetor.Web.UI.Commons.Client.Units.WeightUnits.KgToTonne(Math.Round(dairyGhgYear2.Sum(x => x.DairyResult.total_emissions.Sum(a => Convert.ToDouble(a.CO2, CultureInfo.InvariantCulture))), 2), 2));
+                                                __builder9.AddContent(151, Zaldetor.Web.UI.Commons.Client.Units.WeightUnits.KgToTonne(Math.Round(baselineDairyQuantification.Year2.Sum(x => x.DairyResult.total_emissions.Sum(a => Convert.ToDouble(a.CO2, CultureInfo.InvariantCulture))), 2), 2));
                                                 __builder9.AddContent(152, " tCO");
                                                 __builder9.AddMarkupContent(153, "<sub>2</sub>-e");
                                                 __builder9.CloseElement();
@@ -383,7 +383,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Dairy
                                             __builder8.AddAttribute(190, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder9) =>
                                             {
                                                 __builder9.OpenElement(191, "b");
-                                                __builder9.AddContent(192, Zaldetor.Web.UI.Commons.Client.Units.WeightUnits.KgToTonne(Math.Round(dairyGhgYear3.Sum(x => x.DairyResult.total_emissions.Sum(a => Convert.ToDouble(a.CO2, CultureInfo.InvariantCulture))), 2), 2));
+                                                __builder9.AddContent(192, Zaldetor.Web.UI.Commons.Client.Units.WeightUnits.KgToTonne(Math.Round(baselineDairyQuantification.Year3.Sum(x => x.DairyResult.total_emissions.Sum(a => Convert.ToDouble(a.CO2, CultureInfo.InvariantCulture))), 2), 2));
                                                 __builder9.AddContent(193, " tCO");
                                                 __builder9.AddMarkupContent(194, "<sub>2</sub>-e");
                                                 __builder9.CloseElement();

@@ -152,10 +152,10 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Livestock
         }
 
         /// <summary>
-        /// Shows one year tab: a total for exactly the records passed in and then their cards, or a
-        /// placeholder when the list is empty. Because ghgs is a page slice, the total covers that
-        /// page only; with seven Year 1 records, page 1 totals records 1 to 5 and page 2 totals
-        /// records 6 and 7.
+        /// Shows one year tab: a total for all of that year's records and then the cards of the
+        /// records passed in, or a placeholder when the list is empty. Because ghgs is a page slice,
+        /// the cards cover that page only, while the total covers the whole year; with seven Year 1
+        /// records, both pages total records 1 to 7.
         /// </summary>
         private void RenderYearPanel(RenderTreeBuilder builder, string title, List<OtherLivestockGhg> ghgs)
         {
@@ -173,7 +173,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Livestock
                     // records into a tab with four.
                     if (ghgs.Any())
                     {
-                        RenderAlert(paper, "mud-alert-bg-color align-center mb-5 custom-alert", alert => RenderEmissionLine(alert, "Total " + title, YearTotalCO2(ghgs)));
+                        RenderAlert(paper, "mud-alert-bg-color align-center mb-5 custom-alert", alert => RenderEmissionLine(alert, "Total " + title, YearTotalCO2(title switch { "Year 1" => baselineLivestockQuantification.Year1, "Year 2" => baselineLivestockQuantification.Year2, _ => baselineLivestockQuantification.Year3 })));
                         RenderLivestockQuantifications(paper, ghgs);
                     }
                     else

@@ -462,7 +462,7 @@ public class BaselineRiceView : BaseDrawerComponent
         {
             if (items.Any())
             {
-                var yearTotal = items.Sum(x =>
+                var yearTotal = (yearLabel switch { "Year 1" => baselineRiceQuantification.Year1, "Year 2" => baselineRiceQuantification.Year2, _ => baselineRiceQuantification.Year3 }).Sum(x =>
                     x.RiceResult.total_emissions.Sum(a => Convert.ToDouble(a.CO2, CultureInfo.InvariantCulture)));
 
                 paper.AddContent(0, TotalAlert("mud-alert-bg-color align-center mb-5 custom-alert custom-alert-message",
