@@ -382,16 +382,22 @@ public class GhgQuantificationTests : BunitContext, IAsyncLifetime
     }
 
     [Fact]
-    public Task BaselineRice_AGhgCreatedOnTheYear2Tab_IsStoredInYear2() => CreatedOnYear2Tab<Shared.CreditClaims.GHG.Rice.BaselineRiceView, RiceView, RiceGhg>("rice",
-        v => FillRice(v, 40), p => new[] { p.BaselineGhgQuantification.Rice.Year1, p.BaselineGhgQuantification.Rice.Year2, p.BaselineGhgQuantification.Rice.Year3 });
-
-    [Fact]
-    public Task BaselineLivestock_AGhgCreatedOnTheYear2Tab_IsStoredInYear2() => CreatedOnYear2Tab<Shared.CreditClaims.GHG.Livestock.BaselineLivestockView, LivestockView, OtherLivestockGhg>("livestock",
-        v => FillFarm(v.LivestockGhg.Fields, v.LivestockData.farm, 9), p => new[] { p.BaselineGhgQuantification.OtherLivestock.Year1, p.BaselineGhgQuantification.OtherLivestock.Year2, p.BaselineGhgQuantification.OtherLivestock.Year3 });
-
-    [Fact]
-    public Task BaselineDairy_AGhgCreatedOnTheYear2Tab_IsStoredInYear2() => CreatedOnYear2Tab<Shared.CreditClaims.GHG.Dairy.BaselineDairyView, DairyView, DairyGhg>("dairy",
-        v => FillFarm(v.DairyGhg.Fields, v.DairyData.farm, 9), p => new[] { p.BaselineGhgQuantification.Dairy.Year1, p.BaselineGhgQuantification.Dairy.Year2, p.BaselineGhgQuantification.Dairy.Year3 });
+    public async Task BaselineViews_AGhgCreatedOnTheYear2Tab_IsStoredInYear2()
+    {
+        var b = (Func<ProjectDesignReviewPlan, Model.Projects.PDRP.GHG.BaselineGhgQuantification>)(p => p.BaselineGhgQuantification);
+        await CreatedOnYear2Tab<Shared.CreditClaims.GHG.Rice.BaselineRiceView, RiceView, RiceGhg>("rice",
+            v => FillRice(v, 40), p => new[] { b(p).Rice.Year1, b(p).Rice.Year2, b(p).Rice.Year3 });
+        await CreatedOnYear2Tab<Shared.CreditClaims.GHG.Livestock.BaselineLivestockView, LivestockView, OtherLivestockGhg>("livestock",
+            v => FillFarm(v.LivestockGhg.Fields, v.LivestockData.farm, 9), p => new[] { b(p).OtherLivestock.Year1, b(p).OtherLivestock.Year2, b(p).OtherLivestock.Year3 });
+        await CreatedOnYear2Tab<Shared.CreditClaims.GHG.Dairy.BaselineDairyView, DairyView, DairyGhg>("dairy",
+            v => FillFarm(v.DairyGhg.Fields, v.DairyData.farm, 9), p => new[] { b(p).Dairy.Year1, b(p).Dairy.Year2, b(p).Dairy.Year3 });
+        await CreatedOnYear2Tab<BaselinePotatoView, PotatoView, PotatoGhg>("potato",
+            v => Fill(v.PotatoData.farm, v.PotatoData.crop, 40), p => new[] { b(p).Potato.Year1, b(p).Potato.Year2, b(p).Potato.Year3 });
+        await CreatedOnYear2Tab<BaselineCropView, CropView, CropGhg>("crop",
+            v => Fill(v.CropData.farm, v.CropData.crop, 40), p => new[] { b(p).Crop.Year1, b(p).Crop.Year2, b(p).Crop.Year3 });
+        await CreatedOnYear2Tab<BaselineBeefView, BeefView, BeefGhg>("beef",
+            v => FillFarm(v.BeefGhg.Fields, v.BeefData.farm, 9), p => new[] { b(p).Beef.Year1, b(p).Beef.Year2, b(p).Beef.Year3 });
+    }
 
     /// <summary>Six baseline GHGs of 1 t CO2 each in Year 1 fill two pages; the Year 1 total shown with the first page is 6 t.</summary>
     [Fact]

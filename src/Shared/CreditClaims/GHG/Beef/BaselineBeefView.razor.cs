@@ -128,6 +128,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Beef
         void TabChanged(int index)
         {
             ActivePanelIndex = index;
+            year = $"Year {index + 1}";
             int take = 5;
             switch (index)
             {

@@ -316,6 +316,7 @@ public class BaselineCropView : BaseDrawerComponent
     private void TabChanged(int index)
     {
         ActivePanelIndex = index;
+        year = $"Year {index + 1}";
         switch (index)
         {
             case 0:

@@ -349,6 +349,7 @@ public class BaselinePotatoView : BaseDrawerComponent
     private void TabChanged(int index)
     {
         ActivePanelIndex = index;
+        year = $"Year {index + 1}";
         switch (index)
         {
             case 0:
