@@ -362,8 +362,16 @@ public class LivestockGhgTests : BunitContext, IAsyncLifetime
         Assert.Equal(1, Tab(cut));
         await SaveAsync(cut);
         Assert.Contains("Livestock type is required.", Summary(cut));
-        data.general.livestock_type_id = 3;
-        data.general.reporting_year = 2024;
+        void Pick(string placeholder, string item)
+        {
+            cut.FindComponents<MudSelect<int>>().First(s => s.Instance.Placeholder == placeholder).Find("div.mud-select-input").Click();
+            popovers.WaitForElements(".mud-popover-open .mud-list-item").First(i => i.TextContent.Trim() == item).Click();
+            popovers.WaitForAssertion(() => Assert.Empty(popovers.FindAll(".mud-popover-open")));
+        }
+        Pick("Choose type", "Sheep");
+        Pick("Choose year", "2023");
+        Pick("Choose year", "2024");
+        Assert.Equal("sheep_2024", data.general.name);
         data.general.product_dry.Value = 12;
         data.general.product_dry.Unit = "tonne";
         await SaveAsync(cut);

@@ -274,15 +274,15 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Livestock
         }
 
         /// <summary>
-        /// Appends an underscore and the year code to the existing name only when both type and
-        /// year are non-zero; for example, "cattle" with year 5 becomes "cattle_5".
+        /// Rebuilds the name from the type label with the new year code only when both type and
+        /// year are non-zero; for example, "cattle" or "cattle_4" with year 5 becomes "cattle_5".
         /// </summary>
         void YearValuesChanged(IEnumerable<int> value)
         {
             LivestockData.general.reporting_year = value.FirstOrDefault();
             if (LivestockData.general.reporting_year != 0 && LivestockData.general.livestock_type_id != 0)
             {
-                LivestockData.general.name = LivestockData.general.name + "_" + LivestockData.general.reporting_year;
+                TypeValuesChanged(new[] { LivestockData.general.livestock_type_id });
             }
         }
 
