@@ -96,5 +96,9 @@ public class CisAndGhgChangeHistoryTests : BunitContext, IAsyncLifetime
         var beef = new List<Model.CFT.Beefs.BeefGhg> { new() { BeefData = { feed_components = { new Model.CFT.Beefs.FeedComponent { item = "Hay" } } } } };
         var feed = Assert.Single(BeefGHGChangeHistory.GetChangedPropertyBeefGhg("project", beef, new List<Model.CFT.Beefs.BeefGhg> { new() }));
         Assert.Equal(("project.beefGhg[0].beefGhg.beefData.feed_components[0].item", "Hay", "added"), (feed.ParameterName, feed.NewValue, feed.Action));
+
+        var zero = new List<Model.CFT.Beefs.BeefGhg> { new() { BeefData = { herd_characteristics = { calving_rate = 0 } } } };
+        var cleared = Assert.Single(BeefGHGChangeHistory.GetChangedPropertyBeefGhg("project", new List<Model.CFT.Beefs.BeefGhg> { new() }, zero));
+        Assert.Equal(("project.beefGhg[0].beefGhg.beefData.herd_characteristics.calving_rate", "0", "deleted"), (cleared.ParameterName, cleared.OldValue, cleared.Action));
     }
 }

@@ -101,12 +101,12 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.ChangeHistory
                 ParameterName = parameterName ?? string.Empty
             };
 
-            if ((!oldValue.HasValue || oldValue == 0) && newValue != 0)
+            if ((!oldValue.HasValue || oldValue == 0) && newValue.HasValue && newValue != 0)
             {
                 //Added
                 PropertyChange.Action = "added";
             }
-            else if (newValue == 0 && oldValue != 0)
+            else if (!newValue.HasValue || newValue == 0 && oldValue != 0)
             {
                 //Deleted
                 PropertyChange.Action = "deleted";
