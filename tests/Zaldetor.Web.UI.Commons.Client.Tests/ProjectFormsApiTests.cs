@@ -11,8 +11,10 @@ using Zaldetor.Web.UI.Commons.Client.Commands;
 using Zaldetor.Web.UI.Commons.Client.Extensions;
 using Zaldetor.Web.UI.Commons.Client.Forms.Projects.PDRP.Model;
 using Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIAF.Model;
+using Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN;
 using Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN.Model;
 using Zaldetor.Web.UI.Commons.Client.Login;
+using Zaldetor.Web.UI.Shared.Model;
 using ProjectDescriptionFormModel = Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN.Model.ProjectDescriptionFormModel;
 
 namespace Zaldetor.Web.UI.Commons.Client.Tests;
@@ -125,5 +127,24 @@ public class ProjectFormsApiTests
     {
         var element = page.Find($"[zaldetor-id={id}]");
         return element.TagName == "INPUT" ? element : element.QuerySelector("input");
+    }
+
+    [Fact]
+    public async Task ProponentForm_ShowingTheAuditorPicker_FillsThePartyFromThePickedAuditor()
+    {
+        await using var ctx = ReviewContext.Create(api);
+        var popovers = ctx.Render<MudPopoverProvider>();
+        DropdownOptionViewModel picked = null;
+        var party = new ProjectPartyInformationFormModel();
+        var form = ctx.Render<ProjectPartyProponentInformationForm>(p => p.Add(x => x.ProjectPartyInformationInput, party)
+            .Add(x => x.ShowAuditor, true).Add(x => x.IsEditableAuditor, true).Add(x => x.OnAuditorSelected, (DropdownOptionViewModel o) => picked = o));
+
+        var input = form.Find("input[zaldetor-id=auditor_name_select]");
+        await input.InputAsync(new() { Value = "Aude" });
+        await popovers.WaitForElements(".mud-popover-open .mud-list-item").First(i => i.TextContent.Trim() == "Aude Auditor - auditor1@example.test").ClickAsync(new());
+        await form.InvokeAsync(() => form.Find("input[zaldetor-id=auditor_name_select]").Blur());
+
+        form.WaitForAssertion(() => Assert.Equal("auditor-1", picked?.Key));
+        Assert.Equal(("Aude Auditor", "auditor1@example.test", "Ames"), (party.Name, party.Email, party.City));
     }
 }

@@ -11,6 +11,7 @@ using Zaldetor.Web.UI.Shared.Responses;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.AspNetCore.Components.Web;
 using MudBlazor;
 using System;
 using System.Collections.Generic;
@@ -211,6 +212,25 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
             if (CanBeEmpty)
             {
                 AddItem(builder, 3, item => AddCheckBoxRow(item, "empty_check", () => ProjectPartyInformationInput.Empty, ProjectPartyInformationInput.Empty, value => ProjectPartyInformationInput.Empty = value, CanBeEmptyText));
+            }
+
+            if (ShowAuditor)
+            {
+                AddItem(builder, 18, item =>
+                {
+                    AddText(item, 0, Typo.subtitle1, $"{GetAuditorText()} from the existing auditors", "mt-4");
+                    item.OpenComponent<MudAutocomplete<string>>(1);
+                    item.AddAttribute(2, "zaldetor-id", "auditor_name_select");
+                    item.AddAttribute(3, "Placeholder", GetAuditorText());
+                    item.AddAttribute(4, "ReadOnly", !IsEditableAuditor);
+                    item.AddAttribute(5, "CoerceText", true);
+                    item.AddAttribute(6, "OnBlur", EventCallback.Factory.Create<FocusEventArgs>(this, GetAuditor));
+                    item.AddAttribute(7, "SearchFunc", new Func<string, CancellationToken, Task<IEnumerable<string>>>((value, _) => SearchAuditor(value)));
+                    item.AddAttribute(8, "Variant", Variant.Text);
+                    item.AddAttribute(9, "Value", auditorName);
+                    item.AddAttribute(10, "ValueChanged", EventCallback.Factory.Create<string>(this, (string value) => auditorName = value));
+                    item.CloseComponent();
+                });
             }
 
             AddItem(builder, 4, item => AddCheckBoxRow(item, "entity_check", () => ProjectPartyInformationInput.Entity, ProjectPartyInformationInput.Entity, value => ProjectPartyInformationInput.Entity = value, "Is an entity"));
