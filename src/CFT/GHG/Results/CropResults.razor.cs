@@ -25,24 +25,24 @@ namespace Zaldetor.Web.UI.Commons.Client.CFT.GHG.Results
 
         protected async Task ComputeResult()
         {
+            List<Fertiliser> fertiliserList = CropGhg.CropData.fertilisers;
+            for (int i = 0; i < fertiliserList.Count; i++)
+            {
+                if (CropGhg.CropData.fertilisers[i].custom_ingredients == null)
+                {
+                    CropGhg.CropData.fertilisers[i].custom_ingredients = new CustomIngredients();
+                }
+            }
+            CropGhg.CropData.fertilisers = fertiliserList;
+            if (CropGhg.CropData.waste_water == null)
+            {
+                CropGhg.CropData.waste_water = new WasteWater();
+            }
             var result = await CropApiCall.GetCropResult(CropGhg.CropData);
             if (string.IsNullOrEmpty(result.Error))
             {
                 CropGhg.CropResult = result.CropResult;
                 CropGhg.Status = "computed";
-                List<Fertiliser> fertiliserList = CropGhg.CropData.fertilisers;
-                for (int i = 0; i < fertiliserList.Count; i++)
-                {
-                    if (CropGhg.CropData.fertilisers[i].custom_ingredients == null)
-                    {
-                        CropGhg.CropData.fertilisers[i].custom_ingredients = new CustomIngredients();
-                    }
-                }
-                CropGhg.CropData.fertilisers = fertiliserList;
-                if (CropGhg.CropData.waste_water == null)
-                {
-                    CropGhg.CropData.waste_water = new WasteWater();
-                }
                 double totalEmissionInTonne = double.Parse(CropGhg.CropResult.summary.emissions_total[0]!, CultureInfo.InvariantCulture);
                 CropGhg.CropResult.summary.emissions_total[0] = totalEmissionInTonne.ToString(CultureInfo.InvariantCulture);
                 await OnCompute.InvokeAsync();

@@ -170,28 +170,28 @@ public class PotatoResults : ComponentBase
     
     protected async Task ComputeResult()
     {
+        var ferts = this.PotatoGhg.PotatoData.fertilisers;
+        for (int i = 0; i < ferts.Count; i++)
+        {
+            if (ferts[i].custom_ingredients == null)
+            {
+                ferts[i].custom_ingredients = new Model.CFT.Misc.CustomIngredients();
+            }
+        }
+
+        this.PotatoGhg.PotatoData.fertilisers = ferts;
+
+        if (this.PotatoGhg.PotatoData.waste_water == null)
+        {
+            this.PotatoGhg.PotatoData.waste_water = new Model.CFT.Misc.WasteWater();
+        }
+
         PotatoResultModel resultEntry = await this.PotatoApiCall.GetPotatoResult(this.PotatoGhg.PotatoData);
 
         if (string.IsNullOrEmpty(resultEntry.Error))
         {
             this.PotatoGhg.PotatoResult = resultEntry.PotatoResult;
             this.PotatoGhg.Status = "computed";
-            var ferts = this.PotatoGhg.PotatoData.fertilisers;
-            for (int i = 0; i < ferts.Count; i++)
-            {
-                if (ferts[i].custom_ingredients == null)
-                {
-                    ferts[i].custom_ingredients = new Model.CFT.Misc.CustomIngredients();
-                }
-            }
-
-            this.PotatoGhg.PotatoData.fertilisers = ferts;
-
-            if (this.PotatoGhg.PotatoData.waste_water == null)
-            {
-                this.PotatoGhg.PotatoData.waste_water = new Model.CFT.Misc.WasteWater();
-            }
-
             await this.OnCompute.InvokeAsync();
         }
         else

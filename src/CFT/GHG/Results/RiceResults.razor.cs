@@ -176,31 +176,31 @@ public class RiceResults : ComponentBase
     
     protected async Task ComputeResult()
     {
+        // The CFT is buggy and result in error in calculation when custom_ingredients and waste_water is not set.
+        // Therefore, we set these to placeholders with default values before the request.
+        List<Fertiliser> updatedFertilisers = RiceGhg.RiceData.fertilisers;
+        
+        for (int i = 0; i < updatedFertilisers.Count; i++)
+        {
+            if (updatedFertilisers[i].custom_ingredients == null)
+            {
+                updatedFertilisers[i].custom_ingredients = new Zaldetor.Model.CFT.Misc.CustomIngredients();
+            }
+        }
+
+        RiceGhg.RiceData.fertilisers = updatedFertilisers;
+
+        if (RiceGhg.RiceData.waste_water == null)
+        {
+            RiceGhg.RiceData.waste_water = new Zaldetor.Model.CFT.Misc.WasteWater();
+        }
+        
         RiceResultModel result = await RiceApiCall.GetRiceResult(RiceGhg.RiceData);
         
         if (string.IsNullOrEmpty(result.Error))
         {
             RiceGhg.RiceResult = result.RiceResult;
             RiceGhg.Status = "computed";
-            
-            // The CFT is buggy and result in error in calculation when custom_ingredients and waste_water is not set.
-            // Therefore, we set these here to placeholders with default values.
-            List<Fertiliser> updatedFertilisers = RiceGhg.RiceData.fertilisers;
-            
-            for (int i = 0; i < updatedFertilisers.Count; i++)
-            {
-                if (updatedFertilisers[i].custom_ingredients == null)
-                {
-                    updatedFertilisers[i].custom_ingredients = new Zaldetor.Model.CFT.Misc.CustomIngredients();
-                }
-            }
-
-            RiceGhg.RiceData.fertilisers = updatedFertilisers;
-
-            if (RiceGhg.RiceData.waste_water == null)
-            {
-                RiceGhg.RiceData.waste_water = new Zaldetor.Model.CFT.Misc.WasteWater();
-            }
             
             await OnCompute.InvokeAsync();
         }
