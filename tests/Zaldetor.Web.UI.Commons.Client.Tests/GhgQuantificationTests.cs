@@ -320,18 +320,6 @@ public class GhgQuantificationTests : BunitContext, IAsyncLifetime
 
     private static BeefGhg Beef(double kg) => new() { Id = Guid.NewGuid().ToString(), BeefResult = { total_emissions = { new() { CO2 = $"{kg}", total_CO2e = $"{kg}" } } } };
 
-    /// <summary>A year of six records is paged five to a page; the year's total still sums all six.</summary>
-    [Fact]
-    public async Task BaselineYearTotal_SumsEveryRecordOfTheYear_NotOnlyTheShownPage()
-    {
-        async Task<string> Year1Total(string commodity, Action<ProjectDesignReviewPlan> setup) =>
-            (await Open(await NewPdrp(setup), "baseline/" + commodity, null)).FindAll(".custom-alert-message").Single(a => a.TextContent.Contains("Year 1 Total")).TextContent;
-
-        Assert.Contains("6 tCO2-e", await Year1Total("potato", p => p.BaselineGhgQuantification.Potato.Year1 = Enumerable.Range(0, 6).Select(_ => Potato(1000)).ToList()));
-        Assert.Contains("6 tCO2-e", await Year1Total("crop", p => p.BaselineGhgQuantification.Crop.Year1 = Enumerable.Range(0, 6).Select(_ => Crop(1000, 2020)).ToList()));
-        Assert.Contains("6 tCO2-e", await Year1Total("beef", p => p.BaselineGhgQuantification.Beef.Year1 = Enumerable.Range(0, 6).Select(_ => Beef(1000)).ToList()));
-    }
-
     /// <summary>Opens a baseline saved on the 3-year average, switches the average off in its view, and returns the cards then shown.</summary>
     private async Task<IReadOnlyList<IRenderedComponent<TCard>>> CardsWithAverageOff<TView, TCard>(string commodity, Action<ProjectDesignReviewPlan> setup, Action<TView> off)
         where TView : IComponent where TCard : IComponent
@@ -401,7 +389,7 @@ public class GhgQuantificationTests : BunitContext, IAsyncLifetime
 
     /// <summary>Six baseline GHGs of 1 t CO2 each in Year 1 fill two pages; the Year 1 total shown with the first page is 6 t.</summary>
     [Fact]
-    public async Task BaselineRiceDairyAndLivestock_AYearsTotal_SumsAllItsGhgsNotOnlyTheShownPage()
+    public async Task BaselineViews_AYearsTotal_SumsAllItsGhgsNotOnlyTheShownPage()
     {
         var pdrp = await NewPdrp(p =>
         {
@@ -411,12 +399,15 @@ public class GhgQuantificationTests : BunitContext, IAsyncLifetime
                 b.Rice.Year1.Add(new() { RiceResult = { total_emissions = { new() { CO2 = "1000" } } } });
                 b.Dairy.Year1.Add(new() { DairyResult = { total_emissions = { new() { CO2 = "1000" } } } });
                 b.OtherLivestock.Year1.Add(new() { OtherLivestockResult = { total_emissions = { new() { CO2 = "1000" } } } });
+                b.Potato.Year1.Add(Potato(1000));
+                b.Crop.Year1.Add(Crop(1000, 2020));
+                b.Beef.Year1.Add(Beef(1000));
             }
         });
-        foreach (var (commodity, label) in new[] { ("rice", "Year 1 Total"), ("dairy", "Year 1 Total"), ("livestock", "Total Year 1") })
+        foreach (var (commodity, label) in new[] { ("rice", "Year 1 Total"), ("dairy", "Year 1 Total"), ("livestock", "Total Year 1"), ("potato", "Year 1 Total"), ("crop", "Year 1 Total"), ("beef", "Year 1 Total") })
         {
-            var total = (await Open(pdrp, "baseline/" + commodity, null)).FindAll(".spread-content").Single(d => d.TextContent.Contains(label));
-            Assert.Equal("6 tCO2-e", total.QuerySelectorAll("b")[1].TextContent);
+            var total = (await Open(pdrp, "baseline/" + commodity, null)).FindAll(".mud-alert-message").Single(d => d.TextContent.Contains(label));
+            Assert.EndsWith((label + "6tCO2-e").Replace(" ", ""), System.Text.RegularExpressions.Regex.Replace(total.TextContent, @"\s", ""));
         }
     }
 }
