@@ -106,7 +106,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.ChangeHistory
                 //Added
                 PropertyChange.Action = "added";
             }
-            else if (!newValue.HasValue || newValue == 0 && oldValue != 0)
+            else if (!newValue.HasValue || (newValue == 0 && oldValue != 0))
             {
                 //Deleted
                 PropertyChange.Action = "deleted";
