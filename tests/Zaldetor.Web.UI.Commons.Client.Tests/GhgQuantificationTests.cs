@@ -343,6 +343,18 @@ public class GhgQuantificationTests : BunitContext, IAsyncLifetime
         var beef = Beef(3000);
         Assert.Equal(beef.Id, Assert.Single(await CardsWithAverageOff<BaselineBeefView, BeefQuantification>("beef", p =>
             p.BaselineGhgQuantification.Beef = new() { UseAverage = true, AverageGhg = { Beef(1000), Beef(1000) }, Year1 = { beef } }, v => v.ShowBeefQuantification(false))).Instance.BeefGhg.Id);
+
+        var rice = new RiceGhg { Id = "rice-year1" };
+        Assert.Equal(rice.Id, Assert.Single(await CardsWithAverageOff<Shared.CreditClaims.GHG.Rice.BaselineRiceView, Shared.CreditClaims.GHG.Rice.RiceQuantification>("rice", p =>
+            p.BaselineGhgQuantification.Rice = new() { UseAverage = true, AverageGhg = { new(), new() }, Year1 = { rice } }, v => v.ShowRiceQuantification(false))).Instance.RiceGhg.Id);
+
+        var dairy = new DairyGhg { Id = "dairy-year1" };
+        Assert.Equal(dairy.Id, Assert.Single(await CardsWithAverageOff<Shared.CreditClaims.GHG.Dairy.BaselineDairyView, Shared.CreditClaims.GHG.Dairy.DairyQuantification>("dairy", p =>
+            p.BaselineGhgQuantification.Dairy = new() { UseAverage = true, AverageGhg = { new(), new() }, Year1 = { dairy } }, v => v.ShowDairyQuantification(false))).Instance.DairyGhg.Id);
+
+        var livestock = new OtherLivestockGhg { Id = "livestock-year1" };
+        Assert.Equal(livestock.Id, Assert.Single(await CardsWithAverageOff<Shared.CreditClaims.GHG.Livestock.BaselineLivestockView, Shared.CreditClaims.GHG.Livestock.LivestockQuantification>("livestock", p =>
+            p.BaselineGhgQuantification.OtherLivestock = new() { UseAverage = true, AverageGhg = { new(), new() }, Year1 = { livestock } }, v => v.ShowLivestockQuantification(false))).Instance.OtherLivestockGhg.Id);
     }
 
     // Baseline views: rice, dairy, livestock

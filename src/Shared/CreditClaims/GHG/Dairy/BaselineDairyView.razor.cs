@@ -602,6 +602,10 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Dairy
             {
                 dairyGhg = baselineDairyQuantification.AverageGhg;
             }
+            else
+            {
+                TabChanged(ActivePanelIndex);
+            }
             StateHasChanged();
         }
 

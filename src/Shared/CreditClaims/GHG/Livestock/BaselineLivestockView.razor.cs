@@ -482,7 +482,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Livestock
 
         /// <summary>
         /// Switches the display mode in place on the plan's quantification object. Turning average
-        /// mode on points livestockGhg at AverageGhg; turning it off leaves livestockGhg as it was.
+        /// mode on points livestockGhg at AverageGhg; turning it off pages the shown year tab again.
         /// </summary>
         public void ShowLivestockQuantification(bool value)
         {
@@ -490,6 +490,10 @@ namespace Zaldetor.Web.UI.Commons.Client.Shared.CreditClaims.GHG.Livestock
             if (baselineLivestockQuantification.UseAverage)
             {
                 livestockGhg = baselineLivestockQuantification.AverageGhg;
+            }
+            else
+            {
+                TabChanged(ActivePanelIndex);
             }
             StateHasChanged();
         }

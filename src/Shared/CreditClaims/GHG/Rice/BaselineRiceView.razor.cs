@@ -212,6 +212,10 @@ public class BaselineRiceView : BaseDrawerComponent
         {
             riceGhg = baselineRiceQuantification.AverageGhg;
         }
+        else
+        {
+            TabChanged(ActivePanelIndex);
+        }
 
         StateHasChanged();
     }
