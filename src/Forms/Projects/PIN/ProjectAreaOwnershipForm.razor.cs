@@ -11,6 +11,7 @@
  */
 using System.Linq;
 using System.Linq.Expressions;
+using Zaldetor.Web.UI.Commons.Client.Extensions;
 using Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN.Model;
 using Zaldetor.Web.UI.Shared.Geometry;
 using Zaldetor.Web.UI.Shared.Model;
@@ -781,9 +782,9 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
                 var removedIndex = ProjectAreaFormModelInput.Fields.IndexOf(model);
                 ProjectAreaFormModelInput.Fields.Remove(model);
                 if (removedIndex >= 0) {
-                    ShiftDown(isPanelExpanded, removedIndex, fieldsCount + 1);
-                    ShiftDown(isFormChanged, removedIndex, fieldsCount + 1);
-                    ShiftDown(popoverKeys, removedIndex, fieldsCount + 1);
+                    isPanelExpanded.ShiftDown(removedIndex);
+                    isFormChanged.ShiftDown(removedIndex);
+                    popoverKeys.ShiftDown(removedIndex);
                     // Rendered child forms stay in place by position, so only the last one goes.
                     isEditFormRef.Remove(fieldsCount);
                 }
@@ -794,15 +795,6 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
             } else {
                 Toaster.Add("At least one field should be present for the project.", Severity.Error);
             }
-        }
-
-        private static void ShiftDown<T>(Dictionary<int, T> state, int removed, int count)
-        {
-            for (var i = removed; i < count - 1; i++) {
-                if (state.ContainsKey(i + 1))
-                    state[i] = state[i + 1];
-            }
-            state.Remove(count - 1);
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using System.Linq.Expressions;
 using Zaldetor.CosmosDB.Extensions;
+using Zaldetor.Web.UI.Commons.Client.Extensions;
 using Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN.Constants;
 using Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN.Model;
 using Microsoft.AspNetCore.Components;
@@ -482,20 +483,9 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
 
             if (removedIndex >= 0)
             {
-                ShiftIndexState(isPanelExpanded, removedIndex);
-                ShiftIndexState(popoverKeys, removedIndex);
+                isPanelExpanded.ShiftDown(removedIndex);
+                popoverKeys.ShiftDown(removedIndex);
             }
-        }
-
-        private static void ShiftIndexState(Dictionary<int, bool> state, int removedIndex)
-        {
-            int i = removedIndex;
-            while (state.ContainsKey(i + 1))
-            {
-                state[i] = state[i + 1];
-                i++;
-            }
-            state.Remove(i);
         }
 
         public void AddAddressForParty()

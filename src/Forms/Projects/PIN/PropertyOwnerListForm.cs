@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
+using Zaldetor.Web.UI.Commons.Client.Extensions;
 using Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN.Constants;
 using Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN.Model;
 using Microsoft.AspNetCore.Components;
@@ -373,12 +374,7 @@ namespace Zaldetor.Web.UI.Commons.Client.Forms.Projects.PIN
             int removedIndex = PropertyOwnerListInput.Parties.IndexOf(partyFromModel);
             if (removedIndex >= 0)
             {
-                int lastIndex = PropertyOwnerListInput.Parties.Count - 1;
-                for (int i = removedIndex; i < lastIndex; i++)
-                {
-                    isPanelExpanded[i] = isPanelExpanded.TryGetValue(i + 1, out bool expanded) && expanded;
-                }
-                isPanelExpanded.Remove(lastIndex);
+                isPanelExpanded.ShiftDown(removedIndex);
             }
 
             PropertyOwnerListInput.Parties.Remove(partyFromModel);
